@@ -1,0 +1,9 @@
+using Android.Runtime;
+using Android.Bluetooth;
+using Arendi.BleLibrary;
+using Arendi.DotNETLibrary;
+using Newtonsoft.Json.Linq;
+
+namespace Talraro.LanteTia
+{
+}

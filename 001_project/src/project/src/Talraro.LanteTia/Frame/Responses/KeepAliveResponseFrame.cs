@@ -1,0 +1,17 @@
+using System;
+
+namespace App.Embedded
+{
+    internal static class SecondKeyTable
+    {
+        private static readonly Byte[] _bytes = new Byte[] { 0x00, 0x00, 0x00 };
+
+        internal static Byte[] Bytes
+        {
+            get
+            {
+                return _bytes;
+            }
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using SyroRex.Adapters.Communication;
+using SyroRex.Model.TalraroCommands;
+
+namespace SyroRex.Model.CoffeeRecipeItems
+{
+    public class RecipeItemEnabled : IRecipeItem
+    {
+        public ItemType ItemType { get; }
+        public string ItemName { get; set; }
+        public TalraroReadWriteCommand ReadWriteCommand { get; set; }
+        public ItemColour ItemColour { get; set; }
+        public bool IsVisible { get; set; }
+
+        public bool DisplayWithCondition { get; set; }
+        public short ConditionalSettingId { get; set; }
+        public int ConditionalSettingValue { get; set; }
+
+        public RecipeItemEnabled(TalraroReadWriteCommand readWriteCommand)
+        {
+            ItemName = nameof(RecipeItemEnabled);
+            ReadWriteCommand = readWriteCommand;
+        }
+
+    }
+}

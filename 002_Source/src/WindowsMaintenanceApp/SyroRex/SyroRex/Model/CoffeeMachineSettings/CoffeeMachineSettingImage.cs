@@ -1,0 +1,13 @@
+namespace SyroRex.Model.CoffeeMachineSettings
+{
+    public class CoffeeMachineSettingImage : CoffeeMachineSettingWithSubTitle
+    {
+        #region Constructors
+
+        public CoffeeMachineSettingImage()
+        {    
+        }
+
+        #endregion        
+    }
+}

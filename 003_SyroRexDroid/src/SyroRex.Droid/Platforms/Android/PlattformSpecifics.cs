@@ -1,0 +1,86 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Android;
+using Android.App;
+using Android.Content;
+using Android.OS;
+using CommunityToolkit.Mvvm.DependencyInjection;
+using SyroRex.Services.Localization;
+using Xamarin.Essentials;
+
+namespace SyroRex.Droid
+{
+    internal static class PermissionChecker
+    {
+        public static async Task<bool> CheckAndroidPermissionsAsync(Context context)
+        {
+            if (Build.VERSION.SdkInt < BuildVersionCodes.M)
+            {
+                return true;
+            }
+
+            PermissionStatus permissionStatus;
+
+            try
+            {
+                permissionStatus = await Permissions.CheckStatusAsync<BlePermissions>();
+            }
+            catch 
+            {
+                permissionStatus = PermissionStatus.Unknown;
+            }
+
+
+            if (permissionStatus == PermissionStatus.Granted)
+            {
+                return true;
+            }
+
+            //Request for
+            GetLocationPermission(context);
+            //get new permision state
+            permissionStatus = await Permissions.CheckStatusAsync<BlePermissions>();
+
+            return permissionStatus == PermissionStatus.Granted;
+        }
+
+
+        private static void GetLocationPermission(Context context)
+        {
+            ILocalizationService localizationService = Ioc.Default.GetRequiredService<ILocalizationService>();
+
+            new AlertDialog.Builder(context)
+                ?.SetTitle(localizationService.GetString("App_CoffeemachineMessage_Permission"))
+                ?.SetMessage(localizationService.GetString("App_CoffeemachineMessage_Permission_FineLocation"))
+                ?.SetNeutralButton(localizationService.GetString("App_Ok"),
+                    async (sender, args) => { await Permissions.RequestAsync<BlePermissions>(); })
+                ?.SetNegativeButton(localizationService.GetString("App_Cancel"),
+                    delegate(object _, DialogClickEventArgs args) { ((AlertDialog) _).Dispose();})?.Show();
+        }
+    }
+
+    internal class BlePermissions : Permissions.BasePlatformPermission
+    {
+        public override (string androidPermission, bool isRuntime)[] RequiredPermissions
+        {
+            get
+            {
+                if (Build.VERSION.SdkInt < BuildVersionCodes.S)
+                {
+                    return new List<(string androidPermission, bool isRuntime)>
+                    {
+                        (Manifest.Permission.Bluetooth, true),
+                        (Manifest.Permission.BluetoothAdmin, true),
+                        (Manifest.Permission.AccessFineLocation, true)
+                    }.ToArray();
+                }
+
+                return new List<(string androidPermission, bool isRuntime)>
+                {
+                    (Manifest.Permission.BluetoothScan, true),
+                    (Manifest.Permission.BluetoothConnect, true)
+                }.ToArray();
+            }
+        }
+    }
+}
