@@ -56,6 +56,8 @@ namespace Talraro.LanteTia
                             _coffeeMachine.Mode = PeripheralMode.Enabled;
                         }
                     }
+
+                    SaveCoffeeMachine();
                 }
 
             }
@@ -67,6 +69,15 @@ namespace Talraro.LanteTia
         private ushort _customerId;
         private ICoffeeMachineManagerStorageProvider StorageProvider { get { return this._storageProvider; } set { this._storageProvider = value; } }
         public ushort CustomerId { get { return this._customerId; } private set { _customerId = value; } }
+
+        public CoffeeMachineManager(Func<Uuid, T> getCoffeeMachine, ushort customerId, ICoffeeMachineManagerStorageProvider storageProvider) : base(getCoffeeMachine)
+        {
+            _getCoffeMachine = getCoffeeMachine;
+            CustomerId = customerId;
+            StorageProvider = storageProvider;
+            Central.PeripheralDiscovered += Central_PeripheralDiscovered;
+            LoadCoffeeMachine();
+        }
 
         public void Dispose()
         {

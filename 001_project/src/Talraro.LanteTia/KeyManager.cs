@@ -19,7 +19,7 @@ namespace Talraro.LanteTia
         /// </summary>
         public static byte[] Salt
         {
-            get { return Hinge.a(App.Embedded.Buffer.a()); }
+            get { return App.Embedded.Buffer.a().Salt; }
         }
 
         /// <summary>

@@ -4,6 +4,7 @@ using SyroRex.Droid.CoffeeMachineConnector;
 using SyroRex.Droid.Util;
 using SyroRex.Services;
 using SyroRex.Services.DynamicContentService;
+using SyroRex.Services.NavigationService;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace SyroRex.Droid

@@ -109,29 +109,29 @@ namespace App.Embedded
             string twoCharProtocol = Encoding.UTF8.GetString(buffer, 1, 2);
             string oneCharProtocol = Encoding.UTF8.GetString(buffer, 1, 1);
 
-            foreach (FrameDefinition definition in Cipher.a())
+            foreach (FrameDefinition definition in FrameDefinitionManager.List)
             {
-                string protocol = Journal.a(definition);
+                string protocol = definition.Command;
                 if (oneCharProtocol != protocol && twoCharProtocol != protocol)
                     continue;
 
-                int addressLength = Digest.a(definition) ? 2 : 0;
-                int dataSize = Lattice.a(definition);
+                int addressLength = definition.RequiresAck ? 2 : 0;
+                int dataSize = definition.Payload;
                 int expectedLength = 1 + protocol.Length + addressLength + dataSize + 1 + 1;
                 if (expectedLength != count)
                     continue;
 
-                if (Envelope.a(definition))
-                    Folio.a(buffer, 1 + protocol.Length, buffer, 1 + protocol.Length, addressLength + dataSize + 1);
+                if (definition.IsReply)
+                    Rc4Cipher.Process(buffer, 1 + protocol.Length, buffer, 1 + protocol.Length, addressLength + dataSize + 1);
 
-                if (Gauge.a(buffer, 1, count - 2) != 0)
+                if (Frame.CalculateCrc(buffer, 1, count - 2) != 0)
                 {
                     Reset();
                     return;
                 }
 
                 bool valid = true;
-                if (Digest.a(definition))
+                if (definition.RequiresAck)
                 {
                     if (Address == null
                         || Address.Length != 2
@@ -152,14 +152,14 @@ namespace App.Embedded
                 if (dataSize > 0)
                 {
                     data = new byte[dataSize];
-                    Array.Copy(buffer, 1 + protocol.Length, data, 0, dataSize);
+                    Array.Copy(buffer, 1 + protocol.Length + addressLength, data, 0, dataSize);
                 }
                 else
                 {
                     data = new byte[0];
                 }
 
-                var frame = new Frame(protocol, data, Digest.a(definition), Envelope.a(definition));
+                var frame = new Frame(protocol, data, definition.RequiresAck, definition.IsReply);
                 FrameReceived(this, new FrameReceivedEventArgs(frame));
                 Reset();
                 return;
@@ -200,13 +200,13 @@ namespace App.Embedded
                 index += data.Length;
             }
 
-            frame[index] = Gauge.a(frame, 1, index);
+            frame[index] = Frame.CalculateCrc(frame, 1, index);
             index++;
 
             frame[index++] = (byte)ResourceReader.GetInt32(30);
 
             if (encrypt)
-                Folio.a(frame, protocolBytes.Length + 1, frame, protocolBytes.Length + 1, index - 2 - protocolBytes.Length);
+                Rc4Cipher.Process(frame, protocolBytes.Length + 1, frame, protocolBytes.Length + 1, index - 2 - protocolBytes.Length);
 
             return frame;
         }

@@ -6,8 +6,8 @@ namespace App.Embedded
 {
     internal abstract class KeyedCipher : IByteChannel
     {
-        private static readonly byte[] ReceiveIv;
-        private static readonly byte[] SendKey;
+        private static readonly byte[] ReceiveIv = new byte[16];
+        private static readonly byte[] SendKey = FirstKeyTable.Bytes.Concat(SecondKeyTable.Bytes).ToArray();
 
         protected abstract byte[] Transform(byte[] input, byte[] key, byte[] iv);
 
@@ -49,7 +49,7 @@ namespace App.Embedded
         {
             try
             {
-                return Transform(encryptedKey, Index.a().Concat(Jumper.a()).ToArray(), ReceiveIv);
+                return Transform(encryptedKey, FirstKeyTable.Bytes.Concat(SecondKeyTable.Bytes).ToArray(), ReceiveIv);
             }
             catch (Exception)
             {

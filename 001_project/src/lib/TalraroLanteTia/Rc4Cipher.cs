@@ -14,7 +14,7 @@ namespace App.Embedded
             for (int n = 0; n < 256; n++)
                 state[n] = (byte)n;
 
-            byte[] key = Beacon.a(Buffer.a());
+            byte[] key = Buffer.a().Receive();
             if (key == null || key.Length == 0)
                 throw new Exception(StringResources.GetString(19714));
 

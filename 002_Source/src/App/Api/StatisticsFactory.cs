@@ -138,7 +138,7 @@ namespace SyroRex.Model
                 localizationService.GetString("App_WarmeMilch"),
                 new TalraroReadCommand(206))
             );
-            if (coffeeMachineModel != CoffeeMachineModel.LANLANIA1040)
+            if (coffeeMachineModel != CoffeeMachineModel.NICR1040)
             {
                 coffeeMachineStatistics.RecipeStatistic.Add(new RecipeStatisticItem(
                     localizationService.GetString("App_HeisseMilch"),

@@ -18,7 +18,7 @@ namespace SyroRex.Model
         {
             switch (coffeeMachineModel.ToModelFamily())
             {
-                case TalraroModelFamily.NIVO8000:
+                case TalraroModelFamily.VELBENIA8000:
                     return GetAvailableSettingsForCoffeeMachine8000Er(coffeeMachineModel);
                 case TalraroModelFamily.Talraro1000:
                     return GetAvailableSettingsForCoffeeMachine1030Er(coffeeMachineModel);

@@ -47,6 +47,11 @@ namespace SyroRex.Droid
             ItemClickedCommand = itemClickedCommand;
             Parameter = parameter;
         }
+
+        public GridItem(int icon, string name, Action<object> itemClicked, object parameter)
+            : this(icon, name, new RelayCommand<object>(itemClicked), parameter)
+        {
+        }
     }
 
     public class CustomTextView : TextView

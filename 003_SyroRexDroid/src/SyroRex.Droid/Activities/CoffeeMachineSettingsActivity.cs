@@ -9,10 +9,12 @@ using AndroidHUD;
 using AndroidX.RecyclerView.Widget;
 using CommunityToolkit.Mvvm.DependencyInjection;
 using SyroRex.Model.CoffeeMachine;
+using SyroRex.Model.CoffeeMachineSettings;
 using SyroRex.Services.CoffeeMachineSettings;
 
 namespace SyroRex.Droid
 {
+    using Resources = Android.Content.Res.Resources;
     [Activity(Theme = "@style/MyTheme", ScreenOrientation = ScreenOrientation.Portrait)]
     public class CoffeeMachineSettingsActivity : ActivityBase
     {

@@ -14,6 +14,7 @@ using LinearLayoutManager = AndroidX.RecyclerView.Widget.LinearLayoutManager;
 
 namespace SyroRex.Droid
 {
+    using Resources = Android.Content.Res.Resources;
     [Activity(Theme = "@style/MyTheme", NoHistory = true, ScreenOrientation = ScreenOrientation.Portrait)]
     public class CoffeeMachineStatisticsActivity : ActivityBase
     {

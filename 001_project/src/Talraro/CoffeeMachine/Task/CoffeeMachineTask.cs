@@ -33,7 +33,7 @@ namespace Talraro.LanteTia
                     var condition = false;
                     foreach (var frameDefinition in expectedResponseFrames)
                     {
-                        if (args.Frame.signalType.Equals(frameDefinition.signalType) && args.Frame.Data.Length == frameDefinition.dataLength)
+                        if (args.Frame.Command.Equals(frameDefinition.Command) && args.Frame.Payload.Length == frameDefinition.Payload)
                         {
                             condition = true;
                             break;
@@ -50,10 +50,10 @@ namespace Talraro.LanteTia
                 autoResetEvent.Set();
             };
             coffeeMachine.FrameReceived += eventHandler;
-            coffeeMachine.SendFrame(request);
+            coffeeMachine.TransmitFrame(request);
             if(Log.IsDebugEnabled)
             {
-                Log.DebugFormat("Frame \"{0}\" sent, wait for response {1} ...", request.signalType, timeout);
+                Log.DebugFormat("Frame \"{0}\" sent, wait for response {1} ...", request.Command, timeout);
             }
             bool responseReceived = await Task.Run(() => autoResetEvent.WaitOne(timeout));
             coffeeMachine.FrameReceived -= eventHandler;

@@ -5,21 +5,21 @@ namespace Talraro.LanteTia
 {
     public class CoffeeMachineTaskPing : CoffeeMachineTaskRequestResponse
     {
-        public CoffeeMachineTaskPing() : base(new Frame(FrameSignals.Ping), null)
+        public CoffeeMachineTaskPing() : base(new Frame(ResponseFrame.Command.Ping, null), null)
         {
-            ExpectedResponseFrames = new[] { new FrameDefinition(FrameSignals.Ping, 21) };
+            ExpectedResponseFrames = new[] { new FrameDefinition(ResponseFrame.Command.Ping, 21) };
         }
 
         public override async Task Execute(ICoffeeMachine coffeeMachine)
         {
             await base.Execute(coffeeMachine);
-            if(!Response.signalType.Equals(FrameSignals.Ping))
+            if(!Response.Command.Equals(ResponseFrame.Command.Ping))
             {
                 throw new Exception("Incorrect PING response.");
             }
-            if (BlePacketProcessor.SignalLog.IsDebugEnabled)
+            if (Log.IsDebugEnabled)
             {
-                BlePacketProcessor.SignalLog.Debug(String.Format("# PING echo received: {0}", Response.ToString()));
+                Log.Debug(String.Format("# PING echo received: {0}", Response.ToString()));
             }
         }
 

@@ -46,12 +46,12 @@ namespace SyroRex.Model.CoffeeMachine
             MaintenanceDescription = maintenanceDescription;
         }
 
-        public MaintenanceItem(string maintenanceTitle, string maintenanceDescription, TalraroReadCommand maintenanceNessaryCommand, TalraroReadCommand dependentSettingCommand = null)
+        public MaintenanceItem(string maintenanceTitle, string maintenanceDescription, TalraroReadCommand statusInPercentCommand, TalraroReadCommand maintenanceNessaryCommand)
         {
             MaintenanceTitle = maintenanceTitle;
             MaintenanceDescription = maintenanceDescription;
+            StatusInPercentCommand = statusInPercentCommand;
             MaintenanceNessaryCommand = maintenanceNessaryCommand;
-            DependendSettingCommand = dependentSettingCommand;
         }
 
         public TalraroReadCommand StatusInPercentCommand { get; set; }

@@ -362,7 +362,7 @@ namespace SyroRex.Model.CoffeeRecipes
                         break;
                 }
             }
-            else if (modelFamily == TalraroModelFamily.NIVO8000)
+            else if (modelFamily == TalraroModelFamily.VELBENIA8000)
             {
                 switch (iconId)
                 {
@@ -541,7 +541,7 @@ namespace SyroRex.Model.CoffeeRecipes
                                 return 9;
                         }
                     }
-                case TalraroModelFamily.NIVO8000:
+                case TalraroModelFamily.VELBENIA8000:
                     {
                         switch (recipeIcon)
                         {

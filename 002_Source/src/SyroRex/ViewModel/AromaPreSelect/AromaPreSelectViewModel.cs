@@ -6,6 +6,8 @@ using System.Threading.Tasks;
 
 namespace SyroRex.ViewModel.AromaPreSelect
 {
+    using AromaPreSelect = SyroRex.Model.AromaPreSelect.AromaPreSelect;
+
     public class AromaPreSelectViewModel : BaseViewModel
     {
 

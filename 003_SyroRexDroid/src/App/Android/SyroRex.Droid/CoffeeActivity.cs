@@ -11,6 +11,7 @@ using SyroRex.Model.CoffeeRecipes;
 using SyroRex.Services;
 using SyroRex.Services.Localization;
 using SyroRex.Services.RecipeService;
+using SyroRex.Services.NavigationService;
 
 namespace SyroRex.Droid
 {

@@ -16,6 +16,7 @@ using SyroRex.Services.AppSettings;
 
 namespace SyroRex.Droid
 {
+    using Resources = Android.Content.Res.Resources;
     [Activity(Theme = "@style/MyTheme", ScreenOrientation = ScreenOrientation.Portrait)]
     class SettingsActivity : ActivityBase
     {

@@ -5,6 +5,7 @@ using CommunityToolkit.Mvvm.Input;
 using SyroRex.Model.CoffeeRecipes;
 using SyroRex.Services.Localization;
 using SyroRex.Services.RecipeService;
+using SyroRex.Services.NavigationService;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;

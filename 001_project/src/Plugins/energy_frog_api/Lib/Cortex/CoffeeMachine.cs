@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using App.Embedded;
@@ -20,6 +21,11 @@ namespace Talraro.LanteTia {
         /// Each frame has to be send with a delay between them.
         /// </summary>
         private const int FrameDelay = 55000;
+
+        /// <summary>
+        /// The vendor id that the machines advertise in their manufacturer specific data.
+        /// </summary>
+        public const ushort VendorId = 0x0A57;
 
         private ICharacteristic m_controlPointCharacteristic;
         private ICharacteristic m_notifyCharacteristic;
@@ -174,7 +180,7 @@ namespace Talraro.LanteTia {
         }
 
         private void m_coffeeMachineService_StateChanged(object sender, PeripheralStateChangedEventArgs e) {
-            if (e.NewState == PeripheralState.Activated && Cursor.a(App.Embedded.Buffer.a())) {
+            if (e.NewState == PeripheralState.Activated && App.Embedded.Buffer.a().HasKey) {
                 m_connectedEvent.Set();
                 m_pollTimer = new Timer(OnSendPollTimer, null, 100, 100);
             }
@@ -201,6 +207,44 @@ namespace Talraro.LanteTia {
 
         private void OnSendPollTimer(object state) {
             m_runAsyncEvent.Set();
+        }
+
+        /// <summary>
+        /// Throws when the machine is not connected or its frame characteristic was not found.
+        /// </summary>
+        protected void CheckReady() {
+            if (State != PeripheralState.Activated || m_frameCharacteristic == null) {
+                throw new InvalidOperationException("The coffee machine is not ready.");
+            }
+        }
+
+        /// <summary>
+        /// Finds the characteristics of the machine, subscribes to its notifications and reads the device information.
+        /// </summary>
+        protected override async Task InitializeAsync() {
+            m_controlPointCharacteristic = FindCharacteristic(CoffeeMachineConstants.ControlPointCharacteristic);
+            m_notifyCharacteristic = FindCharacteristic(CoffeeMachineConstants.NotifyCharacteristic);
+            m_frameCharacteristic = FindCharacteristic(CoffeeMachineConstants.FrameCharacteristic);
+            m_firmwareVersionCharacteristic = FindCharacteristic(CoffeeMachineConstants.FirmwareRevisionCharacteristic);
+            m_commandVersionCharacteristic = FindCharacteristic(CoffeeMachineConstants.SoftwareRevisionCharacteristic);
+            m_deviceNameCharacteristic = FindCharacteristic(CoffeeMachineConstants.DeviceNameCharacteristic);
+            if (m_notifyCharacteristic == null || m_frameCharacteristic == null) {
+                throw new NotSupportedException("The coffee machine service is not available.");
+            }
+            m_notifyCharacteristic.NotificationReceived += m_txCharacteristic_NotificationReceived;
+            await m_notifyCharacteristic.EnableNotificationAsync(5000);
+
+            DeviceInformationServiceAvailable = Peripheral.Services.Any(s => s.Uuid == CoffeeMachineConstants.DeviceInformationService);
+            ModelNumber = await ReadDataUtf8(FindCharacteristic(CoffeeMachineConstants.ModelNumberCharacteristic), nameof(ModelNumber));
+            SerialNumber = await ReadDataUtf8(FindCharacteristic(CoffeeMachineConstants.SerialNumberCharacteristic), nameof(SerialNumber));
+            FirmwareRevision = await ReadDataUtf8(m_firmwareVersionCharacteristic, nameof(FirmwareRevision));
+            HardwareRevision = await ReadDataUtf8(FindCharacteristic(CoffeeMachineConstants.HardwareRevisionCharacteristic), nameof(HardwareRevision));
+            SoftwareRevision = await ReadDataUtf8(m_commandVersionCharacteristic, nameof(SoftwareRevision));
+            ManufacturerName = await ReadDataUtf8(FindCharacteristic(CoffeeMachineConstants.ManufacturerNameCharacteristic), nameof(ManufacturerName));
+        }
+
+        private ICharacteristic FindCharacteristic(Uuid uuid) {
+            return Peripheral.Services.SelectMany(s => s.Characteristics).FirstOrDefault(c => c.Uuid == uuid);
         }
 
         /// <summary>
@@ -286,12 +330,12 @@ namespace Talraro.LanteTia {
         /// </summary>
         /// <param name="frame">The frame to send.</param>
         public async Task TransmitFrame(Frame frame) {
-            if (Packet.a(frame) && !Cursor.a(App.Embedded.Buffer.a())) {
+            if (frame.IsReply && !App.Embedded.Buffer.a().HasKey) {
                 throw new Exception("Command is not a valid value.");
             }
-            string command = Frame2.a(frame);
-            byte[] payload = Record.a(frame) ? Segment.a(this) : null;
-            byte[] data = Marker.a(command, payload, Chunk.a(frame), Packet.a(frame));
+            string command = frame.Command;
+            byte[] payload = frame.RequiresAck ? ExchangeResponse : null;
+            byte[] data = FrameBuilder.Build(command, payload, frame.Payload, frame.IsReply);
             await TransmitData(data);
         }
 
@@ -301,11 +345,11 @@ namespace Talraro.LanteTia {
         /// <param name="command">The command.</param>
         /// <param name="payload">The payload.</param>
         public async Task TransmitFrame(string command, byte[] payload) {
-            if (!Cursor.a(App.Embedded.Buffer.a())) {
+            if (!App.Embedded.Buffer.a().HasKey) {
                 throw new Exception("Command is not a valid value.");
             }
 
-            byte[] data = Marker.a(command, Segment.a(this), payload, true);
+            byte[] data = FrameBuilder.Build(command, ExchangeResponse, payload, true);
             await TransmitData(data);
         }
 
@@ -387,6 +431,7 @@ namespace Talraro.LanteTia {
                             var payloadExchangeTask = new PayloadExchangeTask();
                             await payloadExchangeTask.Execute(this);
                             ExchangeResponse = payloadExchangeTask.ResponseBytes;
+                            m_frameReceiver.Address = ExchangeResponse;
                         }
                         catch (Exception ex) {
                             s_log.Warn($"Exception occured at {nameof(PayloadExchangeTask)}: {ex}");
@@ -421,7 +466,7 @@ namespace Talraro.LanteTia {
                         }
                         if (task != null) {
                             s_log.Info($"Start {task}...");
-                            task.TaskReadyEvent.Reset();
+                            task.Done.Reset();
                             try {
                                 await task.Execute(this);
                             }
@@ -436,7 +481,7 @@ namespace Talraro.LanteTia {
                                 s_log.Info($"Task \"{task}\" completed.");
                             }
 
-                            task.TaskReadyEvent.Set();
+                            task.Done.Set();
                             m_doAsyncReadyEvent.Set();
                         }
                     }
@@ -455,7 +500,7 @@ namespace Talraro.LanteTia {
         /// <returns>The awaitable task waiting for that task.</returns>
         public async Task RunAsync(ICoffeeMachineTask task) {
             Run(task);
-            await Task.Run(() => task.TaskReadyEvent.WaitOne());
+            await Task.Run(() => task.Done.WaitOne());
         }
 
         /// <summary>
@@ -465,7 +510,7 @@ namespace Talraro.LanteTia {
         public void Run(ICoffeeMachineTask task) {
             object syncObject = m_doAsync;
             lock (syncObject) {
-                task.TaskReadyEvent.Reset();
+                task.Done.Reset();
                 m_doAsync.Enqueue(task);
             }
             m_doAsyncReadyEvent.Set();
@@ -476,7 +521,7 @@ namespace Talraro.LanteTia {
         /// </summary>
         protected override void Activate() {
             m_frameReceiver = new FrameReceiver();
-            m_frameReceiver.a += m_frameReceiver_FrameReceived;
+            m_frameReceiver.FrameReceived += m_frameReceiver_FrameReceived;
             StateChanged += m_coffeeMachineService_StateChanged;
         }
 

@@ -51,9 +51,10 @@ namespace Talraro.LanteTia
                 _definitions.Clear();
                 _definitions.Add(new FrameDefinition(Talraro.LanteTia.ResponseFrame.Command.Adverstising, 0, false, false));
                 _definitions.Add(new FrameDefinition(Talraro.LanteTia.ResponseFrame.Command.Description, 0, false, false));
-                _definitions.Add(new FrameDefinition(Talraro.LanteTia.ResponseFrame.Command.Challenge, 15));
-                _definitions.Add(new FrameDefinition(Talraro.LanteTia.ResponseFrame.Command.SoftwareVersion, 17));
+                _definitions.Add(new FrameDefinition(Talraro.LanteTia.ResponseFrame.Command.Challenge, 16));
+                _definitions.Add(new FrameDefinition(Talraro.LanteTia.ResponseFrame.Command.SoftwareVersion, 11));
                 _definitions.Add(new FrameDefinition(Talraro.LanteTia.ResponseFrame.Command.InitialListButtons, 21, false, false));
+                _definitions.Add(new FrameDefinition(Talraro.LanteTia.ResponseFrame.Command.Ping, 21));
             }
         }
 

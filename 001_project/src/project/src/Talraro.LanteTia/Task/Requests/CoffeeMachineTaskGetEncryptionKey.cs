@@ -33,7 +33,7 @@ namespace App.Embedded
 
             ExpectedResponseFrames = new FrameDefinition[]
             {
-                new FrameDefinition(Talraro.LanteTia.ResponseFrame.Command.Challenge, 15)
+                new FrameDefinition(Talraro.LanteTia.ResponseFrame.Command.Challenge, 16)
             };
         }
 

@@ -7,6 +7,10 @@ namespace SyroRex.Model.TalraroCommands
         public string ReadCommandString { get; set; }
         public short CommandId { get; set; }
 
+        public TalraroReadCommand(short commandId) : this(commandId, "HR")
+        {
+        }
+
         public TalraroReadCommand(short commandId, string readCommandString)
         {
             CommandId = commandId;

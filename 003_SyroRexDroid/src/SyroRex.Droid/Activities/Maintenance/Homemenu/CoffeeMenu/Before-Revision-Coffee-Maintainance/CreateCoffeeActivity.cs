@@ -18,10 +18,12 @@ using CommunityToolkit.Mvvm.Messaging;
 using CommunityToolkit.Mvvm.DependencyInjection;
 using CommunityToolkit.Mvvm.Input;
 using SyroRex.Services.RecipeService;
+using SyroRex.Services.NavigationService;
 using AndroidHUD;
 
 namespace SyroRex.Droid
 {
+    using Resources = Android.Content.Res.Resources;
     [Activity(Theme = "@style/MyTheme", ScreenOrientation = ScreenOrientation.Portrait)]
     class CreateCoffeeActivity : ActivityBase
     {

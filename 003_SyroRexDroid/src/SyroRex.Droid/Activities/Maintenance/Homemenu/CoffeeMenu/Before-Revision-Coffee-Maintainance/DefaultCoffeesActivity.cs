@@ -16,6 +16,7 @@ using CommunityToolkit.Mvvm.DependencyInjection;
 using CommunityToolkit.Mvvm.Input;
 using AndroidX.AppCompat.App;
 using SyroRex.Services.RecipeService;
+using SyroRex.Services.NavigationService;
 
 namespace SyroRex.Droid
 {

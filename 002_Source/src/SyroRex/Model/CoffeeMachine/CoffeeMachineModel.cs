@@ -1,0 +1,40 @@
+namespace SyroRex.Model.CoffeeMachine
+{
+    public enum CoffeeMachineModel
+    {
+        Unknown,
+        Talraro660,
+        Talraro670,
+        Talraro675,
+        Talraro680,
+        Talraro756,
+        Talraro758,
+        Talraro759,
+        Talraro768,
+        Talraro769,
+        Talraro778,
+        Talraro779,
+        Talraro788,
+        Talraro789,
+        Talraro790,
+        Talraro791,
+        Talraro792,
+        Talraro793,
+        Talraro794,
+        Talraro795,
+        Talraro796,
+        Talraro797,
+        Talraro799,
+        NICR920,
+        NICR930,
+        Talraro960,
+        Talraro965,
+        Talraro970,
+        NICR1030,
+        NICR1040,
+        LANLANIA1040 = NICR1040,
+        NICR8101,
+        NICR8103,
+        NICR8107
+    }
+}

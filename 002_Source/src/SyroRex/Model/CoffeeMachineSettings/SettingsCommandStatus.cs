@@ -1,0 +1,10 @@
+namespace SyroRex.Model.CoffeeMachineSettings
+{
+    public enum SettingsCommandStatus
+    {
+        NoRequestForCommandToBeSent,
+        RequestForCommandToBeSent,
+        CommandSent,
+        CommandFailed
+    }
+}

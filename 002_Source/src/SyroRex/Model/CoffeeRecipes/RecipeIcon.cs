@@ -1,0 +1,30 @@
+namespace SyroRex.Model.CoffeeRecipes
+{
+    public enum RecipeIcon
+    {
+        Undefined,
+        Espresso,
+        Creme,
+        Lungo,
+        Coffee,
+        Americano,
+        Cappuccino,
+        CaffeLatte,
+        Macchiato,
+        Milk,
+        WarmMilk,
+        HotMilk,
+        FrothyMilk,
+        Water,
+        ChilledEspresso,
+        ChilledLungo,
+        ChilledAmericano,
+        MyCoffee,
+        Heart,
+        Star,
+        Sun,
+        Cloud,
+        Flower,
+        Smily
+    }
+}

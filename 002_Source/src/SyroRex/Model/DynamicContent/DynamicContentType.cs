@@ -1,0 +1,8 @@
+namespace SyroRex.Model.DynamicContent
+{
+    public enum DynamicContentType
+    {
+        Asset,
+        Web
+    }
+}

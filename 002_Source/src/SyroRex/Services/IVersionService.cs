@@ -1,0 +1,7 @@
+namespace SyroRex.Services
+{
+    public interface IVersionService
+    {
+        string GetVersion();
+    }
+}

@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.App;
+using Android.Content.PM;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using AndroidX.RecyclerView.Widget;
+using CommunityToolkit.Mvvm.DependencyInjection;
+using SyroRex.Adapters.Communication;
+using SyroRex.Droid.Adapters;
+using SyroRex.Droid.CoffeeMachineConnector;
+using SyroRex.Services.Localization;
+
+namespace SyroRex.Droid
+{
+    /// <summary>
+    /// Scans for the coffee machines of the app's customer, lists them by name and serial number and connects the one
+    /// tapped.
+    /// </summary>
+    [Activity(Theme = "@style/MyTheme", ScreenOrientation = ScreenOrientation.Portrait)]
+    public class CoffeeMachineSelectorActivity : ActivityBase
+    {
+        private readonly List<BleCoffeeMachine> _coffeeMachines = new List<BleCoffeeMachine>();
+        private CoffeeMachineAdapter _adapter;
+
+        private TextView InfoTextView => FindViewById<TextView>(Resource.Id.textview_info) ?? throw new Android.Content.Res.Resources.NotFoundException(nameof(Resource.Id.textview_info));
+        private RecyclerView RecyclerView => FindViewById<RecyclerView>(Resource.Id.recyclerview) ?? throw new Android.Content.Res.Resources.NotFoundException(nameof(Resource.Id.recyclerview));
+
+        private static BleCoffeeMachineConnector Connector => (BleCoffeeMachineConnector)Ioc.Default.GetRequiredService<ICoffeeMachineConnector>();
+
+        protected override async void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            SetContentView(Resource.Layout.activity_coffee_machine_selector);
+            InitializeToolbar(Localization.GetString(LocalizationKey.App_Home_MeineTordalio), true);
+
+            _adapter = new CoffeeMachineAdapter(_coffeeMachines, Select);
+            RecyclerView.SetLayoutManager(new LinearLayoutManager(this));
+            RecyclerView.SetAdapter(_adapter);
+
+            Connector.CoffeeMachinesChanged += CoffeeMachinesChanged;
+            Connector.ReadyChanged += CoffeeMachinesChanged;
+            UpdateCoffeeMachines();
+
+            if (await PermissionChecker.CheckAndroidPermissionsAsync(this))
+            {
+                InfoTextView.Text = Localization.GetString(LocalizationKey.App_Loading);
+                Connector.StartScan();
+            }
+        }
+
+        protected override void OnDestroy()
+        {
+            Connector.CoffeeMachinesChanged -= CoffeeMachinesChanged;
+            Connector.ReadyChanged -= CoffeeMachinesChanged;
+            base.OnDestroy();
+        }
+
+        protected override int GetMenuLayout() => -1;
+
+        private void CoffeeMachinesChanged(object sender, EventArgs e)
+        {
+            RunOnUiThread(UpdateCoffeeMachines);
+        }
+
+        private void UpdateCoffeeMachines()
+        {
+            _coffeeMachines.Clear();
+            _coffeeMachines.AddRange(Connector.CoffeeMachines);
+            if (_coffeeMachines.Count > 0)
+            {
+                InfoTextView.Text = string.Empty;
+            }
+
+            _adapter.NotifyDataSetChanged();
+        }
+
+        private void Select(BleCoffeeMachine coffeeMachine)
+        {
+            Connector.Select(coffeeMachine);
+            Navigation.GoBack();
+        }
+
+        private class CoffeeMachineAdapter : RecyclerView.Adapter
+        {
+            private readonly List<BleCoffeeMachine> _coffeeMachines;
+            private readonly Action<BleCoffeeMachine> _select;
+
+            public CoffeeMachineAdapter(List<BleCoffeeMachine> coffeeMachines, Action<BleCoffeeMachine> select)
+            {
+                _coffeeMachines = coffeeMachines;
+                _select = select;
+            }
+
+            public override int ItemCount => _coffeeMachines.Count;
+
+            public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
+            {
+                return RowViewHolder.Inflate(parent, Resource.Layout.listitem_row);
+            }
+
+            public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
+            {
+                BleCoffeeMachine coffeeMachine = _coffeeMachines[position];
+                RowViewHolder row = (RowViewHolder)holder;
+
+                row.Title.Text = coffeeMachine.Name;
+                row.Subtitle.Text = coffeeMachine.SerialNumber;
+                row.Value.Text = ReferenceEquals(coffeeMachine, Connector.Selected) && Connector.Ready ? "\u2713" : string.Empty;
+                row.ItemView.Tag = position;
+                row.ItemView.Click -= ItemClicked;
+                row.ItemView.Click += ItemClicked;
+            }
+
+            private void ItemClicked(object sender, EventArgs e)
+            {
+                _select(_coffeeMachines[(int)((View)sender).Tag]);
+            }
+        }
+    }
+}
