@@ -1,7 +1,9 @@
 // Stand-in for a Talraro coffee machine (a device) in radio range of the phone's in-process radio (Android.Bluetooth).
 // It advertises vendor id, customer id and status word, serves device information and the device name, and speaks
 // the machine side of the frame protocol with its own framing, CRC and RC4: the key handshake, software version,
-// ping, and the parameter frames over a table of numbers and texts (every id reads 0 or an empty text until written).
+// ping, and the parameter frames over a table of numbers and texts: an id that was never written (or was set back with
+// HD or a factory reset) reads its factory value (SimulatedCoffeeMachine.Factory.cs), a text reads empty. HE runs the
+// machine's commands: preparing the temporary recipe, cancel, confirm, factory resets (SimulatedCoffeeMachine.Process.cs).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,7 +15,7 @@ using Android.Bluetooth;
 
 namespace CoffeeMachineSimulator
 {
-    public class SimulatedCoffeeMachine : IDisposable
+    public partial class SimulatedCoffeeMachine : IDisposable
     {
         public const ushort VendorId = 0x0A57;
         public const string SoftwareRevision = "02.15.001";
@@ -58,6 +60,11 @@ namespace CoffeeMachineSimulator
             _state = stateFile != null && File.Exists(stateFile)
                 ? JsonSerializer.Deserialize<MachineState>(File.ReadAllText(stateFile))
                 : new MachineState { DeviceName = "Talraro " + serialNumber };
+            _line = Lines.TryGetValue(LineOf(Model) ?? string.Empty, out Line line) ? line : null;
+            _strength = new[] { "756", "758", "759" }.Any(Model.EndsWith) ? 1 : 2;
+            // switched on: ready, no message
+            _state.Numbers.Remove(ProcessStateId);
+            _state.Numbers.Remove(MessageStateId);
 
             byte[] hash = SHA256.HashData(Encoding.UTF8.GetBytes(serialNumber));
             hash[0] |= 0xC0;
@@ -123,13 +130,15 @@ namespace CoffeeMachineSimulator
 
         public void Dispose()
         {
+            lock (_sync)
+                _run = 0;
             Stop();
         }
 
         public int GetNumber(short id)
         {
             lock (_sync)
-                return _state.Numbers.TryGetValue(id, out int value) ? value : 0;
+                return Number(id);
         }
 
         public void SetNumber(short id, int value)
@@ -247,7 +256,7 @@ namespace CoffeeMachineSimulator
                 case "PI":
                     return Build("PI", Text(SerialNumber, 21));
                 case "HR":
-                    int number = _state.Numbers.TryGetValue(id, out int value) ? value : 0;
+                    int number = Number(id);
                     return Build("HR", payload.Concat(new[] { (byte)(number >> 24), (byte)(number >> 16), (byte)(number >> 8), (byte)number }).ToArray());
                 case "HA":
                     return Build("HA", payload.Concat(Text(_state.Texts.TryGetValue(id, out string text) ? text : string.Empty, TextSize)).ToArray());
@@ -259,6 +268,9 @@ namespace CoffeeMachineSimulator
                     break;
                 case "HD":
                     Change(() => _state.Numbers.Remove(id));
+                    break;
+                case "HE":
+                    RunCommand(id);
                     break;
             }
             return Build("A", new byte[0]);

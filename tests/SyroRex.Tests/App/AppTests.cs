@@ -24,49 +24,11 @@ namespace SyroRex.Tests.App
     public class AppTests
     {
         private const short WaterHardness = 102;
-        private static readonly object StartLock = new object();
-        private static string _dataFolder;
-        private static readonly System.Collections.Generic.List<Exception> Errors = new System.Collections.Generic.List<Exception>();
-
-        private static BleCoffeeMachineConnector Connector => (BleCoffeeMachineConnector)Ioc.Default.GetRequiredService<ICoffeeMachineConnector>();
-
-        /// <summary>Starts the app once per run, its storage in a folder of its own; the calling thread runs the UI.</summary>
-        private static void StartApp()
-        {
-            lock (StartLock)
-            {
-                Looper.PrepareMainLooper();
-                Looper.UnhandledException = e => Errors.Add(e);
-                if (_dataFolder == null)
-                {
-                    _dataFolder = Directory.CreateTempSubdirectory("syrorex-app-").FullName;
-                    Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _dataFolder);
-                    Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataFolder);
-                    Application.Start(new MainApplication(IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer));
-                }
-
-                Application.Context.StartActivity(new Intent(Application.Context, typeof(MainActivity)).AddFlags(ActivityFlags.NewTask));
-                Looper.MainLooper.RunUntilIdle(TimeSpan.FromMilliseconds(300), TimeSpan.FromSeconds(10));
-            }
-        }
-
-        private static bool WaitFor(Func<bool> condition, int seconds = 15)
-        {
-            return SpinWait.SpinUntil(condition, TimeSpan.FromSeconds(seconds));
-        }
-
-        private static BleCoffeeMachine Scan(BleCoffeeMachineConnector connector, string serialNumber)
-        {
-            connector.StartScan();
-            BleCoffeeMachine found = null;
-            WaitFor(() => (found = connector.CoffeeMachines.FirstOrDefault(m => m.Name?.Contains(serialNumber) == true || m.SerialNumber == serialNumber)) != null, 5);
-            return found;
-        }
 
         [Fact]
         public void HomeShowsItsEntriesAndEachOpensItsScreen()
         {
-            StartApp();
+            AppHost.Start();
             MainActivity home = Assert.IsType<MainActivity>(ActivityStack.Top);
 
             Assert.False(string.IsNullOrEmpty(home.FindViewById<TextView>(Resource.Id.textview_headline).Text));
@@ -91,45 +53,55 @@ namespace SyroRex.Tests.App
                 Assert.Same(home, ActivityStack.Top);
             }
 
-            Assert.Empty(Errors);
+            Assert.Empty(AppHost.Errors);
         }
 
         [Fact]
-        public async Task ConnectorConnectsAndReadsBackWhatItWrote()
+        public void NumbersThatTheCodeHoldsNameTheirResources()
         {
-            StartApp();
+            Assert.Equal(2131165318, Resource.Drawable.icon_mycoffee);
+            Assert.Equal(2131165543, Resource.Drawable.icon_add);
+            Assert.Equal(Resource.Color.coffee_black, ColorTransformer.Transform(SyroRex.Model.CoffeeRecipeItems.ItemColour.Black));
+            Assert.Equal(Resource.Color.coffee_purple, ColorTransformer.Transform(SyroRex.Model.CoffeeRecipeItems.ItemColour.Purple));
+            Assert.Equal(Resource.Color.coffee_orange, ColorTransformer.Transform(SyroRex.Model.CoffeeRecipeItems.ItemColour.Orange));
+        }
+
+        [Fact]
+        public void ConnectorConnectsAndReadsBackWhatItWrote()
+        {
+            AppHost.Start();
             using var machine = new SimulatedCoffeeMachine("960100001", BleCoffeeMachineConnector.CustomerId, BleCoffeeMachineConnector.CustomerKey);
             machine.Start();
 
-            BleCoffeeMachine found = Scan(Connector, "960100001");
+            BleCoffeeMachine found = AppHost.Scan(AppHost.Connector, "960100001");
             Assert.NotNull(found);
-            Connector.Select(found);
-            Assert.True(WaitFor(() => Connector.Ready && Connector.SelectedCoffeeMachine?.SerialNumber == "960100001"));
-            Assert.Equal(SyroRex.Model.CoffeeMachine.CoffeeMachineModel.Talraro960, Connector.SelectedCoffeeMachineModel);
-            Assert.NotEmpty(Connector.SelectedCoffeeMachine.CoffeeRecipes);
+            AppHost.Connector.Select(found);
+            Assert.True(AppHost.WaitFor(() => AppHost.Connector.Ready && AppHost.Connector.SelectedCoffeeMachine?.SerialNumber == "960100001"));
+            Assert.Equal(SyroRex.Model.CoffeeMachine.CoffeeMachineModel.Talraro960, AppHost.Connector.SelectedCoffeeMachineModel);
+            Assert.NotEmpty(AppHost.Connector.SelectedCoffeeMachine.CoffeeRecipes);
 
-            Assert.True(await Connector.WriteNumericValue(WaterHardness, 2));
-            Assert.Equal(2, await Connector.ReadNumericValue(WaterHardness));
+            Assert.True(AppHost.Pump(AppHost.Connector.WriteNumericValue(WaterHardness, 2)));
+            Assert.Equal(2, AppHost.Pump(AppHost.Connector.ReadNumericValue(WaterHardness)));
             Assert.Equal(2, machine.GetNumber(WaterHardness));
 
             machine.Stop();
-            Assert.True(WaitFor(() => !Connector.Ready));
+            Assert.True(AppHost.WaitFor(() => !AppHost.Connector.Ready));
         }
 
         [Fact]
         public void WrongCustomerKeyIsRefused()
         {
-            StartApp();
+            AppHost.Start();
             using var machine = new SimulatedCoffeeMachine("960100002", BleCoffeeMachineConnector.CustomerId, BleCoffeeMachineConnector.CustomerKey);
             machine.Start();
             byte[] wrongKey = BleCoffeeMachineConnector.CustomerKey.Select(b => (byte)~b).ToArray();
 
-            using (var connector = new BleCoffeeMachineConnector(BleCoffeeMachineConnector.CustomerId, wrongKey, new CoffeeMachineManagerStorageProvider(Path.Combine(_dataFolder, "wrong-key"))))
+            using (var connector = new BleCoffeeMachineConnector(BleCoffeeMachineConnector.CustomerId, wrongKey, new CoffeeMachineManagerStorageProvider(Path.Combine(AppHost.DataFolder, "wrong-key"))))
             {
-                BleCoffeeMachine found = Scan(connector, "960100002");
+                BleCoffeeMachine found = AppHost.Scan(connector, "960100002");
                 Assert.NotNull(found);
                 connector.Select(found);
-                Assert.False(WaitFor(() => connector.Ready, 5));
+                Assert.False(AppHost.WaitFor(() => connector.Ready, 5));
             }
 
             KeyManager.SetCustomerKey(BleCoffeeMachineConnector.CustomerKey);
@@ -138,14 +110,14 @@ namespace SyroRex.Tests.App
         [Fact]
         public void MachineOfAnotherCustomerIsNotListed()
         {
-            StartApp();
+            AppHost.Start();
             using var ours = new SimulatedCoffeeMachine("040100003", BleCoffeeMachineConnector.CustomerId, BleCoffeeMachineConnector.CustomerKey);
             using var foreign = new SimulatedCoffeeMachine("040100004", (ushort)(BleCoffeeMachineConnector.CustomerId + 1), BleCoffeeMachineConnector.CustomerKey);
             ours.Start();
             foreign.Start();
 
-            Assert.NotNull(Scan(Connector, "040100003"));
-            Assert.DoesNotContain(Connector.CoffeeMachines, m => m.Name?.Contains("040100004") == true || m.SerialNumber == "040100004");
+            Assert.NotNull(AppHost.Scan(AppHost.Connector, "040100003"));
+            Assert.DoesNotContain(AppHost.Connector.CoffeeMachines, m => m.Name?.Contains("040100004") == true || m.SerialNumber == "040100004");
         }
     }
 }

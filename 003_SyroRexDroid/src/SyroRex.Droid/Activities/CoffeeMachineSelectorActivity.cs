@@ -42,13 +42,13 @@ namespace SyroRex.Droid
 
             Connector.CoffeeMachinesChanged += CoffeeMachinesChanged;
             Connector.ReadyChanged += CoffeeMachinesChanged;
-            UpdateCoffeeMachines();
 
             if (await PermissionChecker.CheckAndroidPermissionsAsync(this))
             {
-                InfoTextView.Text = Localization.GetString(LocalizationKey.App_Loading);
                 Connector.StartScan();
             }
+
+            UpdateCoffeeMachines();
         }
 
         protected override void OnDestroy()
@@ -69,11 +69,7 @@ namespace SyroRex.Droid
         {
             _coffeeMachines.Clear();
             _coffeeMachines.AddRange(Connector.CoffeeMachines);
-            if (_coffeeMachines.Count > 0)
-            {
-                InfoTextView.Text = string.Empty;
-            }
-
+            InfoTextView.Text = _coffeeMachines.Count > 0 ? string.Empty : Localization.GetString(LocalizationKey.App_Loading);
             _adapter.NotifyDataSetChanged();
         }
 
@@ -108,7 +104,7 @@ namespace SyroRex.Droid
 
                 row.Title.Text = coffeeMachine.Name;
                 row.Subtitle.Text = coffeeMachine.SerialNumber;
-                row.Value.Text = ReferenceEquals(coffeeMachine, Connector.Selected) && Connector.Ready ? "\u2713" : string.Empty;
+                row.Value.Text = coffeeMachine.Equals(Connector.Selected) && Connector.Ready ? "\u2713" : string.Empty;
                 row.ItemView.Tag = position;
                 row.ItemView.Click -= ItemClicked;
                 row.ItemView.Click += ItemClicked;

@@ -94,7 +94,9 @@ namespace SyroRex.Droid
 
             if (Connector.Ready)
             {
-                MachineTextView.Text = $"{connector?.Selected?.Name} {Connector.SelectedCoffeeMachine.SerialNumber}".Trim();
+                string name = connector?.Selected?.Name ?? string.Empty;
+                string serialNumber = Connector.SelectedCoffeeMachine.SerialNumber;
+                MachineTextView.Text = name.Contains(serialNumber) ? name : $"{name} {serialNumber}".Trim();
             }
             else
             {

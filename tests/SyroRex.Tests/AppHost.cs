@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Android.App;
+using Android.Content;
+using Android.OS;
+using CommunityToolkit.Mvvm.DependencyInjection;
+using SyroRex.Adapters.Communication;
+using SyroRex.Droid;
+using SyroRex.Droid.CoffeeMachineConnector;
+
+namespace SyroRex.Tests
+{
+    /// <summary>
+    /// The app as the phone starts it: MainApplication once per run (its storage in a folder of its own), then the
+    /// launcher activity, on the Android stand-in; the calling thread runs the UI. Every test reaches the services
+    /// through it, as the app registers them.
+    /// </summary>
+    internal static class AppHost
+    {
+        private static readonly object StartLock = new object();
+
+        public static readonly List<Exception> Errors = new List<Exception>();
+
+        public static string DataFolder { get; private set; }
+
+        public static BleCoffeeMachineConnector Connector => (BleCoffeeMachineConnector)Ioc.Default.GetRequiredService<ICoffeeMachineConnector>();
+
+        /// <summary>Starts the app once per run; with <paramref name="openHome"/> the launcher activity too.</summary>
+        public static void Start(bool openHome = true)
+        {
+            lock (StartLock)
+            {
+                Looper.PrepareMainLooper();
+                Looper.UnhandledException = e => Errors.Add(e);
+                if (DataFolder == null)
+                {
+                    DataFolder = Directory.CreateTempSubdirectory("syrorex-app-").FullName;
+                    Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", DataFolder);
+                    Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataFolder);
+                    Application.Start(new MainApplication(IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer));
+                }
+
+                if (openHome)
+                {
+                    Application.Context.StartActivity(new Intent(Application.Context, typeof(MainActivity)).AddFlags(ActivityFlags.NewTask));
+                    RunUi();
+                }
+            }
+        }
+
+        /// <summary>Lets the UI thread work until it is quiet.</summary>
+        public static void RunUi(int maxSeconds = 10)
+        {
+            Looper.MainLooper.RunUntilIdle(TimeSpan.FromMilliseconds(300), TimeSpan.FromSeconds(maxSeconds));
+        }
+
+        public static bool WaitFor(Func<bool> condition, int seconds = 15)
+        {
+            return SpinWait.SpinUntil(condition, TimeSpan.FromSeconds(seconds));
+        }
+
+        /// <summary>Runs the UI thread's work until the task is done (the app's continuations run there).</summary>
+        public static T Pump<T>(Task<T> task)
+        {
+            while (!task.IsCompleted)
+            {
+                Looper.MainLooper.RunPending(TimeSpan.FromMilliseconds(20));
+            }
+
+            return task.Result;
+        }
+
+        public static BleCoffeeMachine Scan(BleCoffeeMachineConnector connector, string serialNumber)
+        {
+            connector.StartScan();
+            BleCoffeeMachine found = null;
+            WaitFor(() => (found = connector.CoffeeMachines.FirstOrDefault(m => m.Name?.Contains(serialNumber) == true || m.SerialNumber == serialNumber)) != null, 5);
+            return found;
+        }
+    }
+}
