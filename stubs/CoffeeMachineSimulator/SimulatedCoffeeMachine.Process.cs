@@ -1,7 +1,9 @@
 // Stand-in for a Talraro coffee machine: its commands (HE). 40 prepares the temporary recipe (process 11 for 2.4 s, a
-// milk product asks to move the cup to the frother, message 11, from 0.8 s to 1.6 s; then ready, 8, and counted),
-// 41 cancels it (ready at once, nothing counted), 42 confirms the machine's request (a flush, message 20: rinsed and
-// ready), 50 sets the settings (100-199) back to their factory values, 51 the recipes and MyCoffees (10000-29999).
+// milk product asks to move the cup to the frother, message 11, from 0.8 s to 1.6 s), then the machine is ready (8) and
+// counts it: the product's counter, total, via app, one cup, two cups or jug by the number of cups; the maintenance
+// states (600, 610, 620, 640, in percent) rise with use, their flags (+1) set at 100. 41 cancels it (ready at once,
+// nothing counted), 42 confirms the machine's request (a flush, message 20: rinsed, counted, ready), 50 sets the
+// settings (100-199) back to their factory values, 51 the recipes and MyCoffees (10000-29999).
 using System;
 using System.Linq;
 using System.Threading.Tasks;
@@ -58,20 +60,12 @@ namespace CoffeeMachineSimulator
             if (_line == null || Number(ProcessStateId) != Ready || Number(MessageStateId) != 0)
                 return;
 
+            // the product: a job product parameter, or a MyCoffee's (its base recipe's type in its slot)
             int job = Number(TemporaryRecipeId);
-            Product product;
-            short counter;
-            if (job >= _line.FirstMyCoffee)
-            {
-                int type = Number((short)(20000 + (job - _line.FirstMyCoffee) * 100 + 3));
-                product = Array.Find(_line.Products, p => p.Job == type) ?? Array.Find(_line.Products, p => p.Slot == type);
-                counter = _line.Counters.TryGetValue("mycoffee", out short myCoffee) ? myCoffee : product?.Counter ?? 0;
-            }
-            else
-            {
-                product = Array.Find(_line.Products, p => p.Job == job);
-                counter = product?.Counter ?? 0;
-            }
+            bool myCoffee = job >= _line.FirstMyCoffee;
+            int type = myCoffee ? Number((short)(20000 + (job - _line.FirstMyCoffee) * 100 + 3)) : job;
+            Product product = Array.Find(_line.Products, p => p.Job == type) ?? Array.Find(_line.Products, p => p.Slot == type);
+            short counter = myCoffee && _line.Counters.TryGetValue("mycoffee", out short myCoffees) ? myCoffees : product?.Counter ?? 0;
             if (product == null)
                 return;
 

@@ -58,9 +58,26 @@ namespace SyroRex.Tests
             Looper.MainLooper.RunUntilIdle(TimeSpan.FromMilliseconds(300), TimeSpan.FromSeconds(maxSeconds));
         }
 
+        /// <summary>Waits for the condition; on the UI thread it runs the UI's work meanwhile.</summary>
         public static bool WaitFor(Func<bool> condition, int seconds = 15)
         {
-            return SpinWait.SpinUntil(condition, TimeSpan.FromSeconds(seconds));
+            if (Looper.MainLooper?.IsCurrentThread != true)
+            {
+                return SpinWait.SpinUntil(condition, TimeSpan.FromSeconds(seconds));
+            }
+
+            DateTime end = DateTime.UtcNow.AddSeconds(seconds);
+            while (!condition())
+            {
+                if (DateTime.UtcNow > end)
+                {
+                    return false;
+                }
+
+                Looper.MainLooper.RunPending(TimeSpan.FromMilliseconds(20));
+            }
+
+            return true;
         }
 
         /// <summary>Runs the UI thread's work until the task is done (the app's continuations run there).</summary>

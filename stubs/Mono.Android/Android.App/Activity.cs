@@ -263,14 +263,10 @@ namespace Android.App
         static void Launch(Intent intent, Activity caller, int requestCode)
         {
             var type = intent.ActivityType ?? throw new InvalidOperationException("the intent names no activity");
-            if (intent.Flags.HasFlag(ActivityFlags.ClearTop) && Stack.FindLastIndex(r => r.Activity.GetType() == type) is var index && index >= 0)
-            {
-                foreach (var record in Stack.Skip(index + 1).Reverse().ToList())
-                {
-                    Remove(record.Activity, false);
-                }
-                Remove(Stack[index].Activity, false);
-            }
+            // cleared activities stop only once the new one has started, as on a device
+            var cleared = intent.Flags.HasFlag(ActivityFlags.ClearTop) && Stack.FindLastIndex(r => r.Activity.GetType() == type) is var index && index >= 0
+                ? Stack.Skip(index).Select(r => r.Activity).Reverse().ToList()
+                : new List<Activity>();
             var below = Top;
             if (below?.LifeState == Activity.State.Resumed)
             {
@@ -282,13 +278,14 @@ namespace Android.App
             activity.Move(Activity.State.Created);
             activity.Move(Activity.State.Started);
             activity.Move(Activity.State.Resumed);
+            cleared.ForEach(a => Remove(a, false));
             if (below != null && !below.IsDestroyed)
             {
                 if (below.GetType().GetCustomAttribute<ActivityAttribute>()?.NoHistory == true)
                 {
                     Remove(below, false);
                 }
-                else
+                else if (below.LifeState != Activity.State.Stopped)
                 {
                     below.Move(Activity.State.Stopped);
                 }

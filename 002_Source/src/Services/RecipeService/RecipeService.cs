@@ -143,7 +143,9 @@ namespace SyroRex.Services.RecipeService
                 return;
 
             int enabledStatus = await _coffeeMachineConnector.ReadNumericValue(enabled.ReadWriteCommand.CommandId);
-            myCoffee.Enabled = enabledStatus == 1 || enabledStatus == 2;
+            // a 900 keeps 1 for a disabled MyCoffee (see WriteRecipeEnabledFalse)
+            myCoffee.Enabled = enabledStatus == 2 || enabledStatus == 1 &&
+                _coffeeMachineConnector.SelectedCoffeeMachineModel.ToModelFamily() != TalraroModelFamily.Talraro900;
 
             if (!myCoffee.Enabled) // do not continue if not enabled
                 return;
@@ -384,9 +386,9 @@ namespace SyroRex.Services.RecipeService
                 SelectedValue = new byte[] { 0, (byte)coffeeRecipe.JobProductParameter }
             };
 
-            recipe.RecipeItems.Add(temporaryRecipeType);
-
             await SendRecipeToCoffeeMachine(recipe);
+            // written last, after the recipe's items (a MyCoffee's own type item lands on the same id)
+            await WriteRecipeItemLookup(temporaryRecipeType);
         }
 
         public void AddRecipeToCache(ICoffeeRecipe coffeeRecipe)
@@ -855,6 +857,7 @@ namespace SyroRex.Services.RecipeService
             var recipes = GetDefaultRecipes();
             foreach (ICoffeeRecipe recipe in recipes)
             {
+                await LoadRecipeWithRecipeItems(recipe, false);
                 AromaPreSelectModifier.Modify900Recipe(recipe, aromaSelection);
                 await SendRecipeToCoffeeMachine(recipe);
             }

@@ -46,6 +46,7 @@ namespace SyroRex.Services
             ServiceDescriptors.AddSingleton<ICoffeeMachineStatisticsService, CoffeeMachineStatisticsService>();
             ServiceDescriptors.AddSingleton<IAppMediaPicker, AppMediaPicker>();
             ServiceDescriptors.AddSingleton<IBackgroundTaskRunner, BackgroundTaskRunner>();
+            ServiceDescriptors.AddSingleton<DynamicContentService.DynamicContentService>();
 
             ServiceDescriptors.AddTransient<AromaPreSelectViewModel>();
             ServiceDescriptors.AddTransient<CoffeeMachineSettingsViewModel>();

@@ -145,7 +145,13 @@ namespace SyroRex.Droid
 
         private async void Write(CoffeeMachineSetting setting)
         {
-            await Ioc.Default.GetRequiredService<ICoffeeMachineSettingsService>().WriteSettings(new[] { setting });
+            ICoffeeMachineSettingsService service = Ioc.Default.GetRequiredService<ICoffeeMachineSettingsService>();
+            await service.WriteSettings(new[] { setting });
+            if (setting is CoffeeMachineSettingCommand)
+            {
+                // a factory reset changes the other settings: show what the machine holds now
+                await service.ReadSettings();
+            }
             NotifyDataSetChanged();
         }
 

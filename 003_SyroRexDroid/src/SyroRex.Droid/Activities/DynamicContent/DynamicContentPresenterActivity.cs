@@ -3,8 +3,9 @@ using Android.Content.PM;
 using Android.OS;
 using Android.Widget;
 using AndroidHUD;
-using SyroRex.Droid.Services;
+using CommunityToolkit.Mvvm.DependencyInjection;
 using SyroRex.Model.DynamicContent;
+using SyroRex.Services.DynamicContentService;
 
 namespace SyroRex.Droid.Activities.DynamicContent
 {
@@ -25,7 +26,7 @@ namespace SyroRex.Droid.Activities.DynamicContent
             InitializeToolbar(Localization.GetString(item.Title), true);
 
             AndHUD.Shared.Show(this, maskType: MaskType.Clear);
-            ContentTextView.Text = await new DynamicContentLoader().LoadContent(item) ?? string.Empty;
+            ContentTextView.Text = await Ioc.Default.GetRequiredService<DynamicContentService>().LoadContent(item) ?? string.Empty;
             AndHUD.Shared.Dismiss(this);
         }
 

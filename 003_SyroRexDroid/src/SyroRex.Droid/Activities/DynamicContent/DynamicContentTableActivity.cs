@@ -7,8 +7,8 @@ using Android.Views;
 using AndroidX.RecyclerView.Widget;
 using CommunityToolkit.Mvvm.DependencyInjection;
 using SyroRex.Droid.Adapters;
-using SyroRex.Droid.Services;
 using SyroRex.Model.DynamicContent;
+using SyroRex.Services.DynamicContentService;
 using SyroRex.Services.Localization;
 
 namespace SyroRex.Droid.Activities.DynamicContent
@@ -27,7 +27,7 @@ namespace SyroRex.Droid.Activities.DynamicContent
             base.OnCreate(savedInstanceState);
             SetContentView(Resource.Layout.activity_dynamic_content_table);
 
-            Model.DynamicContent.DynamicContent content = new DynamicContentLoader().LoadTable(Navigation.GetAndRemoveParameter<string>(Intent));
+            Model.DynamicContent.DynamicContent content = Ioc.Default.GetRequiredService<DynamicContentService>().LoadTable(Navigation.GetAndRemoveParameter<string>(Intent));
 
             InitializeToolbar(Localization.GetString(content.Title), true);
             RecyclerView.SetLayoutManager(new LinearLayoutManager(this));

@@ -52,12 +52,12 @@ namespace SyroRex.Droid
             } else
             {
                 ButtonReset.Visibility = ViewStates.Visible;
-                LayoutChangeSymbol.Visibility = ViewStates.Gone;
+                LayoutChangeSymbol.Visibility = ViewStates.Visible;
             }
 
             InitializeBindings();
 
-            WeakReferenceMessenger.Default.Register<CreateCoffeeActivity, CreateCoffeeRecipeMessage>(this, (r, m) => r.OnCreateCoffeeRecipeMessage(m));
+            WeakReferenceMessenger.Default.Register<CreateCoffeeActivity, CreateCoffeeRecipeMessage, string>(this, nameof(CustomizeCoffeeActivity), (r, m) => r.OnCreateCoffeeRecipeMessage(m));
             InitCommands();
         }
 
@@ -154,6 +154,8 @@ namespace SyroRex.Droid
         private async void Save()
         {
             AndHUD.Shared.Show(this);
+            // the amounts as the machine keeps them, so that only name and icon change
+            await Ioc.Default.GetRequiredService<IRecipeService>().LoadRecipeWithRecipeItems(_recipe!, false);
             await Ioc.Default.GetRequiredService<IRecipeService>().SendRecipeToCoffeeMachine(_recipe!);
             AndHUD.Shared.Dismiss(this);
             Navigation.GoBackWithResult(ResultCode.Ok, _recipe);
@@ -170,7 +172,7 @@ namespace SyroRex.Droid
         protected override void OnDestroy()
         {
             base.OnDestroy();
-            WeakReferenceMessenger.Default.Unregister<CreateCoffeeRecipeMessage>(this);
+            WeakReferenceMessenger.Default.Unregister<CreateCoffeeRecipeMessage, string>(this, nameof(CustomizeCoffeeActivity));
         }
 
         protected override void OnResume()

@@ -48,6 +48,8 @@ namespace SyroRex.Droid
             {
                 if (obj is ICoffeeRecipe r)
                 {
+                    // the MyCoffee starts from the amounts that the machine keeps for the recipe
+                    await recipeService.LoadRecipeWithRecipeItems(r, false);
                     ICoffeeRecipe newRecipe = await recipeService.CreateMyCoffeeRecipe(r, baseOnMyCoffee: false, myCoffeeRecipeAddress: _myCoffeeRecipe?.RecipeBaseAddress ?? 0 );
                     Ioc.Default.GetRequiredService<INavigationService>().NavigateToForResult(NavigationViews.CustomizeCoffee, 0, new object[] { newRecipe, "change_mycoffee" });
                 }

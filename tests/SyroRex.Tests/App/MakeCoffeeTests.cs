@@ -1,0 +1,195 @@
+using System;
+using System.Linq;
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using AndroidX.RecyclerView.Widget;
+using CoffeeMachineSimulator;
+using CommunityToolkit.Mvvm.DependencyInjection;
+using SyroRex.Droid;
+using SyroRex.Droid.CoffeeMachineConnector;
+using SyroRex.Model.CoffeeRecipes;
+using SyroRex.Services.Localization;
+using SyroRex.Services.RecipeService;
+using Xunit;
+
+namespace SyroRex.Tests.App
+{
+    /// <summary>
+    /// Making a coffee and a MyCoffee from the app's screens on a simulated machine, and the answers of
+    /// CustomizeCoffeeActivity to the machine's process and message states.
+    /// </summary>
+    [Collection("App")]
+    public class MakeCoffeeTests
+    {
+        private const short ProcessState = 1;
+        private const short MessageState = 2;
+        private const short TemporaryCoffeeAmount = 30009;
+        private const short CappuccinoCounter = 203;
+        private const short EspressoCounter = 200;
+        private const short MyCoffeeCounter = 208;
+        private const short MyCoffeeCoffeeAmount = 20012;
+        private const short MilkProductsOn = 105;
+
+        [Fact]
+        public void CappuccinoWithChangedCoffeeAmountIsMadeAndCounted()
+        {
+            using SimulatedCoffeeMachine machine = Connect("960100061");
+            CustomizeCoffeeActivity screen = OpenCoffee(Resource.Id.button_make_coffee, "Cappuccino");
+
+            SeekBar coffee = RecipeRow(screen, Text("App_Recipe_Kaffee")).FindViewById<SeekBar>(Resource.Id.seekbar_value);
+            coffee.Drag(coffee.Progress + 20);
+            AppHost.RunUi();
+            Start(screen);
+
+            Assert.True(PumpUntil(() => (Dialog.Showing.LastOrDefault() as AlertDialog)?.Message == Text("App_MakeCoffee_MoveToFrotherMessage")));
+            Assert.True(PumpUntil(() => machine.GetNumber(CappuccinoCounter) == 1));
+            Assert.Equal(800, machine.GetNumber(TemporaryCoffeeAmount));
+            Assert.True(PumpUntil(() => ActivityStack.Top is MainActivity));
+            Assert.Empty(AppHost.Errors);
+        }
+
+        [Fact]
+        public void MyCoffeeIsMadeFromItsScreenWithItsAmounts()
+        {
+            using SimulatedCoffeeMachine machine = Connect("960100062");
+            IRecipeService recipes = Ioc.Default.GetRequiredService<IRecipeService>();
+            ICoffeeRecipe espresso = recipes.GetDefaultRecipes().OfType<Espresso>().Single();
+            AppHost.Pump(recipes.CreateMyCoffeeRecipe(AppHost.Pump(recipes.LoadRecipeWithRecipeItems(espresso, false)), true));
+            machine.SetNumber(MyCoffeeCoffeeAmount, 550);
+
+            CustomizeCoffeeActivity screen = OpenCoffee(Resource.Id.button_make_coffee, Text("App_MyCoffee"), "MYCOFFEE1");
+            Assert.Equal("55 ml", RecipeRow(screen, Text("App_Recipe_Kaffee")).FindViewById<TextView>(Resource.Id.textview_value).Text);
+            Start(screen);
+
+            Assert.True(PumpUntil(() => machine.GetNumber(MyCoffeeCounter) == 1));
+            Assert.Equal(550, machine.GetNumber(TemporaryCoffeeAmount));
+            Assert.True(PumpUntil(() => ActivityStack.Top is MainActivity));
+        }
+
+        [Fact]
+        public void CancelStopsThePreparation()
+        {
+            using SimulatedCoffeeMachine machine = Connect("960100063");
+            Start(OpenCoffee(Resource.Id.button_make_coffee, "Espresso"));
+
+            AlertDialog preparation = TopDialog();
+            Assert.Equal(Text("App_MakeCoffee_PreparationMessage"), preparation.Message);
+            preparation.PressButton(DialogButtons.Neutral);
+            Assert.True(PumpUntil(() => ActivityStack.Top is MainActivity && machine.GetNumber(ProcessState) == 8));
+            Assert.Equal(0, machine.GetNumber(EspressoCounter));
+        }
+
+        [Theory]
+        [InlineData(11, 0, "App_CoffeemachineMessage_CoffeePreparation")]
+        [InlineData(0, 0, "App_MakeCoffee_PreparationNotReady")]
+        [InlineData(8, 3, "App_CoffeemachineMessage_3")]
+        [InlineData(9, 20, "App_CoffeemachineMessage_FlushMachine")]
+        public void MachineStateThatPreventsACoffeeIsShown(int process, int message, string textKey)
+        {
+            using SimulatedCoffeeMachine machine = Connect("960100064");
+            machine.SetNumber(ProcessState, process);
+            machine.SetNumber(MessageState, message);
+            Start(OpenCoffee(Resource.Id.button_make_coffee, "Espresso"));
+
+            AlertDialog dialog = TopDialog();
+            Assert.Equal(Text(textKey), dialog.Message);
+            if (message == 20)
+            {
+                dialog.PressButton(DialogButtons.Neutral);
+                Assert.True(PumpUntil(() => machine.GetNumber(MessageState) == 0 && machine.GetNumber(ProcessState) == 8));
+            }
+            Assert.Equal(0, machine.GetNumber(EspressoCounter));
+        }
+
+        [Fact]
+        public void MilkDrinkIsRefusedWhileMilkProductsAreOff()
+        {
+            using SimulatedCoffeeMachine machine = Connect("040100065");
+            machine.SetNumber(MilkProductsOn, 0);
+            CustomizeCoffeeActivity screen = OpenCoffee(Resource.Id.button_make_coffee, "Cappuccino");
+            screen.FindViewById<Button>(Resource.Id.start_button).PerformClick();
+            AppHost.RunUi();
+
+            Assert.Equal(Text("App_Error_DeactivatedMilkProduct"), TopDialog().Message);
+        }
+
+        #region Helpers
+
+        private static SimulatedCoffeeMachine Connect(string serialNumber)
+        {
+            AppHost.Start();
+            foreach (Dialog dialog in Dialog.Showing)
+            {
+                dialog.Dismiss();
+            }
+
+            var machine = new SimulatedCoffeeMachine(serialNumber, BleCoffeeMachineConnector.CustomerId, BleCoffeeMachineConnector.CustomerKey);
+            machine.Start();
+            AppHost.Connector.Select(AppHost.Scan(AppHost.Connector, serialNumber));
+            Assert.True(PumpUntil(() => AppHost.Connector.Ready && AppHost.Connector.SelectedCoffeeMachine?.SerialNumber == serialNumber, 15));
+            return machine;
+        }
+
+        /// <summary>Taps a home entry, then the grid items with these names, one screen after the other.</summary>
+        private static CustomizeCoffeeActivity OpenCoffee(int homeEntry, params string[] names)
+        {
+            Assert.IsType<MainActivity>(ActivityStack.Top).FindViewById<Button>(homeEntry).PerformClick();
+            foreach (string name in names)
+            {
+                View item = null;
+                PumpUntil(() => (item = ActivityStack.Top.FindViewById<GridView>(Resource.Id.gridview)?.Children
+                    .FirstOrDefault(v => v.FindViewById<TextView>(Resource.Id.GridItemTitle).Text == name)) != null);
+                Assert.NotNull(item);
+                item.FindViewById<ImageButton>(Resource.Id.GridItemImage).PerformClick();
+            }
+
+            AppHost.RunUi();
+            return Assert.IsType<CustomizeCoffeeActivity>(ActivityStack.Top);
+        }
+
+        private static View RecipeRow(Activity screen, string title)
+        {
+            return screen.FindViewById<RecyclerView>(Resource.Id.recyclerView).Children
+                .First(v => v.FindViewById<TextView>(Resource.Id.textview_title)?.Text == title);
+        }
+
+        /// <summary>Taps start and confirms the cup warning.</summary>
+        private static void Start(CustomizeCoffeeActivity screen)
+        {
+            screen.FindViewById<Button>(Resource.Id.start_button).PerformClick();
+            AppHost.RunUi();
+            AlertDialog cupWarning = TopDialog();
+            Assert.Equal(Text("App_MakeCoffee_TasseQuestion"), cupWarning.Title);
+            cupWarning.PressButton(DialogButtons.Positive);
+            AppHost.RunUi();
+        }
+
+        /// <summary>The dialog on top, once the app shows one.</summary>
+        private static AlertDialog TopDialog()
+        {
+            PumpUntil(() => Dialog.Showing.Count > 0, 3);
+            return Assert.IsAssignableFrom<AlertDialog>(Dialog.Showing.LastOrDefault());
+        }
+
+        private static string Text(string key)
+        {
+            return Ioc.Default.GetRequiredService<ILocalizationService>().GetString(key);
+        }
+
+        private static bool PumpUntil(Func<bool> condition, int seconds = 10)
+        {
+            DateTime end = DateTime.UtcNow.AddSeconds(seconds);
+            while (!condition() && DateTime.UtcNow < end)
+            {
+                Looper.MainLooper.RunPending(TimeSpan.FromMilliseconds(20));
+            }
+
+            return condition();
+        }
+
+        #endregion
+    }
+}

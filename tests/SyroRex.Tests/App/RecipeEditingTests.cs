@@ -1,0 +1,158 @@
+using System;
+using System.Linq;
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using AndroidX.RecyclerView.Widget;
+using CoffeeMachineSimulator;
+using CommunityToolkit.Mvvm.DependencyInjection;
+using SyroRex.Droid;
+using SyroRex.Droid.CoffeeMachineConnector;
+using SyroRex.Model.CoffeeRecipeItems;
+using SyroRex.Model.CoffeeRecipes;
+using SyroRex.Services.Localization;
+using SyroRex.Services.NavigationService;
+using SyroRex.Services.RecipeService;
+using Xunit;
+
+namespace SyroRex.Tests.App
+{
+    /// <summary>
+    /// Editing the machine's recipes and the MyCoffees from the app's screens on a simulated machine.
+    /// </summary>
+    [Collection("App")]
+    public class RecipeEditingTests
+    {
+        // MyCoffee 1 of a 900: enabled (2 on, 1 off), icon, name, type; its coffee amount (ml times ten)
+        private const short MyCoffeeEnabled = 20000;
+        private const short MyCoffeeIcon = 20001;
+        private const short MyCoffeeName = 20002;
+        private const short MyCoffeeType = 20003;
+        private const short MyCoffeeCoffee = 20012;
+
+        [Fact]
+        public void LungoAmountIsSavedThenResetToTheFactoryValue()
+        {
+            using SimulatedCoffeeMachine machine = Connect("768100071");
+            short coffee = CoffeeId(Ioc.Default.GetRequiredService<IRecipeService>().GetDefaultRecipes().OfType<Lungo>().Single());
+            int factory = machine.GetNumber(coffee);
+
+            Activity screen = Open(NavigationViews.CreateRecipeCoffees, "Lungo");
+            SeekBar amount = CoffeeRow(screen).FindViewById<SeekBar>(Resource.Id.seekbar_value);
+            amount.Drag(amount.Progress + 50);
+            Tap(screen, Resource.Id.button_save);
+            Assert.True(PumpUntil(() => ActivityStack.Top is CreateRecipeActivity));
+            Assert.Equal(factory + 50, machine.GetNumber(coffee));
+
+            screen = Tap(ActivityStack.Top, "Lungo");
+            Assert.Equal($"{factory + 50} ml", CoffeeRow(screen).FindViewById<TextView>(Resource.Id.textview_value).Text);
+            Tap(screen, Resource.Id.button_reset);
+            Assert.True(PumpUntil(() => CoffeeRow(screen).FindViewById<TextView>(Resource.Id.textview_value).Text == $"{factory} ml"));
+            Assert.Equal(factory, machine.GetNumber(coffee));
+            Assert.Empty(AppHost.Errors);
+        }
+
+        [Fact]
+        public void MyCoffeeIsCreatedFromACappuccinoChangedAndDeleted()
+        {
+            using SimulatedCoffeeMachine machine = Connect("960100072");
+            Activity screen = Open(NavigationViews.MyCoffees, Text("App_Nav_CreateRecipe"));
+            Tap(screen, Resource.Id.layout_create_recipe);
+            Tap(Tap(ActivityStack.Top, "Cappuccino"), Resource.Id.button_save);
+            Assert.True(PumpUntil(() => ActivityStack.Top is MyCoffeesActivity && Item(ActivityStack.Top, "MYCOFFEE1") != null));
+            Assert.Equal((2, 3), (machine.GetNumber(MyCoffeeEnabled), machine.GetNumber(MyCoffeeType)));
+            int amount = machine.GetNumber(MyCoffeeCoffee);
+            Assert.Equal(machine.GetNumber(CoffeeId(Ioc.Default.GetRequiredService<IRecipeService>().GetDefaultRecipes().OfType<Cappuccino>().Single())), amount);
+
+            screen = Tap(ActivityStack.Top, "MYCOFFEE1");
+            Tap(screen, Resource.Id.layout_change_name);
+            AlertDialog rename = Assert.IsAssignableFrom<AlertDialog>(Dialog.Showing.LastOrDefault());
+            ((EditText)rename.View).Text = "Morgen";
+            rename.PressButton(DialogButtons.Positive);
+            Tap(Tap(screen, Resource.Id.layout_change_symbol), "Macchiato");
+            Tap(screen, Resource.Id.button_save);
+            Assert.True(PumpUntil(() => ActivityStack.Top is MyCoffeesActivity && Item(ActivityStack.Top, "MORGEN") != null));
+            Assert.Equal(("MORGEN", 6, amount), (machine.GetText(MyCoffeeName), machine.GetNumber(MyCoffeeIcon), machine.GetNumber(MyCoffeeCoffee)));
+
+            Tap(Tap(ActivityStack.Top, "MORGEN"), Resource.Id.button_reset);
+            Assert.IsAssignableFrom<AlertDialog>(Dialog.Showing.LastOrDefault()).PressButton(DialogButtons.Positive);
+            Assert.True(PumpUntil(() => ActivityStack.Top is MyCoffeesActivity && ActivityStack.Top.FindViewById<GridView>(Resource.Id.gridview).ChildCount == 1));
+            Assert.Equal(1, machine.GetNumber(MyCoffeeEnabled));
+            Assert.Empty(AppHost.Errors);
+        }
+
+        #region Helpers
+
+        private static SimulatedCoffeeMachine Connect(string serialNumber)
+        {
+            AppHost.Start();
+            var machine = new SimulatedCoffeeMachine(serialNumber, BleCoffeeMachineConnector.CustomerId, BleCoffeeMachineConnector.CustomerKey);
+            machine.Start();
+            AppHost.Connector.Select(AppHost.Scan(AppHost.Connector, serialNumber));
+            Assert.True(PumpUntil(() => AppHost.Connector.Ready && AppHost.Connector.SelectedCoffeeMachine?.SerialNumber == serialNumber, 15));
+            return machine;
+        }
+
+        /// <summary>Opens the screen of the key from the home screen and taps its grid item of that name.</summary>
+        private static Activity Open(string screen, string name)
+        {
+            Ioc.Default.GetRequiredService<INavigationService>().NavigateTo(screen);
+            AppHost.RunUi();
+            return Tap(ActivityStack.Top, name);
+        }
+
+        private static View Item(Activity screen, string name)
+        {
+            return screen.FindViewById<GridView>(Resource.Id.gridview)?.Children
+                .FirstOrDefault(v => v.FindViewById<TextView>(Resource.Id.GridItemTitle).Text == name);
+        }
+
+        /// <summary>Taps the grid item of that name (once listed) and returns the screen in front after it.</summary>
+        private static Activity Tap(Activity screen, string name)
+        {
+            View item = null;
+            Assert.True(PumpUntil(() => (item = Item(screen, name)) != null), name);
+            item.FindViewById<ImageButton>(Resource.Id.GridItemImage).PerformClick();
+            AppHost.RunUi();
+            return ActivityStack.Top;
+        }
+
+        private static Activity Tap(Activity screen, int view)
+        {
+            screen.FindViewById<View>(view).PerformClick();
+            AppHost.RunUi();
+            return ActivityStack.Top;
+        }
+
+        private static short CoffeeId(ICoffeeRecipe recipe)
+        {
+            return recipe.RecipeItems.OfType<RecipeItemFluid>().Single(i => i.ItemType == ItemType.Coffee).ReadWriteCommand.CommandId;
+        }
+
+        private static View CoffeeRow(Activity screen)
+        {
+            return screen.FindViewById<RecyclerView>(Resource.Id.recyclerView).Children
+                .First(v => v.FindViewById<TextView>(Resource.Id.textview_title)?.Text == Text("App_Recipe_Kaffee"));
+        }
+
+        private static string Text(string key)
+        {
+            return Ioc.Default.GetRequiredService<ILocalizationService>().GetString(key);
+        }
+
+        private static bool PumpUntil(Func<bool> condition, int seconds = 10)
+        {
+            DateTime end = DateTime.UtcNow.AddSeconds(seconds);
+            while (!condition() && DateTime.UtcNow < end)
+            {
+                Looper.MainLooper.RunPending(TimeSpan.FromMilliseconds(20));
+            }
+
+            return condition();
+        }
+
+        #endregion
+    }
+}
