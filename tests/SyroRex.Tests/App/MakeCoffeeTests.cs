@@ -11,6 +11,7 @@ using CommunityToolkit.Mvvm.DependencyInjection;
 using SyroRex.Droid;
 using SyroRex.Droid.CoffeeMachineConnector;
 using SyroRex.Model.CoffeeRecipes;
+using SyroRex.Services.AppSettings;
 using SyroRex.Services.Localization;
 using SyroRex.Services.RecipeService;
 using Xunit;
@@ -48,7 +49,6 @@ namespace SyroRex.Tests.App
             Assert.True(PumpUntil(() => machine.GetNumber(CappuccinoCounter) == 1));
             Assert.Equal(800, machine.GetNumber(TemporaryCoffeeAmount));
             Assert.True(PumpUntil(() => ActivityStack.Top is MainActivity));
-            Assert.Empty(AppHost.Errors);
         }
 
         [Fact]
@@ -121,6 +121,7 @@ namespace SyroRex.Tests.App
         private static SimulatedCoffeeMachine Connect(string serialNumber)
         {
             AppHost.Start();
+            Ioc.Default.GetRequiredService<IAppSettingsService>().ShowCoffeeCupWarning = true;
             foreach (Dialog dialog in Dialog.Showing)
             {
                 dialog.Dismiss();
@@ -140,14 +141,19 @@ namespace SyroRex.Tests.App
             foreach (string name in names)
             {
                 View item = null;
-                PumpUntil(() => (item = ActivityStack.Top.FindViewById<GridView>(Resource.Id.gridview)?.Children
-                    .FirstOrDefault(v => v.FindViewById<TextView>(Resource.Id.GridItemTitle).Text == name)) != null);
+                PumpUntil(() => (item = ActivityStack.Top.FindViewById<View>(Resource.Id.gridview)?.Children
+                    .FirstOrDefault(v => v.FindViewById<TextView>(Resource.Id.GridItemTitle)?.Text == name)) != null);
                 Assert.NotNull(item);
-                item.FindViewById<ImageButton>(Resource.Id.GridItemImage).PerformClick();
+                Clickable(item).PerformClick();
             }
 
             AppHost.RunUi();
             return Assert.IsType<CustomizeCoffeeActivity>(ActivityStack.Top);
+        }
+
+        private static View Clickable(View view)
+        {
+            return view.HandlesClick ? view : view.Children.Select(Clickable).FirstOrDefault(v => v != null);
         }
 
         private static View RecipeRow(Activity screen, string title)

@@ -104,21 +104,19 @@ namespace SyroRex.Tests.App
 
             Row(SettingRows, "App_Settings_TitleWaterHardness").PerformClick();
             TopDialog().ChooseItem(3);
-            AppHost.RunUi();
+            Assert.True(PumpUntil(() => Value(Row(SettingRows, "App_Settings_TitleWaterHardness")) == Text("App_Options_HardnessVeryHard")));
             Assert.Equal(3, machine.GetNumber(WaterHardness));
-            Assert.Equal(Text("App_Options_HardnessVeryHard"), Value(Row(SettingRows, "App_Settings_TitleWaterHardness")));
 
             SwitchCompat touchLock = Row(SettingRows, "App_Settings_TitleTouchLockActivated").FindViewById<SwitchCompat>(Resource.Id.switch_boolean);
             touchLock.PerformClick();
-            AppHost.RunUi();
-            Assert.Equal(touchLock.Checked ? 1 : 0, machine.GetNumber(TouchLock));
+            Assert.True(PumpUntil(() => machine.GetNumber(TouchLock) == (touchLock.Checked ? 1 : 0)));
 
             Row(SettingRows, "App_Settings_TitleAutoOn").PerformClick();
             AlertDialog time = TopDialog();
             ((EditText)time.View).Text = "6:45";
             time.PressButton(DialogButtons.Positive);
-            AppHost.RunUi();
-            Assert.Equal((6, 45), (machine.GetNumber(AutoOnHours), machine.GetNumber(AutoOnMinutes)));
+            Assert.True(PumpUntil(() => machine.GetNumber(AutoOnMinutes) == 45));
+            Assert.Equal(6, machine.GetNumber(AutoOnHours));
 
             var vm = Get<CoffeeMachineSettingsViewModel>();
             Done(vm.Init());
@@ -179,6 +177,7 @@ namespace SyroRex.Tests.App
                 Assert.Equal(AppLanguage.English, new AppSettingsService().AppLanguage);
                 Assert.Equal("Make coffee", ActivityStack.Top.FindViewById<Button>(Resource.Id.button_make_coffee).Text);
                 Assert.True(PumpUntil(() => AppHost.Connector.SelectedCoffeeMachine.CoffeeMachineSettings.Any(s => s.Title == "Water hardness")));
+                Assert.Contains(AppHost.Connector.SelectedCoffeeMachine.CoffeeMachineSettings, s => s is CoffeeMachineSettingImage);
                 Assert.Equal("Coffee", AppHost.Connector.SelectedCoffeeMachine.CoffeeRecipes.OfType<Coffee>().First().RecipeName);
             }
             finally
@@ -205,6 +204,7 @@ namespace SyroRex.Tests.App
         {
             Get<INavigationService>().NavigateTo(view);
             AppHost.RunUi();
+            Assert.True(PumpUntil(() => !AndroidHUD.AndHUD.Shared.IsShowing));
             return ActivityStack.Top;
         }
 
