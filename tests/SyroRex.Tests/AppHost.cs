@@ -11,6 +11,7 @@ using CommunityToolkit.Mvvm.DependencyInjection;
 using SyroRex.Adapters.Communication;
 using SyroRex.Droid;
 using SyroRex.Droid.CoffeeMachineConnector;
+using Talraro.LanteTia;
 
 namespace SyroRex.Tests
 {
@@ -36,6 +37,10 @@ namespace SyroRex.Tests
             {
                 Looper.PrepareMainLooper();
                 Looper.UnhandledException = e => Errors.Add(e);
+
+                // the library's frame tasks wait on pool threads, and a queued continuation may wait there up to a
+                // second: the UI is not idle while such work is queued
+                Looper.Busy = () => ThreadPool.PendingWorkItemCount > 0;
                 if (DataFolder == null)
                 {
                     DataFolder = Directory.CreateTempSubdirectory("syrorex-app-").FullName;
@@ -43,6 +48,11 @@ namespace SyroRex.Tests
                     Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataFolder);
                     Application.Start(new MainApplication(IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer));
                 }
+
+                // the app's customer key, as at its start: the library takes a key only within a minute of a salt,
+                // and a test may have set another one
+                _ = KeyManager.Salt;
+                KeyManager.SetCustomerKey(BleCoffeeMachineConnector.CustomerKey);
 
                 if (openHome)
                 {
