@@ -7,11 +7,14 @@ using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.OS;
+using CoffeeMachineSimulator;
 using CommunityToolkit.Mvvm.DependencyInjection;
 using SyroRex.Adapters.Communication;
 using SyroRex.Droid;
 using SyroRex.Droid.CoffeeMachineConnector;
+using SyroRex.Services.Localization;
 using Talraro.LanteTia;
+using Xunit;
 
 namespace SyroRex.Tests
 {
@@ -99,6 +102,23 @@ namespace SyroRex.Tests
             }
 
             return task.Result;
+        }
+
+        /// <summary>Starts the app and a simulated machine of the app's customer, and connects it.</summary>
+        public static SimulatedCoffeeMachine Connect(string serialNumber)
+        {
+            Start();
+            var machine = new SimulatedCoffeeMachine(serialNumber, BleCoffeeMachineConnector.CustomerId, BleCoffeeMachineConnector.CustomerKey);
+            machine.Start();
+            Connector.Select(Scan(Connector, serialNumber));
+            Assert.True(WaitFor(() => Connector.Ready && Connector.SelectedCoffeeMachine?.SerialNumber == serialNumber));
+            return machine;
+        }
+
+        /// <summary>The app's text of a key in the current language.</summary>
+        public static string Text(string key)
+        {
+            return Ioc.Default.GetRequiredService<ILocalizationService>().GetString(key);
         }
 
         public static BleCoffeeMachine Scan(BleCoffeeMachineConnector connector, string serialNumber)

@@ -30,7 +30,7 @@ namespace SyroRex.Tests.App
         [Fact]
         public void TorinoSetsTheRecipesOfA960()
         {
-            using SimulatedCoffeeMachine machine = Connect("960100091");
+            using SimulatedCoffeeMachine machine = AppHost.Connect("960100091");
             Espresso espresso = Recipe<Espresso>();
             short strength = Id(espresso, ItemType.StrenghtLevel), aroma = Id(espresso, ItemType.AromaProfile);
             short hotWater = Id(Recipe<HotWater>(), ItemType.Water);
@@ -52,7 +52,7 @@ namespace SyroRex.Tests.App
         [Fact]
         public void PageSendsNothingToA1040()
         {
-            using SimulatedCoffeeMachine machine = Connect("040100092");
+            using SimulatedCoffeeMachine machine = AppHost.Connect("040100092");
             Espresso espresso = Recipe<Espresso>();
             short strength = Id(espresso, ItemType.StrenghtLevel);
             machine.SetNumber(strength, 4);
@@ -65,36 +65,26 @@ namespace SyroRex.Tests.App
         [Fact]
         public void CappuccinoSwitchedToCoffeeFirstIsSavedAndReadBack()
         {
-            using SimulatedCoffeeMachine machine = Connect("960100093");
+            using SimulatedCoffeeMachine machine = AppHost.Connect("960100093");
             short preparation = Id(Recipe<Cappuccino>(), ItemType.WayOfPreparation);
             Assert.Equal(0, machine.GetNumber(preparation));
 
             Ioc.Default.GetRequiredService<INavigationService>().NavigateTo(NavigationViews.CreateRecipeCoffees);
             View row = WayOfPreparationRow(OpenCappuccino());
-            Assert.Equal("1. " + Text("App_Milch"), FirstStep(row));
+            Assert.Equal("1. " + AppHost.Text("App_Milch"), FirstStep(row));
             row.PerformClick();
             AppHost.RunUi();
-            Assert.Equal("1. " + Text("App_Kaffee"), FirstStep(row));
-            Assert.Equal("2. " + Text("App_Milch"), row.FindViewById<TextView>(Resource.Id.textview_second_step).Text);
+            Assert.Equal("1. " + AppHost.Text("App_Kaffee"), FirstStep(row));
+            Assert.Equal("2. " + AppHost.Text("App_Milch"), row.FindViewById<TextView>(Resource.Id.textview_second_step).Text);
             ActivityStack.Top.FindViewById<Button>(Resource.Id.button_save).PerformClick();
             AppHost.RunUi();
 
             Assert.Equal(1, machine.GetNumber(preparation));
-            Assert.Equal("1. " + Text("App_Kaffee"), FirstStep(WayOfPreparationRow(OpenCappuccino())));
+            Assert.Equal("1. " + AppHost.Text("App_Kaffee"), FirstStep(WayOfPreparationRow(OpenCappuccino())));
             Assert.Empty(AppHost.Errors);
         }
 
         #region Helpers
-
-        private static SimulatedCoffeeMachine Connect(string serialNumber)
-        {
-            AppHost.Start();
-            var machine = new SimulatedCoffeeMachine(serialNumber, BleCoffeeMachineConnector.CustomerId, BleCoffeeMachineConnector.CustomerKey);
-            machine.Start();
-            AppHost.Connector.Select(AppHost.Scan(AppHost.Connector, serialNumber));
-            Assert.True(PumpUntil(() => AppHost.Connector.Ready && AppHost.Connector.SelectedCoffeeMachine?.SerialNumber == serialNumber));
-            return machine;
-        }
 
         /// <summary>Opens the page from home, taps the button that runs the command with this parameter and
         /// checks that the "set" overlay shows for two seconds.</summary>
@@ -109,9 +99,9 @@ namespace SyroRex.Tests.App
             Assert.False(overlay.IsVisible);
 
             ((Xamarin.Forms.IButtonController)button).SendClicked();
-            Assert.True(PumpUntil(() => overlay.IsVisible));
+            Assert.True(AppHost.WaitFor(() => overlay.IsVisible));
             var shown = System.Diagnostics.Stopwatch.StartNew();
-            Assert.True(PumpUntil(() => !overlay.IsVisible));
+            Assert.True(AppHost.WaitFor(() => !overlay.IsVisible));
             Assert.InRange(shown.Elapsed.TotalSeconds, 1.8, 3);
             screen.Finish();
             AppHost.RunUi();
@@ -135,7 +125,7 @@ namespace SyroRex.Tests.App
         private static View WayOfPreparationRow(Activity screen)
         {
             return screen.FindViewById<RecyclerView>(Resource.Id.recyclerView).Children
-                .Single(v => v.FindViewById<TextView>(Resource.Id.textview_title)?.Text == Text("App_Recipe_WayOfPreparation"));
+                .Single(v => v.FindViewById<TextView>(Resource.Id.textview_title)?.Text == AppHost.Text("App_Recipe_WayOfPreparation"));
         }
 
         private static string FirstStep(View row)
@@ -156,22 +146,6 @@ namespace SyroRex.Tests.App
         private static short Id(ICoffeeRecipe recipe, ItemType type)
         {
             return recipe.RecipeItems.Single(i => i.ItemType == type).ReadWriteCommand.CommandId;
-        }
-
-        private static string Text(string key)
-        {
-            return Ioc.Default.GetRequiredService<ILocalizationService>().GetString(key);
-        }
-
-        private static bool PumpUntil(Func<bool> condition, int seconds = 10)
-        {
-            DateTime end = DateTime.UtcNow.AddSeconds(seconds);
-            while (!condition() && DateTime.UtcNow < end)
-            {
-                Looper.MainLooper.RunPending(TimeSpan.FromMilliseconds(20));
-            }
-
-            return condition();
         }
 
         #endregion

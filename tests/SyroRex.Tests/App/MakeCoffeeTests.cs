@@ -40,15 +40,15 @@ namespace SyroRex.Tests.App
             using SimulatedCoffeeMachine machine = Connect("960100061");
             CustomizeCoffeeActivity screen = OpenCoffee(Resource.Id.button_make_coffee, "Cappuccino");
 
-            SeekBar coffee = RecipeRow(screen, Text("App_Recipe_Kaffee")).FindViewById<SeekBar>(Resource.Id.seekbar_value);
+            SeekBar coffee = RecipeRow(screen, AppHost.Text("App_Recipe_Kaffee")).FindViewById<SeekBar>(Resource.Id.seekbar_value);
             coffee.Drag(coffee.Progress + 20);
             AppHost.RunUi();
             Start(screen);
 
-            Assert.True(PumpUntil(() => (Dialog.Showing.LastOrDefault() as AlertDialog)?.Message == Text("App_MakeCoffee_MoveToFrotherMessage")));
-            Assert.True(PumpUntil(() => machine.GetNumber(CappuccinoCounter) == 1));
+            Assert.True(AppHost.WaitFor(() => (Dialog.Showing.LastOrDefault() as AlertDialog)?.Message == AppHost.Text("App_MakeCoffee_MoveToFrotherMessage")));
+            Assert.True(AppHost.WaitFor(() => machine.GetNumber(CappuccinoCounter) == 1));
             Assert.Equal(800, machine.GetNumber(TemporaryCoffeeAmount));
-            Assert.True(PumpUntil(() => ActivityStack.Top is MainActivity));
+            Assert.True(AppHost.WaitFor(() => ActivityStack.Top is MainActivity));
         }
 
         [Fact]
@@ -60,13 +60,13 @@ namespace SyroRex.Tests.App
             AppHost.Pump(recipes.CreateMyCoffeeRecipe(AppHost.Pump(recipes.LoadRecipeWithRecipeItems(espresso, false)), true));
             machine.SetNumber(MyCoffeeCoffeeAmount, 550);
 
-            CustomizeCoffeeActivity screen = OpenCoffee(Resource.Id.button_make_coffee, Text("App_MyCoffee"), "MYCOFFEE1");
-            Assert.Equal("55 ml", RecipeRow(screen, Text("App_Recipe_Kaffee")).FindViewById<TextView>(Resource.Id.textview_value).Text);
+            CustomizeCoffeeActivity screen = OpenCoffee(Resource.Id.button_make_coffee, AppHost.Text("App_MyCoffee"), "MYCOFFEE1");
+            Assert.Equal("55 ml", RecipeRow(screen, AppHost.Text("App_Recipe_Kaffee")).FindViewById<TextView>(Resource.Id.textview_value).Text);
             Start(screen);
 
-            Assert.True(PumpUntil(() => machine.GetNumber(MyCoffeeCounter) == 1));
+            Assert.True(AppHost.WaitFor(() => machine.GetNumber(MyCoffeeCounter) == 1));
             Assert.Equal(550, machine.GetNumber(TemporaryCoffeeAmount));
-            Assert.True(PumpUntil(() => ActivityStack.Top is MainActivity));
+            Assert.True(AppHost.WaitFor(() => ActivityStack.Top is MainActivity));
         }
 
         [Fact]
@@ -76,9 +76,9 @@ namespace SyroRex.Tests.App
             Start(OpenCoffee(Resource.Id.button_make_coffee, "Espresso"));
 
             AlertDialog preparation = TopDialog();
-            Assert.Equal(Text("App_MakeCoffee_PreparationMessage"), preparation.Message);
+            Assert.Equal(AppHost.Text("App_MakeCoffee_PreparationMessage"), preparation.Message);
             preparation.PressButton(DialogButtons.Neutral);
-            Assert.True(PumpUntil(() => ActivityStack.Top is MainActivity && machine.GetNumber(ProcessState) == 8));
+            Assert.True(AppHost.WaitFor(() => ActivityStack.Top is MainActivity && machine.GetNumber(ProcessState) == 8));
             Assert.Equal(0, machine.GetNumber(EspressoCounter));
         }
 
@@ -95,11 +95,11 @@ namespace SyroRex.Tests.App
             Start(OpenCoffee(Resource.Id.button_make_coffee, "Espresso"));
 
             AlertDialog dialog = TopDialog();
-            Assert.Equal(Text(textKey), dialog.Message);
+            Assert.Equal(AppHost.Text(textKey), dialog.Message);
             if (message == 20)
             {
                 dialog.PressButton(DialogButtons.Neutral);
-                Assert.True(PumpUntil(() => machine.GetNumber(MessageState) == 0 && machine.GetNumber(ProcessState) == 8));
+                Assert.True(AppHost.WaitFor(() => machine.GetNumber(MessageState) == 0 && machine.GetNumber(ProcessState) == 8));
             }
             Assert.Equal(0, machine.GetNumber(EspressoCounter));
         }
@@ -113,7 +113,7 @@ namespace SyroRex.Tests.App
             screen.FindViewById<Button>(Resource.Id.start_button).PerformClick();
             AppHost.RunUi();
 
-            Assert.Equal(Text("App_Error_DeactivatedMilkProduct"), TopDialog().Message);
+            Assert.Equal(AppHost.Text("App_Error_DeactivatedMilkProduct"), TopDialog().Message);
         }
 
         #region Helpers
@@ -127,11 +127,7 @@ namespace SyroRex.Tests.App
                 dialog.Dismiss();
             }
 
-            var machine = new SimulatedCoffeeMachine(serialNumber, BleCoffeeMachineConnector.CustomerId, BleCoffeeMachineConnector.CustomerKey);
-            machine.Start();
-            AppHost.Connector.Select(AppHost.Scan(AppHost.Connector, serialNumber));
-            Assert.True(PumpUntil(() => AppHost.Connector.Ready && AppHost.Connector.SelectedCoffeeMachine?.SerialNumber == serialNumber, 15));
-            return machine;
+            return AppHost.Connect(serialNumber);
         }
 
         /// <summary>Taps a home entry, then the grid items with these names, one screen after the other.</summary>
@@ -141,7 +137,7 @@ namespace SyroRex.Tests.App
             foreach (string name in names)
             {
                 View item = null;
-                PumpUntil(() => (item = ActivityStack.Top.FindViewById<View>(Resource.Id.gridview)?.Children
+                AppHost.WaitFor(() => (item = ActivityStack.Top.FindViewById<View>(Resource.Id.gridview)?.Children
                     .FirstOrDefault(v => v.FindViewById<TextView>(Resource.Id.GridItemTitle)?.Text == name)) != null);
                 Assert.NotNull(item);
                 Clickable(item).PerformClick();
@@ -168,7 +164,7 @@ namespace SyroRex.Tests.App
             screen.FindViewById<Button>(Resource.Id.start_button).PerformClick();
             AppHost.RunUi();
             AlertDialog cupWarning = TopDialog();
-            Assert.Equal(Text("App_MakeCoffee_TasseQuestion"), cupWarning.Title);
+            Assert.Equal(AppHost.Text("App_MakeCoffee_TasseQuestion"), cupWarning.Title);
             cupWarning.PressButton(DialogButtons.Positive);
             AppHost.RunUi();
         }
@@ -176,24 +172,8 @@ namespace SyroRex.Tests.App
         /// <summary>The dialog on top, once the app shows one.</summary>
         private static AlertDialog TopDialog()
         {
-            PumpUntil(() => Dialog.Showing.Count > 0, 3);
+            AppHost.WaitFor(() => Dialog.Showing.Count > 0, 3);
             return Assert.IsAssignableFrom<AlertDialog>(Dialog.Showing.LastOrDefault());
-        }
-
-        private static string Text(string key)
-        {
-            return Ioc.Default.GetRequiredService<ILocalizationService>().GetString(key);
-        }
-
-        private static bool PumpUntil(Func<bool> condition, int seconds = 10)
-        {
-            DateTime end = DateTime.UtcNow.AddSeconds(seconds);
-            while (!condition() && DateTime.UtcNow < end)
-            {
-                Looper.MainLooper.RunPending(TimeSpan.FromMilliseconds(20));
-            }
-
-            return condition();
         }
 
         #endregion

@@ -35,7 +35,7 @@ namespace SyroRex.Tests.App
         [Fact]
         public void LungoAmountIsSavedThenResetToTheFactoryValue()
         {
-            using SimulatedCoffeeMachine machine = Connect("768100071");
+            using SimulatedCoffeeMachine machine = AppHost.Connect("768100071");
             short coffee = CoffeeId(Ioc.Default.GetRequiredService<IRecipeService>().GetDefaultRecipes().OfType<Lungo>().Single());
             int factory = machine.GetNumber(coffee);
 
@@ -43,13 +43,13 @@ namespace SyroRex.Tests.App
             SeekBar amount = CoffeeRow(screen).FindViewById<SeekBar>(Resource.Id.seekbar_value);
             amount.Drag(amount.Progress + 50);
             Tap(screen, Resource.Id.button_save);
-            Assert.True(PumpUntil(() => ActivityStack.Top is CreateRecipeActivity));
+            Assert.True(AppHost.WaitFor(() => ActivityStack.Top is CreateRecipeActivity));
             Assert.Equal(factory + 50, machine.GetNumber(coffee));
 
             screen = Tap(ActivityStack.Top, "Lungo");
             Assert.Equal($"{factory + 50} ml", CoffeeRow(screen).FindViewById<TextView>(Resource.Id.textview_value).Text);
             Tap(screen, Resource.Id.button_reset);
-            Assert.True(PumpUntil(() => CoffeeRow(screen).FindViewById<TextView>(Resource.Id.textview_value).Text == $"{factory} ml"));
+            Assert.True(AppHost.WaitFor(() => CoffeeRow(screen).FindViewById<TextView>(Resource.Id.textview_value).Text == $"{factory} ml"));
             Assert.Equal(factory, machine.GetNumber(coffee));
             Assert.Empty(AppHost.Errors);
         }
@@ -57,11 +57,11 @@ namespace SyroRex.Tests.App
         [Fact]
         public void MyCoffeeIsCreatedFromACappuccinoChangedAndDeleted()
         {
-            using SimulatedCoffeeMachine machine = Connect("960100072");
-            Activity screen = Open(NavigationViews.MyCoffees, Text("App_Nav_CreateRecipe"));
+            using SimulatedCoffeeMachine machine = AppHost.Connect("960100072");
+            Activity screen = Open(NavigationViews.MyCoffees, AppHost.Text("App_Nav_CreateRecipe"));
             Tap(screen, Resource.Id.layout_create_recipe);
             Tap(Tap(ActivityStack.Top, "Cappuccino"), Resource.Id.button_save);
-            Assert.True(PumpUntil(() => ActivityStack.Top is MyCoffeesActivity && Item(ActivityStack.Top, "MYCOFFEE1") != null));
+            Assert.True(AppHost.WaitFor(() => ActivityStack.Top is MyCoffeesActivity && Item(ActivityStack.Top, "MYCOFFEE1") != null));
             Assert.Equal((2, 3), (machine.GetNumber(MyCoffeeEnabled), machine.GetNumber(MyCoffeeType)));
             int amount = machine.GetNumber(MyCoffeeCoffee);
             Assert.Equal(machine.GetNumber(CoffeeId(Ioc.Default.GetRequiredService<IRecipeService>().GetDefaultRecipes().OfType<Cappuccino>().Single())), amount);
@@ -73,27 +73,17 @@ namespace SyroRex.Tests.App
             rename.PressButton(DialogButtons.Positive);
             Tap(Tap(screen, Resource.Id.layout_change_symbol), "Macchiato");
             Tap(screen, Resource.Id.button_save);
-            Assert.True(PumpUntil(() => ActivityStack.Top is MyCoffeesActivity && Item(ActivityStack.Top, "MORGEN") != null));
+            Assert.True(AppHost.WaitFor(() => ActivityStack.Top is MyCoffeesActivity && Item(ActivityStack.Top, "MORGEN") != null));
             Assert.Equal(("MORGEN", 6, amount), (machine.GetText(MyCoffeeName), machine.GetNumber(MyCoffeeIcon), machine.GetNumber(MyCoffeeCoffee)));
 
             Tap(Tap(ActivityStack.Top, "MORGEN"), Resource.Id.button_reset);
             Assert.IsAssignableFrom<AlertDialog>(Dialog.Showing.LastOrDefault()).PressButton(DialogButtons.Positive);
-            Assert.True(PumpUntil(() => ActivityStack.Top is MyCoffeesActivity && ActivityStack.Top.FindViewById<GridView>(Resource.Id.gridview).ChildCount == 1));
+            Assert.True(AppHost.WaitFor(() => ActivityStack.Top is MyCoffeesActivity && ActivityStack.Top.FindViewById<GridView>(Resource.Id.gridview).ChildCount == 1));
             Assert.Equal(1, machine.GetNumber(MyCoffeeEnabled));
             Assert.Empty(AppHost.Errors);
         }
 
         #region Helpers
-
-        private static SimulatedCoffeeMachine Connect(string serialNumber)
-        {
-            AppHost.Start();
-            var machine = new SimulatedCoffeeMachine(serialNumber, BleCoffeeMachineConnector.CustomerId, BleCoffeeMachineConnector.CustomerKey);
-            machine.Start();
-            AppHost.Connector.Select(AppHost.Scan(AppHost.Connector, serialNumber));
-            Assert.True(PumpUntil(() => AppHost.Connector.Ready && AppHost.Connector.SelectedCoffeeMachine?.SerialNumber == serialNumber, 15));
-            return machine;
-        }
 
         /// <summary>Opens the screen of the key from the home screen and taps its grid item of that name.</summary>
         private static Activity Open(string screen, string name)
@@ -113,7 +103,7 @@ namespace SyroRex.Tests.App
         private static Activity Tap(Activity screen, string name)
         {
             View item = null;
-            Assert.True(PumpUntil(() => (item = Item(screen, name)) != null), name);
+            Assert.True(AppHost.WaitFor(() => (item = Item(screen, name)) != null), name);
             item.FindViewById<ImageButton>(Resource.Id.GridItemImage).PerformClick();
             AppHost.RunUi();
             return ActivityStack.Top;
@@ -134,23 +124,7 @@ namespace SyroRex.Tests.App
         private static View CoffeeRow(Activity screen)
         {
             return screen.FindViewById<RecyclerView>(Resource.Id.recyclerView).Children
-                .First(v => v.FindViewById<TextView>(Resource.Id.textview_title)?.Text == Text("App_Recipe_Kaffee"));
-        }
-
-        private static string Text(string key)
-        {
-            return Ioc.Default.GetRequiredService<ILocalizationService>().GetString(key);
-        }
-
-        private static bool PumpUntil(Func<bool> condition, int seconds = 10)
-        {
-            DateTime end = DateTime.UtcNow.AddSeconds(seconds);
-            while (!condition() && DateTime.UtcNow < end)
-            {
-                Looper.MainLooper.RunPending(TimeSpan.FromMilliseconds(20));
-            }
-
-            return condition();
+                .First(v => v.FindViewById<TextView>(Resource.Id.textview_title)?.Text == AppHost.Text("App_Recipe_Kaffee"));
         }
 
         #endregion

@@ -47,13 +47,13 @@ namespace SyroRex.Tests.App
         [Fact]
         public void StatisticsShowTheCoffeesMadeAndTheMaintenanceInPercent()
         {
-            using SimulatedCoffeeMachine machine = Connect("960100081");
+            using SimulatedCoffeeMachine machine = AppHost.Connect("960100081");
             ICoffeeRecipe espresso = AppHost.Connector.SelectedCoffeeMachine.CoffeeRecipes.OfType<Espresso>().First();
             espresso = AppHost.Pump(Get<IRecipeService>().LoadRecipeWithRecipeItems(espresso, false));
             for (int coffees = 1; coffees <= 2; coffees++)
             {
                 Done(Get<ICoffeeMachineService>().MakeCoffee(espresso, 1));
-                Assert.True(PumpUntil(() => machine.GetNumber(EspressoCounter) == coffees));
+                Assert.True(AppHost.WaitFor(() => machine.GetNumber(EspressoCounter) == coffees));
             }
             Assert.NotEqual(0, machine.GetNumber(Descaling));
 
@@ -64,8 +64,8 @@ namespace SyroRex.Tests.App
 
             ICoffeeMachineStatisticsVm vm = Get<ICoffeeMachineStatisticsVm>();
             Done(vm.Init());
-            Assert.Equal(2, vm.CoffeeRecipeStatistics.Single(s => s.RecipeName == Text("App_Espresso")).NumberMadeTotal);
-            Assert.Equal(machine.GetNumber(Descaling), vm.StatisticsStatusBarItems.Single(i => i.StatusBarTitle == Text("App_Maintenance_Entkalkung_Titel")).StatusBarPercent);
+            Assert.Equal(2, vm.CoffeeRecipeStatistics.Single(s => s.RecipeName == AppHost.Text("App_Espresso")).NumberMadeTotal);
+            Assert.Equal(machine.GetNumber(Descaling), vm.StatisticsStatusBarItems.Single(i => i.StatusBarTitle == AppHost.Text("App_Maintenance_Entkalkung_Titel")).StatusBarPercent);
             Assert.Equal("960100081", vm.SerialNumber);
 
             ICoffeeMachineStatisticsVm mock = new CoffeeMachineStatisticsVmMock();
@@ -79,9 +79,9 @@ namespace SyroRex.Tests.App
         [InlineData("040100086", 1, false)]
         public void MaintenanceItemIsHiddenWhileItsDependentSettingIsOff(string serialNumber, int filterInstalled, bool hidden)
         {
-            using SimulatedCoffeeMachine machine = Connect(serialNumber);
+            using SimulatedCoffeeMachine machine = AppHost.Connect(serialNumber);
             machine.SetNumber(FilterInstalled, filterInstalled);
-            string filter = Text("App_Maintenance_Filterwechsel_Titel");
+            string filter = AppHost.Text("App_Maintenance_Filterwechsel_Titel");
 
             var statistics = AppHost.Pump(Get<ICoffeeMachineStatisticsService>().GetCoffeeMachineStatistics());
             Assert.Equal(hidden, statistics.MaintenanceItems.Single(i => i.MaintenanceTitle == filter).IsHidden);
@@ -98,24 +98,24 @@ namespace SyroRex.Tests.App
         [Fact]
         public void SettingsScreenChangesAValueASwitchAndATimeAndResetsAfterAsking()
         {
-            using SimulatedCoffeeMachine machine = Connect("040100083");
+            using SimulatedCoffeeMachine machine = AppHost.Connect("040100083");
             int factoryHardness = machine.GetNumber(WaterHardness);
             Open(NavigationViews.CoffeeMachineSettings);
 
             Row(SettingRows, "App_Settings_TitleWaterHardness").PerformClick();
             TopDialog().ChooseItem(3);
-            Assert.True(PumpUntil(() => Value(Row(SettingRows, "App_Settings_TitleWaterHardness")) == Text("App_Options_HardnessVeryHard")));
+            Assert.True(AppHost.WaitFor(() => Value(Row(SettingRows, "App_Settings_TitleWaterHardness")) == AppHost.Text("App_Options_HardnessVeryHard")));
             Assert.Equal(3, machine.GetNumber(WaterHardness));
 
             SwitchCompat touchLock = Row(SettingRows, "App_Settings_TitleTouchLockActivated").FindViewById<SwitchCompat>(Resource.Id.switch_boolean);
             touchLock.PerformClick();
-            Assert.True(PumpUntil(() => machine.GetNumber(TouchLock) == (touchLock.Checked ? 1 : 0)));
+            Assert.True(AppHost.WaitFor(() => machine.GetNumber(TouchLock) == (touchLock.Checked ? 1 : 0)));
 
             Row(SettingRows, "App_Settings_TitleAutoOn").PerformClick();
             AlertDialog time = TopDialog();
             ((EditText)time.View).Text = "6:45";
             time.PressButton(DialogButtons.Positive);
-            Assert.True(PumpUntil(() => machine.GetNumber(AutoOnMinutes) == 45));
+            Assert.True(AppHost.WaitFor(() => machine.GetNumber(AutoOnMinutes) == 45));
             Assert.Equal(6, machine.GetNumber(AutoOnHours));
 
             var vm = Get<CoffeeMachineSettingsViewModel>();
@@ -125,14 +125,14 @@ namespace SyroRex.Tests.App
 
             View reset = Row(SettingRows, "App_Settings_ResetCoffeeMachineTitle");
             reset.PerformClick();
-            Assert.Equal(Text("App_Settings_ResetCoffeeMachineText"), TopDialog().Message);
+            Assert.Equal(AppHost.Text("App_Settings_ResetCoffeeMachineText"), TopDialog().Message);
             TopDialog().PressButton(DialogButtons.Negative);
             AppHost.RunUi();
             Assert.Equal(3, machine.GetNumber(WaterHardness));
 
             reset.PerformClick();
             TopDialog().PressButton(DialogButtons.Positive);
-            Assert.True(PumpUntil(() => Value(Row(SettingRows, "App_Settings_TitleWaterHardness")) != Text("App_Options_HardnessVeryHard")));
+            Assert.True(AppHost.WaitFor(() => Value(Row(SettingRows, "App_Settings_TitleWaterHardness")) != AppHost.Text("App_Options_HardnessVeryHard")));
             Assert.Equal(factoryHardness, machine.GetNumber(WaterHardness));
             Assert.Empty(AppHost.Errors);
         }
@@ -140,7 +140,7 @@ namespace SyroRex.Tests.App
         [Fact]
         public void ViewModelWritesItsSettingsAndATimeOnOneAddressIsMinutesSinceMidnightAndNeverRead()
         {
-            using SimulatedCoffeeMachine machine = Connect("040100084");
+            using SimulatedCoffeeMachine machine = AppHost.Connect("040100084");
             var vm = Get<CoffeeMachineSettingsViewModel>();
             Done(vm.Init());
             CoffeeMachineSettingTime clock = vm.Settings.OfType<CoffeeMachineSettingTime>().Single(t => t.TimeType == TimeType.OneAddress);
@@ -148,8 +148,8 @@ namespace SyroRex.Tests.App
             vm.Settings.Single(s => s.CommandId == WaterHardness).SelectedValue = new byte[] { 0, 2 };
 
             vm.ExecuteWriteSettingCommand();
-            Assert.True(PumpUntil(() => machine.GetNumber(ClockMinutes) == 13 * 60 + 5));
-            Assert.True(PumpUntil(() => machine.GetNumber(WaterHardness) == 2));
+            Assert.True(AppHost.WaitFor(() => machine.GetNumber(ClockMinutes) == 13 * 60 + 5));
+            Assert.True(AppHost.WaitFor(() => machine.GetNumber(WaterHardness) == 2));
 
             machine.SetNumber(ClockMinutes, 0);
             Done(Get<ICoffeeMachineSettingsService>().ReadSettings());
@@ -159,7 +159,7 @@ namespace SyroRex.Tests.App
         [Fact]
         public void AppSettingsSwitchTheLanguageAndKeepItAndTheCupWarning()
         {
-            using SimulatedCoffeeMachine machine = Connect("960100085");
+            using SimulatedCoffeeMachine machine = AppHost.Connect("960100085");
             IAppSettingsService appSettings = Get<IAppSettingsService>();
             try
             {
@@ -176,7 +176,7 @@ namespace SyroRex.Tests.App
 
                 Assert.Equal(AppLanguage.English, new AppSettingsService().AppLanguage);
                 Assert.Equal("Make coffee", ActivityStack.Top.FindViewById<Button>(Resource.Id.button_make_coffee).Text);
-                Assert.True(PumpUntil(() => AppHost.Connector.SelectedCoffeeMachine.CoffeeMachineSettings.Any(s => s.Title == "Water hardness")));
+                Assert.True(AppHost.WaitFor(() => AppHost.Connector.SelectedCoffeeMachine.CoffeeMachineSettings.Any(s => s.Title == "Water hardness")));
                 Assert.Contains(AppHost.Connector.SelectedCoffeeMachine.CoffeeMachineSettings, s => s is CoffeeMachineSettingImage);
                 Assert.Equal("Coffee", AppHost.Connector.SelectedCoffeeMachine.CoffeeRecipes.OfType<Coffee>().First().RecipeName);
             }
@@ -190,21 +190,11 @@ namespace SyroRex.Tests.App
 
         #region Helpers
 
-        private static SimulatedCoffeeMachine Connect(string serialNumber)
-        {
-            AppHost.Start();
-            var machine = new SimulatedCoffeeMachine(serialNumber, BleCoffeeMachineConnector.CustomerId, BleCoffeeMachineConnector.CustomerKey);
-            machine.Start();
-            AppHost.Connector.Select(AppHost.Scan(AppHost.Connector, serialNumber));
-            Assert.True(PumpUntil(() => AppHost.Connector.Ready && AppHost.Connector.SelectedCoffeeMachine?.SerialNumber == serialNumber, 15));
-            return machine;
-        }
-
         private static Activity Open(string view)
         {
             Get<INavigationService>().NavigateTo(view);
             AppHost.RunUi();
-            Assert.True(PumpUntil(() => !AndroidHUD.AndHUD.Shared.IsShowing));
+            Assert.True(AppHost.WaitFor(() => !AndroidHUD.AndHUD.Shared.IsShowing));
             return ActivityStack.Top;
         }
 
@@ -212,7 +202,7 @@ namespace SyroRex.Tests.App
         private static View Row(int list, string titleKey)
         {
             return ActivityStack.Top.FindViewById<RecyclerView>(list).Children
-                .First(v => v.FindViewById<TextView>(Resource.Id.textview_title)?.Text == Text(titleKey));
+                .First(v => v.FindViewById<TextView>(Resource.Id.textview_title)?.Text == AppHost.Text(titleKey));
         }
 
         private static T Get<T>() where T : class
@@ -230,26 +220,10 @@ namespace SyroRex.Tests.App
             return Assert.IsAssignableFrom<AlertDialog>(Dialog.Showing.LastOrDefault());
         }
 
-        private static string Text(string key)
-        {
-            return Get<ILocalizationService>().GetString(key);
-        }
-
         private static void Done(Task task)
         {
             AppHost.Pump(task.ContinueWith(t => t.IsCompletedSuccessfully));
             task.GetAwaiter().GetResult();
-        }
-
-        private static bool PumpUntil(Func<bool> condition, int seconds = 10)
-        {
-            DateTime end = DateTime.UtcNow.AddSeconds(seconds);
-            while (!condition() && DateTime.UtcNow < end)
-            {
-                Looper.MainLooper.RunPending(TimeSpan.FromMilliseconds(20));
-            }
-
-            return condition();
         }
 
         #endregion
