@@ -23,7 +23,7 @@ namespace SyroRex.Droid
     public class CoffeeMachineSelectorActivity : ActivityBase
     {
         private readonly List<BleCoffeeMachine> _coffeeMachines = new List<BleCoffeeMachine>();
-        private CoffeeMachineAdapter _adapter;
+        private RowAdapter<BleCoffeeMachine> _adapter;
 
         private TextView InfoTextView => FindViewById<TextView>(Resource.Id.textview_info) ?? throw new Android.Content.Res.Resources.NotFoundException(nameof(Resource.Id.textview_info));
         private RecyclerView RecyclerView => FindViewById<RecyclerView>(Resource.Id.recyclerview) ?? throw new Android.Content.Res.Resources.NotFoundException(nameof(Resource.Id.recyclerview));
@@ -36,7 +36,7 @@ namespace SyroRex.Droid
             SetContentView(Resource.Layout.activity_coffee_machine_selector);
             InitializeToolbar(Localization.GetString(LocalizationKey.App_Home_MeineTordalio), true);
 
-            _adapter = new CoffeeMachineAdapter(_coffeeMachines, Select);
+            _adapter = new RowAdapter<BleCoffeeMachine>(_coffeeMachines, Bind, Select);
             RecyclerView.SetLayoutManager(new LinearLayoutManager(this));
             RecyclerView.SetAdapter(_adapter);
 
@@ -73,47 +73,17 @@ namespace SyroRex.Droid
             _adapter.NotifyDataSetChanged();
         }
 
+        private static void Bind(RowViewHolder row, BleCoffeeMachine coffeeMachine)
+        {
+            row.Title.Text = coffeeMachine.Name;
+            row.Subtitle.Text = coffeeMachine.SerialNumber;
+            row.Value.Text = coffeeMachine.Equals(Connector.Selected) && Connector.Ready ? "\u2713" : string.Empty;
+        }
+
         private void Select(BleCoffeeMachine coffeeMachine)
         {
             Connector.Select(coffeeMachine);
             Navigation.GoBack();
-        }
-
-        private class CoffeeMachineAdapter : RecyclerView.Adapter
-        {
-            private readonly List<BleCoffeeMachine> _coffeeMachines;
-            private readonly Action<BleCoffeeMachine> _select;
-
-            public CoffeeMachineAdapter(List<BleCoffeeMachine> coffeeMachines, Action<BleCoffeeMachine> select)
-            {
-                _coffeeMachines = coffeeMachines;
-                _select = select;
-            }
-
-            public override int ItemCount => _coffeeMachines.Count;
-
-            public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
-            {
-                return RowViewHolder.Inflate(parent, Resource.Layout.listitem_row);
-            }
-
-            public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
-            {
-                BleCoffeeMachine coffeeMachine = _coffeeMachines[position];
-                RowViewHolder row = (RowViewHolder)holder;
-
-                row.Title.Text = coffeeMachine.Name;
-                row.Subtitle.Text = coffeeMachine.SerialNumber;
-                row.Value.Text = coffeeMachine.Equals(Connector.Selected) && Connector.Ready ? "\u2713" : string.Empty;
-                row.ItemView.Tag = position;
-                row.ItemView.Click -= ItemClicked;
-                row.ItemView.Click += ItemClicked;
-            }
-
-            private void ItemClicked(object sender, EventArgs e)
-            {
-                _select(_coffeeMachines[(int)((View)sender).Tag]);
-            }
         }
     }
 }

@@ -31,11 +31,22 @@ namespace SyroRex.Droid.Activities.DynamicContent
 
             InitializeToolbar(Localization.GetString(content.Title), true);
             RecyclerView.SetLayoutManager(new LinearLayoutManager(this));
-            RecyclerView.SetAdapter(new DynamicContentAdapter(content.Items, ItemSelected));
+            RecyclerView.SetAdapter(new RowAdapter<DynamicContentItem>(content.Items, Bind, ItemSelected));
+        }
+
+        private static void Bind(RowViewHolder row, DynamicContentItem item)
+        {
+            row.Title.Text = Ioc.Default.GetRequiredService<ILocalizationService>().GetString(item.Title);
+            row.ItemView.Enabled = item.Selectable;
         }
 
         private void ItemSelected(DynamicContentItem item)
         {
+            if (!item.Selectable)
+            {
+                return;
+            }
+
             if ((Navigation as AndroidNavigationService)?.IsConfigured(item.Action) == true)
             {
                 Navigation.NavigateTo(item.Action);
@@ -43,46 +54,6 @@ namespace SyroRex.Droid.Activities.DynamicContent
             else
             {
                 Navigation.NavigateTo(NavigationViews.DynamicContentPresenter, item);
-            }
-        }
-
-        private class DynamicContentAdapter : RecyclerView.Adapter
-        {
-            private readonly IList<DynamicContentItem> _items;
-            private readonly Action<DynamicContentItem> _itemSelected;
-
-            public DynamicContentAdapter(IList<DynamicContentItem> items, Action<DynamicContentItem> itemSelected)
-            {
-                _items = items;
-                _itemSelected = itemSelected;
-            }
-
-            public override int ItemCount => _items.Count;
-
-            public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
-            {
-                return RowViewHolder.Inflate(parent, Resource.Layout.listitem_row);
-            }
-
-            public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
-            {
-                DynamicContentItem item = _items[position];
-                RowViewHolder row = (RowViewHolder)holder;
-
-                row.Title.Text = Ioc.Default.GetRequiredService<ILocalizationService>().GetString(item.Title);
-                row.ItemView.Enabled = item.Selectable;
-                row.ItemView.Tag = position;
-                row.ItemView.Click -= ItemClicked;
-                row.ItemView.Click += ItemClicked;
-            }
-
-            private void ItemClicked(object sender, EventArgs e)
-            {
-                DynamicContentItem item = _items[(int)((View)sender).Tag];
-                if (item.Selectable)
-                {
-                    _itemSelected(item);
-                }
             }
         }
     }
