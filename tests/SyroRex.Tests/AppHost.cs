@@ -7,6 +7,9 @@ using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.OS;
+using Android.Views;
+using Android.Widget;
+using AndroidX.RecyclerView.Widget;
 using CoffeeMachineSimulator;
 using CommunityToolkit.Mvvm.DependencyInjection;
 using SyroRex.Adapters.Communication;
@@ -119,6 +122,37 @@ namespace SyroRex.Tests
         public static string Text(string key)
         {
             return Ioc.Default.GetRequiredService<ILocalizationService>().GetString(key);
+        }
+
+        /// <summary>The grid item of that name on the screen, or null.</summary>
+        public static View Item(Activity screen, string name)
+        {
+            return screen.FindViewById<GridView>(Resource.Id.gridview)?.Children
+                .FirstOrDefault(v => v.FindViewById<TextView>(Resource.Id.GridItemTitle)?.Text == name);
+        }
+
+        /// <summary>Taps the grid item of that name (once listed) and returns the screen in front after it.</summary>
+        public static Activity TapItem(Activity screen, string name)
+        {
+            View item = null;
+            Assert.True(WaitFor(() => (item = Item(screen, name)) != null), name);
+            item.FindViewById<ImageButton>(Resource.Id.GridItemImage).PerformClick();
+            RunUi();
+            return ActivityStack.Top;
+        }
+
+        /// <summary>The row of the screen's list whose title is that text.</summary>
+        public static View Row(Activity screen, int list, string title)
+        {
+            return screen.FindViewById<RecyclerView>(list).Children
+                .First(v => v.FindViewById<TextView>(Resource.Id.textview_title)?.Text == title);
+        }
+
+        /// <summary>The dialog on top, once the app shows one.</summary>
+        public static AlertDialog TopDialog()
+        {
+            WaitFor(() => Dialog.Showing.Count > 0, 3);
+            return Assert.IsAssignableFrom<AlertDialog>(Dialog.Showing.LastOrDefault());
         }
 
         public static BleCoffeeMachine Scan(BleCoffeeMachineConnector connector, string serialNumber)

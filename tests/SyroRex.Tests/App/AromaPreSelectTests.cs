@@ -5,7 +5,6 @@ using Android.App;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using AndroidX.RecyclerView.Widget;
 using CoffeeMachineSimulator;
 using CommunityToolkit.Mvvm.DependencyInjection;
 using SyroRex.Droid;
@@ -115,17 +114,12 @@ namespace SyroRex.Tests.App
         private static CustomizeCoffeeActivity OpenCappuccino()
         {
             AppHost.RunUi();
-            View item = ActivityStack.Top.FindViewById<GridView>(Resource.Id.gridview).Children
-                .First(v => v.FindViewById<TextView>(Resource.Id.GridItemTitle).Text == Recipe<Cappuccino>().RecipeName);
-            item.FindViewById<ImageButton>(Resource.Id.GridItemImage).PerformClick();
-            AppHost.RunUi();
-            return Assert.IsType<CustomizeCoffeeActivity>(ActivityStack.Top);
+            return Assert.IsType<CustomizeCoffeeActivity>(AppHost.TapItem(ActivityStack.Top, Recipe<Cappuccino>().RecipeName));
         }
 
         private static View WayOfPreparationRow(Activity screen)
         {
-            return screen.FindViewById<RecyclerView>(Resource.Id.recyclerView).Children
-                .Single(v => v.FindViewById<TextView>(Resource.Id.textview_title)?.Text == AppHost.Text("App_Recipe_WayOfPreparation"));
+            return AppHost.Row(screen, Resource.Id.recyclerView, AppHost.Text("App_Recipe_WayOfPreparation"));
         }
 
         private static string FirstStep(View row)

@@ -3,9 +3,7 @@ using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.OS;
-using Android.Views;
 using Android.Widget;
-using AndroidX.RecyclerView.Widget;
 using CoffeeMachineSimulator;
 using CommunityToolkit.Mvvm.DependencyInjection;
 using SyroRex.Droid;
@@ -40,7 +38,7 @@ namespace SyroRex.Tests.App
             using SimulatedCoffeeMachine machine = Connect("960100061");
             CustomizeCoffeeActivity screen = OpenCoffee(Resource.Id.button_make_coffee, "Cappuccino");
 
-            SeekBar coffee = RecipeRow(screen, AppHost.Text("App_Recipe_Kaffee")).FindViewById<SeekBar>(Resource.Id.seekbar_value);
+            SeekBar coffee = AppHost.Row(screen, Resource.Id.recyclerView, AppHost.Text("App_Recipe_Kaffee")).FindViewById<SeekBar>(Resource.Id.seekbar_value);
             coffee.Drag(coffee.Progress + 20);
             AppHost.RunUi();
             Start(screen);
@@ -61,7 +59,7 @@ namespace SyroRex.Tests.App
             machine.SetNumber(MyCoffeeCoffeeAmount, 550);
 
             CustomizeCoffeeActivity screen = OpenCoffee(Resource.Id.button_make_coffee, AppHost.Text("App_MyCoffee"), "MYCOFFEE1");
-            Assert.Equal("55 ml", RecipeRow(screen, AppHost.Text("App_Recipe_Kaffee")).FindViewById<TextView>(Resource.Id.textview_value).Text);
+            Assert.Equal("55 ml", AppHost.Row(screen, Resource.Id.recyclerView, AppHost.Text("App_Recipe_Kaffee")).FindViewById<TextView>(Resource.Id.textview_value).Text);
             Start(screen);
 
             Assert.True(AppHost.WaitFor(() => machine.GetNumber(MyCoffeeCounter) == 1));
@@ -75,7 +73,7 @@ namespace SyroRex.Tests.App
             using SimulatedCoffeeMachine machine = Connect("960100063");
             Start(OpenCoffee(Resource.Id.button_make_coffee, "Espresso"));
 
-            AlertDialog preparation = TopDialog();
+            AlertDialog preparation = AppHost.TopDialog();
             Assert.Equal(AppHost.Text("App_MakeCoffee_PreparationMessage"), preparation.Message);
             preparation.PressButton(DialogButtons.Neutral);
             Assert.True(AppHost.WaitFor(() => ActivityStack.Top is MainActivity && machine.GetNumber(ProcessState) == 8));
@@ -94,7 +92,7 @@ namespace SyroRex.Tests.App
             machine.SetNumber(MessageState, message);
             Start(OpenCoffee(Resource.Id.button_make_coffee, "Espresso"));
 
-            AlertDialog dialog = TopDialog();
+            AlertDialog dialog = AppHost.TopDialog();
             Assert.Equal(AppHost.Text(textKey), dialog.Message);
             if (message == 20)
             {
@@ -113,7 +111,7 @@ namespace SyroRex.Tests.App
             screen.FindViewById<Button>(Resource.Id.start_button).PerformClick();
             AppHost.RunUi();
 
-            Assert.Equal(AppHost.Text("App_Error_DeactivatedMilkProduct"), TopDialog().Message);
+            Assert.Equal(AppHost.Text("App_Error_DeactivatedMilkProduct"), AppHost.TopDialog().Message);
         }
 
         #region Helpers
@@ -134,28 +132,13 @@ namespace SyroRex.Tests.App
         private static CustomizeCoffeeActivity OpenCoffee(int homeEntry, params string[] names)
         {
             Assert.IsType<MainActivity>(ActivityStack.Top).FindViewById<Button>(homeEntry).PerformClick();
+            AppHost.RunUi();
             foreach (string name in names)
             {
-                View item = null;
-                AppHost.WaitFor(() => (item = ActivityStack.Top.FindViewById<View>(Resource.Id.gridview)?.Children
-                    .FirstOrDefault(v => v.FindViewById<TextView>(Resource.Id.GridItemTitle)?.Text == name)) != null);
-                Assert.NotNull(item);
-                Clickable(item).PerformClick();
+                AppHost.TapItem(ActivityStack.Top, name);
             }
 
-            AppHost.RunUi();
             return Assert.IsType<CustomizeCoffeeActivity>(ActivityStack.Top);
-        }
-
-        private static View Clickable(View view)
-        {
-            return view.HandlesClick ? view : view.Children.Select(Clickable).FirstOrDefault(v => v != null);
-        }
-
-        private static View RecipeRow(Activity screen, string title)
-        {
-            return screen.FindViewById<RecyclerView>(Resource.Id.recyclerView).Children
-                .First(v => v.FindViewById<TextView>(Resource.Id.textview_title)?.Text == title);
         }
 
         /// <summary>Taps start and confirms the cup warning.</summary>
@@ -163,17 +146,10 @@ namespace SyroRex.Tests.App
         {
             screen.FindViewById<Button>(Resource.Id.start_button).PerformClick();
             AppHost.RunUi();
-            AlertDialog cupWarning = TopDialog();
+            AlertDialog cupWarning = AppHost.TopDialog();
             Assert.Equal(AppHost.Text("App_MakeCoffee_TasseQuestion"), cupWarning.Title);
             cupWarning.PressButton(DialogButtons.Positive);
             AppHost.RunUi();
-        }
-
-        /// <summary>The dialog on top, once the app shows one.</summary>
-        private static AlertDialog TopDialog()
-        {
-            AppHost.WaitFor(() => Dialog.Showing.Count > 0, 3);
-            return Assert.IsAssignableFrom<AlertDialog>(Dialog.Showing.LastOrDefault());
         }
 
         #endregion

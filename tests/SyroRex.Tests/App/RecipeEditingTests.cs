@@ -5,7 +5,6 @@ using Android.Content;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using AndroidX.RecyclerView.Widget;
 using CoffeeMachineSimulator;
 using CommunityToolkit.Mvvm.DependencyInjection;
 using SyroRex.Droid;
@@ -46,7 +45,7 @@ namespace SyroRex.Tests.App
             Assert.True(AppHost.WaitFor(() => ActivityStack.Top is CreateRecipeActivity));
             Assert.Equal(factory + 50, machine.GetNumber(coffee));
 
-            screen = Tap(ActivityStack.Top, "Lungo");
+            screen = AppHost.TapItem(ActivityStack.Top, "Lungo");
             Assert.Equal($"{factory + 50} ml", CoffeeRow(screen).FindViewById<TextView>(Resource.Id.textview_value).Text);
             Tap(screen, Resource.Id.button_reset);
             Assert.True(AppHost.WaitFor(() => CoffeeRow(screen).FindViewById<TextView>(Resource.Id.textview_value).Text == $"{factory} ml"));
@@ -60,24 +59,24 @@ namespace SyroRex.Tests.App
             using SimulatedCoffeeMachine machine = AppHost.Connect("960100072");
             Activity screen = Open(NavigationViews.MyCoffees, AppHost.Text("App_Nav_CreateRecipe"));
             Tap(screen, Resource.Id.layout_create_recipe);
-            Tap(Tap(ActivityStack.Top, "Cappuccino"), Resource.Id.button_save);
-            Assert.True(AppHost.WaitFor(() => ActivityStack.Top is MyCoffeesActivity && Item(ActivityStack.Top, "MYCOFFEE1") != null));
+            Tap(AppHost.TapItem(ActivityStack.Top, "Cappuccino"), Resource.Id.button_save);
+            Assert.True(AppHost.WaitFor(() => ActivityStack.Top is MyCoffeesActivity && AppHost.Item(ActivityStack.Top, "MYCOFFEE1") != null));
             Assert.Equal((2, 3), (machine.GetNumber(MyCoffeeEnabled), machine.GetNumber(MyCoffeeType)));
             int amount = machine.GetNumber(MyCoffeeCoffee);
             Assert.Equal(machine.GetNumber(CoffeeId(Ioc.Default.GetRequiredService<IRecipeService>().GetDefaultRecipes().OfType<Cappuccino>().Single())), amount);
 
-            screen = Tap(ActivityStack.Top, "MYCOFFEE1");
+            screen = AppHost.TapItem(ActivityStack.Top, "MYCOFFEE1");
             Tap(screen, Resource.Id.layout_change_name);
-            AlertDialog rename = Assert.IsAssignableFrom<AlertDialog>(Dialog.Showing.LastOrDefault());
+            AlertDialog rename = AppHost.TopDialog();
             ((EditText)rename.View).Text = "Morgen";
             rename.PressButton(DialogButtons.Positive);
-            Tap(Tap(screen, Resource.Id.layout_change_symbol), "Macchiato");
+            AppHost.TapItem(Tap(screen, Resource.Id.layout_change_symbol), "Macchiato");
             Tap(screen, Resource.Id.button_save);
-            Assert.True(AppHost.WaitFor(() => ActivityStack.Top is MyCoffeesActivity && Item(ActivityStack.Top, "MORGEN") != null));
+            Assert.True(AppHost.WaitFor(() => ActivityStack.Top is MyCoffeesActivity && AppHost.Item(ActivityStack.Top, "MORGEN") != null));
             Assert.Equal(("MORGEN", 6, amount), (machine.GetText(MyCoffeeName), machine.GetNumber(MyCoffeeIcon), machine.GetNumber(MyCoffeeCoffee)));
 
-            Tap(Tap(ActivityStack.Top, "MORGEN"), Resource.Id.button_reset);
-            Assert.IsAssignableFrom<AlertDialog>(Dialog.Showing.LastOrDefault()).PressButton(DialogButtons.Positive);
+            Tap(AppHost.TapItem(ActivityStack.Top, "MORGEN"), Resource.Id.button_reset);
+            AppHost.TopDialog().PressButton(DialogButtons.Positive);
             Assert.True(AppHost.WaitFor(() => ActivityStack.Top is MyCoffeesActivity && ActivityStack.Top.FindViewById<GridView>(Resource.Id.gridview).ChildCount == 1));
             Assert.Equal(1, machine.GetNumber(MyCoffeeEnabled));
             Assert.Empty(AppHost.Errors);
@@ -90,23 +89,7 @@ namespace SyroRex.Tests.App
         {
             Ioc.Default.GetRequiredService<INavigationService>().NavigateTo(screen);
             AppHost.RunUi();
-            return Tap(ActivityStack.Top, name);
-        }
-
-        private static View Item(Activity screen, string name)
-        {
-            return screen.FindViewById<GridView>(Resource.Id.gridview)?.Children
-                .FirstOrDefault(v => v.FindViewById<TextView>(Resource.Id.GridItemTitle).Text == name);
-        }
-
-        /// <summary>Taps the grid item of that name (once listed) and returns the screen in front after it.</summary>
-        private static Activity Tap(Activity screen, string name)
-        {
-            View item = null;
-            Assert.True(AppHost.WaitFor(() => (item = Item(screen, name)) != null), name);
-            item.FindViewById<ImageButton>(Resource.Id.GridItemImage).PerformClick();
-            AppHost.RunUi();
-            return ActivityStack.Top;
+            return AppHost.TapItem(ActivityStack.Top, name);
         }
 
         private static Activity Tap(Activity screen, int view)
@@ -123,8 +106,7 @@ namespace SyroRex.Tests.App
 
         private static View CoffeeRow(Activity screen)
         {
-            return screen.FindViewById<RecyclerView>(Resource.Id.recyclerView).Children
-                .First(v => v.FindViewById<TextView>(Resource.Id.textview_title)?.Text == AppHost.Text("App_Recipe_Kaffee"));
+            return AppHost.Row(screen, Resource.Id.recyclerView, AppHost.Text("App_Recipe_Kaffee"));
         }
 
         #endregion

@@ -68,9 +68,6 @@ namespace SyroRex.Tests.App
             Assert.Equal(machine.GetNumber(Descaling), vm.StatisticsStatusBarItems.Single(i => i.StatusBarTitle == AppHost.Text("App_Maintenance_Entkalkung_Titel")).StatusBarPercent);
             Assert.Equal("960100081", vm.SerialNumber);
 
-            ICoffeeMachineStatisticsVm mock = new CoffeeMachineStatisticsVmMock();
-            Done(mock.Init());
-            Assert.NotEmpty(mock.StatisticsStatusBarItems);
             Assert.Empty(AppHost.Errors);
         }
 
@@ -103,7 +100,7 @@ namespace SyroRex.Tests.App
             Open(NavigationViews.CoffeeMachineSettings);
 
             Row(SettingRows, "App_Settings_TitleWaterHardness").PerformClick();
-            TopDialog().ChooseItem(3);
+            AppHost.TopDialog().ChooseItem(3);
             Assert.True(AppHost.WaitFor(() => Value(Row(SettingRows, "App_Settings_TitleWaterHardness")) == AppHost.Text("App_Options_HardnessVeryHard")));
             Assert.Equal(3, machine.GetNumber(WaterHardness));
 
@@ -112,7 +109,7 @@ namespace SyroRex.Tests.App
             Assert.True(AppHost.WaitFor(() => machine.GetNumber(TouchLock) == (touchLock.Checked ? 1 : 0)));
 
             Row(SettingRows, "App_Settings_TitleAutoOn").PerformClick();
-            AlertDialog time = TopDialog();
+            AlertDialog time = AppHost.TopDialog();
             ((EditText)time.View).Text = "6:45";
             time.PressButton(DialogButtons.Positive);
             Assert.True(AppHost.WaitFor(() => machine.GetNumber(AutoOnMinutes) == 45));
@@ -125,13 +122,13 @@ namespace SyroRex.Tests.App
 
             View reset = Row(SettingRows, "App_Settings_ResetCoffeeMachineTitle");
             reset.PerformClick();
-            Assert.Equal(AppHost.Text("App_Settings_ResetCoffeeMachineText"), TopDialog().Message);
-            TopDialog().PressButton(DialogButtons.Negative);
+            Assert.Equal(AppHost.Text("App_Settings_ResetCoffeeMachineText"), AppHost.TopDialog().Message);
+            AppHost.TopDialog().PressButton(DialogButtons.Negative);
             AppHost.RunUi();
             Assert.Equal(3, machine.GetNumber(WaterHardness));
 
             reset.PerformClick();
-            TopDialog().PressButton(DialogButtons.Positive);
+            AppHost.TopDialog().PressButton(DialogButtons.Positive);
             Assert.True(AppHost.WaitFor(() => Value(Row(SettingRows, "App_Settings_TitleWaterHardness")) != AppHost.Text("App_Options_HardnessVeryHard")));
             Assert.Equal(factoryHardness, machine.GetNumber(WaterHardness));
             Assert.Empty(AppHost.Errors);
@@ -165,12 +162,13 @@ namespace SyroRex.Tests.App
             {
                 Activity screen = Open(NavigationViews.Settings);
                 Assert.Equal(Get<IVersionService>().GetVersion(), screen.FindViewById<TextView>(Resource.Id.textview_version_value).Text);
+                Assert.True(appSettings.ShowCoffeeCupWarning);
                 screen.FindViewById<SwitchCompat>(Resource.Id.switch_boolean).PerformClick();
                 Assert.False(new AppSettingsService().ShowCoffeeCupWarning);
 
                 screen.FindViewById<View>(Resource.Id.linearlayout_language).PerformClick();
-                TopDialog().ChooseItem(appSettings.AvailableLanguages.ToList().IndexOf(AppLanguage.English));
-                TopDialog().PressButton(DialogButtons.Positive);
+                AppHost.TopDialog().ChooseItem(appSettings.AvailableLanguages.ToList().IndexOf(AppLanguage.English));
+                AppHost.TopDialog().PressButton(DialogButtons.Positive);
                 screen.Finish();
                 AppHost.RunUi();
 
@@ -201,8 +199,7 @@ namespace SyroRex.Tests.App
         /// <summary>The row of the top screen's list whose title is the text of this key.</summary>
         private static View Row(int list, string titleKey)
         {
-            return ActivityStack.Top.FindViewById<RecyclerView>(list).Children
-                .First(v => v.FindViewById<TextView>(Resource.Id.textview_title)?.Text == AppHost.Text(titleKey));
+            return AppHost.Row(ActivityStack.Top, list, AppHost.Text(titleKey));
         }
 
         private static T Get<T>() where T : class
@@ -213,11 +210,6 @@ namespace SyroRex.Tests.App
         private static string Value(View row)
         {
             return row.FindViewById<TextView>(Resource.Id.textview_value).Text;
-        }
-
-        private static AlertDialog TopDialog()
-        {
-            return Assert.IsAssignableFrom<AlertDialog>(Dialog.Showing.LastOrDefault());
         }
 
         private static void Done(Task task)

@@ -11,19 +11,13 @@ namespace SyroRex.Services.AppSettings
     /// </summary>
     public class AppSettingsService : IAppSettingsService
     {
-        private readonly string _filePath;
+        private readonly string _filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "SyroRex", "appsettings.json");
         private readonly StoredSettings _settings;
 
         public AppSettingsService()
-            : this(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "SyroRex", "appsettings.json"))
         {
-        }
-
-        public AppSettingsService(string filePath)
-        {
-            _filePath = filePath;
-            _settings = File.Exists(filePath)
-                ? JsonConvert.DeserializeObject<StoredSettings>(File.ReadAllText(filePath)) ?? new StoredSettings()
+            _settings = File.Exists(_filePath)
+                ? JsonConvert.DeserializeObject<StoredSettings>(File.ReadAllText(_filePath)) ?? new StoredSettings()
                 : new StoredSettings();
         }
 
