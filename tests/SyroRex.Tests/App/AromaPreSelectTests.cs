@@ -61,11 +61,14 @@ namespace SyroRex.Tests.App
             Assert.Equal(4, machine.GetNumber(strength));
         }
 
-        [Fact]
-        public void CappuccinoSwitchedToCoffeeFirstIsSavedAndReadBack()
+        [Theory]
+        [InlineData("960100093")]
+        [InlineData("81010000094")]
+        public void CappuccinoSwitchedToCoffeeFirstIsSavedAndReadBack(string serialNumber)
         {
-            using SimulatedCoffeeMachine machine = AppHost.Connect("960100093");
-            short preparation = Id(Recipe<Cappuccino>(), ItemType.WayOfPreparation);
+            using SimulatedCoffeeMachine machine = AppHost.Connect(serialNumber);
+            ICoffeeRecipe cappuccino = Recipe<Cappuccino>();
+            short preparation = Id(cappuccino, ItemType.WayOfPreparation);
             Assert.Equal(0, machine.GetNumber(preparation));
 
             Ioc.Default.GetRequiredService<INavigationService>().NavigateTo(NavigationViews.CreateRecipeCoffees);
@@ -79,6 +82,7 @@ namespace SyroRex.Tests.App
             AppHost.RunUi();
 
             Assert.Equal(1, machine.GetNumber(preparation));
+            Assert.Equal(0, machine.GetNumber(cappuccino.RecipeBaseAddress));
             Assert.Equal("1. " + AppHost.Text("App_Kaffee"), FirstStep(WayOfPreparationRow(OpenCappuccino())));
             Assert.Empty(AppHost.Errors);
         }

@@ -7,10 +7,13 @@ using Android.Views;
 using Android.Widget;
 using CoffeeMachineSimulator;
 using CommunityToolkit.Mvvm.DependencyInjection;
+using SyroRex.Core;
 using SyroRex.Droid;
 using SyroRex.Droid.CoffeeMachineConnector;
+using SyroRex.Model;
 using SyroRex.Model.CoffeeRecipeItems;
 using SyroRex.Model.CoffeeRecipes;
+using SyroRex.Services.CoffeeMachine;
 using SyroRex.Services.Localization;
 using SyroRex.Services.NavigationService;
 using SyroRex.Services.RecipeService;
@@ -24,12 +27,7 @@ namespace SyroRex.Tests.App
     [Collection("App")]
     public class RecipeEditingTests
     {
-        // MyCoffee 1 of a 900: enabled (2 on, 1 off), icon, name, type; its coffee amount (ml times ten)
-        private const short MyCoffeeEnabled = 20000;
-        private const short MyCoffeeIcon = 20001;
-        private const short MyCoffeeName = 20002;
-        private const short MyCoffeeType = 20003;
-        private const short MyCoffeeCoffee = 20012;
+        private const short MyCoffeeCounter = 208;
 
         [Fact]
         public void LungoAmountIsSavedThenResetToTheFactoryValue()
@@ -53,17 +51,27 @@ namespace SyroRex.Tests.App
             Assert.Empty(AppHost.Errors);
         }
 
-        [Fact]
-        public void MyCoffeeIsCreatedFromACappuccinoChangedAndDeleted()
+        [Theory]
+        [InlineData("960100072", "Cappuccino", 2, 1)]
+        [InlineData("81010000073", "Milch", 1, 0)]
+        [InlineData("81010000074", "Cappuccino", 1, 0)]
+        [InlineData("660100075", "Kaffee", 1, 0)]
+        public void MyCoffeeIsCreatedChangedMadeAndDeleted(string serialNumber, string drinkName, int enabled, int disabled)
         {
-            using SimulatedCoffeeMachine machine = AppHost.Connect("960100072");
+            using SimulatedCoffeeMachine machine = AppHost.Connect(serialNumber);
+            IRecipeService recipes = Ioc.Default.GetRequiredService<IRecipeService>();
+            ICoffeeRecipe drink = recipes.GetDefaultRecipes().Single(r => r.RecipeName == drinkName);
+            MyCoffee myCoffee = AppHost.Connector.SelectedCoffeeMachine.CoffeeRecipes.OfType<MyCoffee>().First();
             Activity screen = Open(NavigationViews.MyCoffees, AppHost.Text("App_Nav_CreateRecipe"));
             Tap(screen, Resource.Id.layout_create_recipe);
-            Tap(AppHost.TapItem(ActivityStack.Top, "Cappuccino"), Resource.Id.button_save);
+            Tap(AppHost.TapItem(ActivityStack.Top, drinkName), Resource.Id.button_save);
             Assert.True(AppHost.WaitFor(() => ActivityStack.Top is MyCoffeesActivity && AppHost.Item(ActivityStack.Top, "MYCOFFEE1") != null));
-            Assert.Equal((2, 3), (machine.GetNumber(MyCoffeeEnabled), machine.GetNumber(MyCoffeeType)));
-            int amount = machine.GetNumber(MyCoffeeCoffee);
-            Assert.Equal(machine.GetNumber(CoffeeId(Ioc.Default.GetRequiredService<IRecipeService>().GetDefaultRecipes().OfType<Cappuccino>().Single())), amount);
+            short type = Id(myCoffee, "RecipeItemType"), icon = Id(myCoffee, "RecipeItemIcon");
+            Assert.Equal((enabled, drink.JobProductParameter), (machine.GetNumber(Id(myCoffee, "RecipeItemEnabled")), machine.GetNumber(type)));
+            RecipeItemFluid fluid = drink.RecipeItems.OfType<RecipeItemFluid>().First();
+            short amountId = myCoffee.RecipeItems.OfType<RecipeItemFluid>().Single(i => i.ItemType == fluid.ItemType).ReadWriteCommand.CommandId;
+            int amount = machine.GetNumber(amountId);
+            Assert.Equal(machine.GetNumber(fluid.ReadWriteCommand.CommandId), amount);
 
             screen = AppHost.TapItem(ActivityStack.Top, "MYCOFFEE1");
             Tap(screen, Resource.Id.layout_change_name);
@@ -73,12 +81,23 @@ namespace SyroRex.Tests.App
             AppHost.TapItem(Tap(screen, Resource.Id.layout_change_symbol), "Macchiato");
             Tap(screen, Resource.Id.button_save);
             Assert.True(AppHost.WaitFor(() => ActivityStack.Top is MyCoffeesActivity && AppHost.Item(ActivityStack.Top, "MORGEN") != null));
-            Assert.Equal(("MORGEN", 6, amount), (machine.GetText(MyCoffeeName), machine.GetNumber(MyCoffeeIcon), machine.GetNumber(MyCoffeeCoffee)));
+            Assert.Equal(("MORGEN", amount), (machine.GetText(Id(myCoffee, "RecipeItemName")), machine.GetNumber(amountId)));
+            // the 8000 family keeps the icon on the type's id, where the type, written after it, stays
+            int macchiato = icon == type ? drink.JobProductParameter : RecipeIcon.Macchiato.ToInt(AppHost.Connector.SelectedCoffeeMachineModel.ToModelFamily());
+            Assert.Equal(macchiato, machine.GetNumber(icon));
 
-            Tap(AppHost.TapItem(ActivityStack.Top, "MORGEN"), Resource.Id.button_reset);
+            // a new start reads the MyCoffee back from the machine, and it is made
+            ((AppCoffeeMachine)AppHost.Connector.SelectedCoffeeMachine).ReloadRecipes();
+            var readBack = (MyCoffee)AppHost.Pump(recipes.LoadRecipeWithRecipeItems(AppHost.Connector.SelectedCoffeeMachine.CoffeeRecipes.OfType<MyCoffee>().First(), false));
+            Assert.IsType(drink.GetType(), readBack.BaseRecipe);
+            _ = Ioc.Default.GetRequiredService<ICoffeeMachineService>().MakeCoffee(readBack, 1);
+            Assert.True(AppHost.WaitFor(() => machine.GetNumber(MyCoffeeCounter) == 1));
+
+            ActivityStack.Top.Finish();
+            Tap(Open(NavigationViews.MyCoffees, "MORGEN"), Resource.Id.button_reset);
             AppHost.TopDialog().PressButton(DialogButtons.Positive);
             Assert.True(AppHost.WaitFor(() => ActivityStack.Top is MyCoffeesActivity && ActivityStack.Top.FindViewById<GridView>(Resource.Id.gridview).ChildCount == 1));
-            Assert.Equal(1, machine.GetNumber(MyCoffeeEnabled));
+            Assert.Equal(disabled, machine.GetNumber(Id(myCoffee, "RecipeItemEnabled")));
             Assert.Empty(AppHost.Errors);
         }
 
@@ -102,6 +121,12 @@ namespace SyroRex.Tests.App
         private static short CoffeeId(ICoffeeRecipe recipe)
         {
             return recipe.RecipeItems.OfType<RecipeItemFluid>().Single(i => i.ItemType == ItemType.Coffee).ReadWriteCommand.CommandId;
+        }
+
+        /// <summary>The id of a MyCoffee's item by its name (the item's class).</summary>
+        private static short Id(ICoffeeRecipe recipe, string itemName)
+        {
+            return recipe.RecipeItems.First(i => i.ItemName == itemName).ReadWriteCommand.CommandId;
         }
 
         private static View CoffeeRow(Activity screen)

@@ -537,7 +537,7 @@ namespace SyroRex.Services.RecipeService
             new Dictionary<Type, short>
             {
                 {typeof(Espresso), (short) 0},
-                {typeof(Cream), (short) 1},
+                {typeof(Coffee), (short) 1},
                 {typeof(CaffeAmericano), (short) 2},
                 {typeof(Cappuccino), (short) 3},
                 {typeof(FrothyMilk), (short) 4},
@@ -548,7 +548,7 @@ namespace SyroRex.Services.RecipeService
             new Dictionary<short, Type>
             {
                 {(short) 0, typeof(Espresso)},
-                {(short) 1, typeof(Cream)},
+                {(short) 1, typeof(Coffee)},
                 {(short) 2, typeof(CaffeAmericano)},
                 {(short) 3, typeof(Cappuccino)},
                 {(short) 4, typeof(FrothyMilk)},
@@ -698,7 +698,7 @@ namespace SyroRex.Services.RecipeService
                 {(short) 3, typeof(Cappuccino)},
                 {(short) 4, typeof(CaffeLatte)},
                 {(short) 5, typeof(LatteMacchiato)},
-                {(short) 6, typeof(HotMilk)},
+                {(short) 6, typeof(Milk)},
                 {(short) 7, typeof(HotWater)},
                 {(short) 8, typeof(ChilledEspresso)},
                 {(short) 9, typeof(ChilledLungo)},
@@ -714,7 +714,7 @@ namespace SyroRex.Services.RecipeService
                 {typeof(Cappuccino), (short) 3},
                 {typeof(CaffeLatte), (short) 4},
                 {typeof(LatteMacchiato), (short) 5},
-                {typeof(HotMilk), (short) 6},
+                {typeof(Milk), (short) 6},
                 {typeof(HotWater), (short) 7},
                 {typeof(ChilledEspresso), (short) 8},
                 {typeof(ChilledLungo), (short) 9},

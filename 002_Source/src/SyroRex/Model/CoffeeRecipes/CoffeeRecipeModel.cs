@@ -104,6 +104,7 @@ namespace SyroRex.Model.CoffeeRecipes
             Water = 6;
             Milk = 7;
             FrothyMilk = 8;
+            Preparation = 9;
         }
     }
 
@@ -129,6 +130,7 @@ namespace SyroRex.Model.CoffeeRecipes
             Water = 9;
             Milk = 10;
             FrothyMilk = 11;
+            Preparation = 12;
         }
     }
 
