@@ -16,6 +16,7 @@ using SyroRex.Adapters.Communication;
 using SyroRex.Droid;
 using SyroRex.Droid.CoffeeMachineConnector;
 using SyroRex.Services.Localization;
+using SyroRex.Services.NavigationService;
 using Talraro.LanteTia;
 using Xunit;
 
@@ -111,10 +112,17 @@ namespace SyroRex.Tests
         public static SimulatedCoffeeMachine Connect(string serialNumber)
         {
             Start();
-            var machine = new SimulatedCoffeeMachine(serialNumber, BleCoffeeMachineConnector.CustomerId, BleCoffeeMachineConnector.CustomerKey);
-            machine.Start();
+            var machine = StartMachine(serialNumber);
             Connector.Select(Scan(Connector, serialNumber));
             Assert.True(WaitFor(() => Connector.Ready && Connector.SelectedCoffeeMachine?.SerialNumber == serialNumber));
+            return machine;
+        }
+
+        /// <summary>Puts a simulated machine of the app's customer (or of another one) in radio range.</summary>
+        public static SimulatedCoffeeMachine StartMachine(string serialNumber, ushort customerId = BleCoffeeMachineConnector.CustomerId)
+        {
+            var machine = new SimulatedCoffeeMachine(serialNumber, customerId, BleCoffeeMachineConnector.CustomerKey);
+            machine.Start();
             return machine;
         }
 
@@ -122,6 +130,15 @@ namespace SyroRex.Tests
         public static string Text(string key)
         {
             return Ioc.Default.GetRequiredService<ILocalizationService>().GetString(key);
+        }
+
+        /// <summary>Opens the screen of a navigation key and waits until its progress overlay is gone.</summary>
+        public static Activity Open(string view)
+        {
+            Ioc.Default.GetRequiredService<INavigationService>().NavigateTo(view);
+            RunUi();
+            Assert.True(WaitFor(() => !AndroidHUD.AndHUD.Shared.IsShowing));
+            return ActivityStack.Top;
         }
 
         /// <summary>The grid item of that name on the screen, or null.</summary>

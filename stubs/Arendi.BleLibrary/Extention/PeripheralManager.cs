@@ -1,5 +1,6 @@
-// Stand-in for Arendi.BleLibrary's PeripheralManager<T>: scans through its Central, creates a peripheral for each new
-// device that CheckDiscovered accepts, and removes those not seen for a while that CheckRemove lets go.
+// Stand-in for Arendi.BleLibrary's PeripheralManager<T>: once its Central scans (Central.StartScan), creates a
+// peripheral for each new device that CheckDiscovered accepts, and removes those not seen for a while that CheckRemove
+// lets go. Each peripheral is held once, by reference, whatever its Equals and GetHashCode do.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,7 +17,7 @@ namespace Arendi.BleLibrary.Extention
         public const int LostAfter = 3000;
 
         private readonly Func<Uuid, T> _create;
-        private readonly Dictionary<T, DateTime> _peripherals = new Dictionary<T, DateTime>();
+        private readonly Dictionary<T, DateTime> _peripherals = new Dictionary<T, DateTime>(ReferenceEqualityComparer.Instance);
         private readonly Timer _lostTimer;
 
         public PeripheralManager(Func<Uuid, T> create)
@@ -24,7 +25,6 @@ namespace Arendi.BleLibrary.Extention
             _create = create;
             Central = new Central();
             Central.PeripheralDiscovered += OnPeripheralDiscovered;
-            Central.StartScan();
             _lostTimer = new Timer(OnLostTimer, null, 1000, 1000);
         }
 

@@ -104,8 +104,8 @@ namespace Android.App
         /// <summary>Whether the activity is in the foreground (resumed).</summary>
         public bool IsResumed => LifeState == State.Resumed;
 
-        /// <summary>The label of the activity's attribute, or the class name.</summary>
-        public string Label => ResourceTable.Resolve(GetType().GetCustomAttribute<ActivityAttribute>()?.Label) ?? GetType().Name;
+        /// <summary>The label of the activity's attribute, else the application's (the manifest's android:label).</summary>
+        public string Label => ResourceTable.Resolve(GetType().GetCustomAttribute<ActivityAttribute>()?.Label) ?? ResourceTable.ApplicationLabel;
 
         public virtual string Title
         {

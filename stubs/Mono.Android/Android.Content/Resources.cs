@@ -1,6 +1,7 @@
 // Stand-in for Mono.Android's Android.Content.Res (Resources with colours, AssetManager). ResourceTable is the stand-in's own
 // reader of the running app's resources: the names of ids by reflection on the app's generated Resource class,
-// and the XML of layouts, menus and values, and the assets, embedded in the app assembly (Resources/..., Assets/...).
+// and the XML of layouts, menus and values, the manifest and the assets, embedded in the app assembly (Resources/...,
+// AndroidManifest.xml, Assets/...).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -140,6 +141,9 @@ namespace Android.Content.Res
             var parts = text.Substring(1).Split('/');
             return Value(parts[0], parts[1]) ?? text;
         }
+
+        /// <summary>The application's label: the android:label of the manifest's application element.</summary>
+        public static string ApplicationLabel => Resolve(LoadXml("AndroidManifest.xml").Root.Element("application")?.Android("label"));
 
         /// <summary>The XML of a layout or menu by its id.</summary>
         public static XDocument LoadXml(string folder, int id) =>

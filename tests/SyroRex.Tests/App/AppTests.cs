@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Android.App;
+using Android.Bluetooth;
 using Android.Content;
 using Android.OS;
 using Android.Widget;
@@ -70,8 +71,7 @@ namespace SyroRex.Tests.App
         public void ConnectorConnectsAndReadsBackWhatItWrote()
         {
             AppHost.Start();
-            using var machine = new SimulatedCoffeeMachine("960100001", BleCoffeeMachineConnector.CustomerId, BleCoffeeMachineConnector.CustomerKey);
-            machine.Start();
+            using var machine = AppHost.StartMachine("960100001");
 
             BleCoffeeMachine found = AppHost.Scan(AppHost.Connector, "960100001");
             Assert.NotNull(found);
@@ -89,11 +89,44 @@ namespace SyroRex.Tests.App
         }
 
         [Fact]
+        public void StoredChoiceIsListedOnceAfterARestartAndASwitchDisconnectsIt()
+        {
+            AppHost.Start();
+            using var first = AppHost.StartMachine("960100005");
+            using var second = AppHost.StartMachine("040100006");
+            var storage = new CoffeeMachineManagerStorageProvider(Path.Combine(AppHost.DataFolder, "restart"));
+            BleCoffeeMachineConnector Start() => new BleCoffeeMachineConnector(BleCoffeeMachineConnector.CustomerId, BleCoffeeMachineConnector.CustomerKey, storage);
+            // after a few advertisements, the one machine listed under that name
+            static BleCoffeeMachine ListedOnce(BleCoffeeMachineConnector connector, string serialNumber)
+            {
+                Thread.Sleep(3 * BluetoothAdapter.AdvertisingInterval);
+                return Assert.Single(connector.CoffeeMachines, m => m.Name == "Talraro " + serialNumber);
+            }
+
+            using (var connector = Start())
+            {
+                connector.Select(AppHost.Scan(connector, "040100006"));
+                Assert.True(AppHost.WaitFor(() => connector.Ready));
+            }
+
+            using (var again = Start())
+            {
+                Assert.True(AppHost.WaitFor(() => again.Ready && again.SelectedCoffeeMachine?.SerialNumber == "040100006"));
+                BleCoffeeMachine restored = again.Selected;
+                BleCoffeeMachine other = AppHost.Scan(again, "960100005");
+                Assert.Same(restored, ListedOnce(again, "040100006"));
+
+                again.Select(other);
+                Assert.True(AppHost.WaitFor(() => again.Ready && again.SelectedCoffeeMachine?.SerialNumber == "960100005"));
+                Assert.True(AppHost.WaitFor(() => !ListedOnce(again, "040100006").IsConnected));
+            }
+        }
+
+        [Fact]
         public void WrongCustomerKeyIsRefused()
         {
             AppHost.Start();
-            using var machine = new SimulatedCoffeeMachine("960100002", BleCoffeeMachineConnector.CustomerId, BleCoffeeMachineConnector.CustomerKey);
-            machine.Start();
+            using var machine = AppHost.StartMachine("960100002");
             byte[] wrongKey = BleCoffeeMachineConnector.CustomerKey.Select(b => (byte)~b).ToArray();
 
             using (var connector = new BleCoffeeMachineConnector(BleCoffeeMachineConnector.CustomerId, wrongKey, new CoffeeMachineManagerStorageProvider(Path.Combine(AppHost.DataFolder, "wrong-key"))))
@@ -111,10 +144,8 @@ namespace SyroRex.Tests.App
         public void MachineOfAnotherCustomerIsNotListed()
         {
             AppHost.Start();
-            using var ours = new SimulatedCoffeeMachine("040100003", BleCoffeeMachineConnector.CustomerId, BleCoffeeMachineConnector.CustomerKey);
-            using var foreign = new SimulatedCoffeeMachine("040100004", (ushort)(BleCoffeeMachineConnector.CustomerId + 1), BleCoffeeMachineConnector.CustomerKey);
-            ours.Start();
-            foreign.Start();
+            using var ours = AppHost.StartMachine("040100003");
+            using var foreign = AppHost.StartMachine("040100004", BleCoffeeMachineConnector.CustomerId + 1);
 
             Assert.NotNull(AppHost.Scan(AppHost.Connector, "040100003"));
             Assert.DoesNotContain(AppHost.Connector.CoffeeMachines, m => m.Name?.Contains("040100004") == true || m.SerialNumber == "040100004");

@@ -71,7 +71,7 @@ namespace SyroRex.Tests.App
             short preparation = Id(cappuccino, ItemType.WayOfPreparation);
             Assert.Equal(0, machine.GetNumber(preparation));
 
-            Ioc.Default.GetRequiredService<INavigationService>().NavigateTo(NavigationViews.CreateRecipeCoffees);
+            AppHost.Open(NavigationViews.CreateRecipeCoffees);
             View row = WayOfPreparationRow(OpenCappuccino());
             Assert.Equal("1. " + AppHost.Text("App_Milch"), FirstStep(row));
             row.PerformClick();

@@ -33,10 +33,11 @@ namespace SyroRex.Tests.App
         public void LungoAmountIsSavedThenResetToTheFactoryValue()
         {
             using SimulatedCoffeeMachine machine = AppHost.Connect("768100071");
-            short coffee = CoffeeId(Ioc.Default.GetRequiredService<IRecipeService>().GetDefaultRecipes().OfType<Lungo>().Single());
+            short coffee = Ioc.Default.GetRequiredService<IRecipeService>().GetDefaultRecipes().OfType<Lungo>().Single()
+                .RecipeItems.OfType<RecipeItemFluid>().Single(i => i.ItemType == ItemType.Coffee).ReadWriteCommand.CommandId;
             int factory = machine.GetNumber(coffee);
 
-            Activity screen = Open(NavigationViews.CreateRecipeCoffees, "Lungo");
+            Activity screen = AppHost.TapItem(AppHost.Open(NavigationViews.CreateRecipeCoffees), "Lungo");
             SeekBar amount = CoffeeRow(screen).FindViewById<SeekBar>(Resource.Id.seekbar_value);
             amount.Drag(amount.Progress + 50);
             Tap(screen, Resource.Id.button_save);
@@ -61,8 +62,9 @@ namespace SyroRex.Tests.App
             using SimulatedCoffeeMachine machine = AppHost.Connect(serialNumber);
             IRecipeService recipes = Ioc.Default.GetRequiredService<IRecipeService>();
             ICoffeeRecipe drink = recipes.GetDefaultRecipes().Single(r => r.RecipeName == drinkName);
-            MyCoffee myCoffee = AppHost.Connector.SelectedCoffeeMachine.CoffeeRecipes.OfType<MyCoffee>().First();
-            Activity screen = Open(NavigationViews.MyCoffees, AppHost.Text("App_Nav_CreateRecipe"));
+            var app = (AppCoffeeMachine)AppHost.Connector.SelectedCoffeeMachine;
+            MyCoffee myCoffee = app.CoffeeRecipes.OfType<MyCoffee>().First();
+            Activity screen = AppHost.TapItem(AppHost.Open(NavigationViews.MyCoffees), AppHost.Text("App_Nav_CreateRecipe"));
             Tap(screen, Resource.Id.layout_create_recipe);
             Tap(AppHost.TapItem(ActivityStack.Top, drinkName), Resource.Id.button_save);
             Assert.True(AppHost.WaitFor(() => ActivityStack.Top is MyCoffeesActivity && AppHost.Item(ActivityStack.Top, "MYCOFFEE1") != null));
@@ -83,18 +85,18 @@ namespace SyroRex.Tests.App
             Assert.True(AppHost.WaitFor(() => ActivityStack.Top is MyCoffeesActivity && AppHost.Item(ActivityStack.Top, "MORGEN") != null));
             Assert.Equal(("MORGEN", amount), (machine.GetText(Id(myCoffee, "RecipeItemName")), machine.GetNumber(amountId)));
             // the 8000 family keeps the icon on the type's id, where the type, written after it, stays
-            int macchiato = icon == type ? drink.JobProductParameter : RecipeIcon.Macchiato.ToInt(AppHost.Connector.SelectedCoffeeMachineModel.ToModelFamily());
+            int macchiato = icon == type ? drink.JobProductParameter : RecipeIcon.Macchiato.ToInt(app.Model.ToModelFamily());
             Assert.Equal(macchiato, machine.GetNumber(icon));
 
             // a new start reads the MyCoffee back from the machine, and it is made
-            ((AppCoffeeMachine)AppHost.Connector.SelectedCoffeeMachine).ReloadRecipes();
-            var readBack = (MyCoffee)AppHost.Pump(recipes.LoadRecipeWithRecipeItems(AppHost.Connector.SelectedCoffeeMachine.CoffeeRecipes.OfType<MyCoffee>().First(), false));
+            app.ReloadRecipes();
+            var readBack = (MyCoffee)AppHost.Pump(recipes.LoadRecipeWithRecipeItems(app.CoffeeRecipes.OfType<MyCoffee>().First(), false));
             Assert.IsType(drink.GetType(), readBack.BaseRecipe);
             _ = Ioc.Default.GetRequiredService<ICoffeeMachineService>().MakeCoffee(readBack, 1);
             Assert.True(AppHost.WaitFor(() => machine.GetNumber(MyCoffeeCounter) == 1));
 
             ActivityStack.Top.Finish();
-            Tap(Open(NavigationViews.MyCoffees, "MORGEN"), Resource.Id.button_reset);
+            Tap(AppHost.TapItem(AppHost.Open(NavigationViews.MyCoffees), "MORGEN"), Resource.Id.button_reset);
             AppHost.TopDialog().PressButton(DialogButtons.Positive);
             Assert.True(AppHost.WaitFor(() => ActivityStack.Top is MyCoffeesActivity && ActivityStack.Top.FindViewById<GridView>(Resource.Id.gridview).ChildCount == 1));
             Assert.Equal(disabled, machine.GetNumber(Id(myCoffee, "RecipeItemEnabled")));
@@ -103,24 +105,11 @@ namespace SyroRex.Tests.App
 
         #region Helpers
 
-        /// <summary>Opens the screen of the key from the home screen and taps its grid item of that name.</summary>
-        private static Activity Open(string screen, string name)
-        {
-            Ioc.Default.GetRequiredService<INavigationService>().NavigateTo(screen);
-            AppHost.RunUi();
-            return AppHost.TapItem(ActivityStack.Top, name);
-        }
-
         private static Activity Tap(Activity screen, int view)
         {
             screen.FindViewById<View>(view).PerformClick();
             AppHost.RunUi();
             return ActivityStack.Top;
-        }
-
-        private static short CoffeeId(ICoffeeRecipe recipe)
-        {
-            return recipe.RecipeItems.OfType<RecipeItemFluid>().Single(i => i.ItemType == ItemType.Coffee).ReadWriteCommand.CommandId;
         }
 
         /// <summary>The id of a MyCoffee's item by its name (the item's class).</summary>

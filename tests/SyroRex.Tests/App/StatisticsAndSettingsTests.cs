@@ -57,7 +57,7 @@ namespace SyroRex.Tests.App
             }
             Assert.NotEqual(0, machine.GetNumber(Descaling));
 
-            Activity screen = Open(NavigationViews.Statistics);
+            Activity screen = AppHost.Open(NavigationViews.Statistics);
             Assert.Equal("2", Value(Row(Resource.Id.recyclerview_recipeitem_statistics, "App_Espresso")));
             Assert.Equal($"{machine.GetNumber(Descaling)} %", Value(Row(Resource.Id.recyclerview_maintenance, "App_Maintenance_Entkalkung_Titel")));
             Assert.Equal("960100081", screen.FindViewById<TextView>(Resource.Id.textview_serialnumber).Text);
@@ -88,7 +88,7 @@ namespace SyroRex.Tests.App
             Done(vm.Init());
             Assert.Equal(hidden, vm.StatisticsStatusBarItems.All(i => i.StatusBarTitle != filter));
 
-            RecyclerView maintenance = Open(NavigationViews.Statistics).FindViewById<RecyclerView>(Resource.Id.recyclerview_maintenance);
+            RecyclerView maintenance = AppHost.Open(NavigationViews.Statistics).FindViewById<RecyclerView>(Resource.Id.recyclerview_maintenance);
             Assert.Equal(hidden ? 3 : 4, maintenance.GetAdapter().ItemCount);
         }
 
@@ -97,7 +97,7 @@ namespace SyroRex.Tests.App
         {
             using SimulatedCoffeeMachine machine = AppHost.Connect("040100083");
             int factoryHardness = machine.GetNumber(WaterHardness);
-            Open(NavigationViews.CoffeeMachineSettings);
+            AppHost.Open(NavigationViews.CoffeeMachineSettings);
 
             Row(SettingRows, "App_Settings_TitleWaterHardness").PerformClick();
             AppHost.TopDialog().ChooseItem(3);
@@ -160,7 +160,7 @@ namespace SyroRex.Tests.App
             IAppSettingsService appSettings = Get<IAppSettingsService>();
             try
             {
-                Activity screen = Open(NavigationViews.Settings);
+                Activity screen = AppHost.Open(NavigationViews.Settings);
                 Assert.Equal(Get<IVersionService>().GetVersion(), screen.FindViewById<TextView>(Resource.Id.textview_version_value).Text);
                 Assert.True(appSettings.ShowCoffeeCupWarning);
                 screen.FindViewById<SwitchCompat>(Resource.Id.switch_boolean).PerformClick();
@@ -187,14 +187,6 @@ namespace SyroRex.Tests.App
         }
 
         #region Helpers
-
-        private static Activity Open(string view)
-        {
-            Get<INavigationService>().NavigateTo(view);
-            AppHost.RunUi();
-            Assert.True(AppHost.WaitFor(() => !AndroidHUD.AndHUD.Shared.IsShowing));
-            return ActivityStack.Top;
-        }
 
         /// <summary>The row of the top screen's list whose title is the text of this key.</summary>
         private static View Row(int list, string titleKey)

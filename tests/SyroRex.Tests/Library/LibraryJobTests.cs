@@ -88,7 +88,9 @@ namespace SyroRex.Tests.Library
 
         private CoffeeMachineManager<CoffeeMachine> NewManager()
         {
-            return Own(new CoffeeMachineManager<CoffeeMachine>(uuid => new CoffeeMachine(uuid), CustomerId, new CoffeeMachineManagerStorageProvider(_storage)));
+            var manager = Own(new CoffeeMachineManager<CoffeeMachine>(uuid => new CoffeeMachine(uuid), CustomerId, new CoffeeMachineManagerStorageProvider(_storage)));
+            manager.Central.StartScan();
+            return manager;
         }
 
         /// <summary>

@@ -62,8 +62,9 @@ namespace SyroRex.Droid.CoffeeMachineConnector
             _manager = new CoffeeMachineManager<BleCoffeeMachine>(uuid => new BleCoffeeMachine(uuid), customerId, storageProvider);
             _manager.PeripheralsChanged += (sender, e) => CoffeeMachinesChanged?.Invoke(this, EventArgs.Empty);
 
-            // the machine chosen at an earlier start
+            // the machine chosen at an earlier start, then the others in range
             Observe(_manager.Selected);
+            StartScan();
         }
 
         #region Selection
@@ -76,7 +77,7 @@ namespace SyroRex.Droid.CoffeeMachineConnector
         public BleCoffeeMachine Selected => _manager.Selected;
 
         /// <summary>
-        /// Scans for machines (the manager scans from its start; a scan stopped elsewhere starts again).
+        /// Scans for machines (from the connector's start, after the manager has loaded the stored choice).
         /// </summary>
         public void StartScan()
         {
