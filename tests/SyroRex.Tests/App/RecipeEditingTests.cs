@@ -84,9 +84,7 @@ namespace SyroRex.Tests.App
             Tap(screen, Resource.Id.button_save);
             Assert.True(AppHost.WaitFor(() => ActivityStack.Top is MyCoffeesActivity && AppHost.Item(ActivityStack.Top, "MORGEN") != null));
             Assert.Equal(("MORGEN", amount), (machine.GetText(Id(myCoffee, "RecipeItemName")), machine.GetNumber(amountId)));
-            // the 8000 family keeps the icon on the type's id, where the type, written after it, stays
-            int macchiato = icon == type ? drink.JobProductParameter : RecipeIcon.Macchiato.ToInt(app.Model.ToModelFamily());
-            Assert.Equal(macchiato, machine.GetNumber(icon));
+            Assert.Equal((RecipeIcon.Macchiato.ToInt(app.Model.ToModelFamily()), drink.JobProductParameter), (machine.GetNumber(icon), machine.GetNumber(type)));
 
             // a new start reads the MyCoffee back from the machine, and it is made
             app.ReloadRecipes();

@@ -65,7 +65,8 @@ namespace SyroRex.Tests.App
             ICoffeeMachineStatisticsVm vm = Get<ICoffeeMachineStatisticsVm>();
             Done(vm.Init());
             Assert.Equal(2, vm.CoffeeRecipeStatistics.Single(s => s.RecipeName == AppHost.Text("App_Espresso")).NumberMadeTotal);
-            Assert.Equal(machine.GetNumber(Descaling), vm.StatisticsStatusBarItems.Single(i => i.StatusBarTitle == AppHost.Text("App_Maintenance_Entkalkung_Titel")).StatusBarPercent);
+            StatisticsStatusBarItem descaling = vm.StatisticsStatusBarItems.Single(i => i.StatusBarTitle == AppHost.Text("App_Maintenance_Entkalkung_Titel"));
+            Assert.Equal((machine.GetNumber(Descaling), StatisticsStatusBarColorType.Green), (descaling.StatusBarPercent, descaling.StatisticsStatusBarColour));
             Assert.Equal("960100081", vm.SerialNumber);
 
             Assert.Empty(AppHost.Errors);

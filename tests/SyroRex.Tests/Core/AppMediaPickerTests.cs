@@ -36,8 +36,12 @@ namespace SyroRex.Tests.Core
             Assert.Equal(SKEncodedImageFormat.Jpeg, codec.EncodedFormat);
             Assert.Equal((480, 854), (codec.Info.Width, codec.Info.Height));
             using var result = SKBitmap.Decode(jpeg);
-            var centre = result.GetPixel(240, 427);
-            Assert.True(centre.Red > 200 && centre.Green < 60 && centre.Blue < 60);
+            // the centre and the middle of each edge come from the photo: the crop is centred
+            foreach (var (x, y) in new[] { (240, 427), (240, 4), (240, 850), (4, 427), (476, 427) })
+            {
+                var pixel = result.GetPixel(x, y);
+                Assert.True(pixel.Red > 200 && pixel.Green < 60 && pixel.Blue < 60, $"{x},{y}: {pixel}");
+            }
         }
 
         [Fact]
@@ -51,6 +55,10 @@ namespace SyroRex.Tests.Core
             File.WriteAllBytes(Path.Combine(gallery, "clip.mp4"), new byte[] { 1, 2, 3 });
 
             Assert.Equal(new byte[] { 1, 2, 3 }, await picker.PickVideoAsync());
+            Assert.Null(await picker.PickImageAsync());
+
+            // a photo that the decoder cannot read gives nothing too
+            File.WriteAllBytes(Path.Combine(gallery, "photo.jpg"), new byte[] { 1, 2, 3 });
             Assert.Null(await picker.PickImageAsync());
         }
     }

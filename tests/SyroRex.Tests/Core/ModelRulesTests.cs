@@ -43,6 +43,9 @@ namespace SyroRex.Tests.Core
         [InlineData(TalraroModelFamily.Talraro900, RecipeIcon.HotMilk, 7)]
         [InlineData(TalraroModelFamily.Talraro600, RecipeIcon.FrothyMilk, 20)]
         [InlineData(TalraroModelFamily.Talraro700, RecipeIcon.Heart, 13)]
+        [InlineData(TalraroModelFamily.Talraro700, RecipeIcon.Creme, 2)]
+        [InlineData(TalraroModelFamily.Talraro700, RecipeIcon.Milk, 7)]
+        [InlineData(TalraroModelFamily.Talraro79X, RecipeIcon.Macchiato, 6)]
         [InlineData(TalraroModelFamily.VELBENIA8000, RecipeIcon.ChilledLungo, 22)]
         public void IconConvertsBothWays(TalraroModelFamily family, RecipeIcon icon, int value)
         {
@@ -51,7 +54,7 @@ namespace SyroRex.Tests.Core
         }
 
         [Theory]
-        [InlineData(TalraroModelFamily.Talraro700, RecipeIcon.Milk, 10)]
+        [InlineData(TalraroModelFamily.Talraro700, RecipeIcon.Cloud, 10)]
         [InlineData(TalraroModelFamily.Talraro600, RecipeIcon.Macchiato, 10)]
         [InlineData(TalraroModelFamily.VELBENIA8000, RecipeIcon.Heart, 0)]
         public void IconWithoutNumberOfTheFamilyGetsItsDefault(TalraroModelFamily family, RecipeIcon icon, int value)

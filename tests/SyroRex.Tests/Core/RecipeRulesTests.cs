@@ -72,6 +72,7 @@ namespace SyroRex.Tests.Core
             myCoffee.RecipeItems = RecipeFactory.GetRecipeItems(myCoffee, CoffeeMachineModel.Talraro960).ToList();
             var coffee = Fluid(myCoffee, ItemType.Coffee);
             coffee.CurrentValue = 400;
+            Assert.Equal(400 + Fluid(myCoffee, ItemType.FrothyMilk).CurrentValue, myCoffee.RecipeUpdater.GetCurrentTotalVolume(myCoffee));
 
             myCoffee.RecipeUpdater.UpdateRecipe(myCoffee, coffee);
 

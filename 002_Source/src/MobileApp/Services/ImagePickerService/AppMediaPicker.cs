@@ -28,16 +28,20 @@ namespace SyroRex.Services.ImagePickerService
 
             using var stream = await result.OpenReadAsync().ConfigureAwait(false);
             using var bitmap = SKBitmap.Decode(stream);
+            if (bitmap == null)
+            {
+                return null;
+            }
 
             // Determine source image scaling factors for both dimensions.
             float scaleFactor = Math.Max((float)TARGET_WIDTH / bitmap.Width, (float)TARGET_HEIGHT / bitmap.Height);
 
             // Keep aspect ratio.
             var scaledSize = new SKImageInfo((int)(bitmap.Width * scaleFactor), (int)(bitmap.Height * scaleFactor));
-            var scaledBitmap = bitmap.Resize(scaledSize, SKFilterQuality.Low);
+            using var scaledBitmap = bitmap.Resize(scaledSize, SKFilterQuality.Low);
 
             // Swap target image dimensions to accommodate image rotation later on.
-            var resizedBitmap = new SKBitmap(TARGET_HEIGHT, TARGET_WIDTH);
+            using var resizedBitmap = new SKBitmap(TARGET_HEIGHT, TARGET_WIDTH);
             using (var canvas = new SKCanvas(resizedBitmap))
             using (new SKAutoCanvasRestore(canvas)) // Make sure to restore canvas state.
             {
@@ -55,12 +59,13 @@ namespace SyroRex.Services.ImagePickerService
                 // Vertically flip image so it is the same as on the device.
                 canvas.Scale(1, -1, 0, scaledBitmap.Height / 2);
 
-                // Only draw part of the bitmap that is within crop boundaries.
-                canvas.DrawBitmap(scaledBitmap, new SKPoint(left, top));
+                // Only draw part of the bitmap that is within crop boundaries (the flip above already moves it up by top).
+                canvas.DrawBitmap(scaledBitmap, new SKPoint(-left, top));
             }
 
             using var image = SKImage.FromBitmap(resizedBitmap);
-            return image.Encode(SKEncodedImageFormat.Jpeg, JPEG_QUALITY).ToArray();
+            using var data = image.Encode(SKEncodedImageFormat.Jpeg, JPEG_QUALITY);
+            return data.ToArray();
         }
 
         /// <inheritdoc />

@@ -119,7 +119,7 @@ namespace SyroRex.Model.CoffeeRecipes
         public RecipeAddressOffset8000MyCoffeeClass() : base()
         {
             Enable = 0;
-            Icon = 3;
+            Icon = 1;
             RecipeName = 2;
             RecipeType = 3;
             Strength = 4;
@@ -454,17 +454,24 @@ namespace SyroRex.Model.CoffeeRecipes
                         break;
                     }
                 case TalraroModelFamily.Talraro700:
+                case TalraroModelFamily.Talraro79X:
                     {
                         switch (recipeIcon)
                         {
                             case RecipeIcon.Espresso:
                                 return 1;
                             case RecipeIcon.Creme:
-                                return 19;
+                                return 2;
+                            case RecipeIcon.Lungo:
+                                return 3;
                             case RecipeIcon.Americano:
                                 return 4;
                             case RecipeIcon.Cappuccino:
                                 return 5;
+                            case RecipeIcon.Macchiato:
+                                return 6;
+                            case RecipeIcon.Milk:
+                                return 7;
                             case RecipeIcon.FrothyMilk:
                                 return 20;
                             case RecipeIcon.Water:

@@ -36,17 +36,25 @@ namespace SyroRex.ViewModel.AromaPreSelect
 
         private async void SetAromaPreSelect(string aromaSelection)
         {
-            switch (aromaSelection)
+            try
             {
-                case "MILANO":
-                    await _recipeService.SetAromaPreSelect(AromaPreSelect.Milano);
-                    break;
-                case "TORINO":
-                    await _recipeService.SetAromaPreSelect(AromaPreSelect.Torino);
-                    break;
-                case "AREZZO":
-                    await _recipeService.SetAromaPreSelect(AromaPreSelect.Arezzo);
-                    break;
+                switch (aromaSelection)
+                {
+                    case "MILANO":
+                        await _recipeService.SetAromaPreSelect(AromaPreSelect.Milano);
+                        break;
+                    case "TORINO":
+                        await _recipeService.SetAromaPreSelect(AromaPreSelect.Torino);
+                        break;
+                    case "AREZZO":
+                        await _recipeService.SetAromaPreSelect(AromaPreSelect.Arezzo);
+                        break;
+                }
+            }
+            catch (Exception)
+            {
+                // the machine could not be reached: nothing is shown as set
+                return;
             }
             SettingPreSelect = true;
             await Task.Delay(TimeSpan.FromSeconds(2));

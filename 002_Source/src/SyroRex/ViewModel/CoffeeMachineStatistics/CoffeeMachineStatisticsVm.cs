@@ -54,8 +54,8 @@ namespace SyroRex.ViewModel.CoffeeMachineStatistics
                 {
                     StatisticsStatusBarItems.Add(new StatisticsStatusBarItem(maintenanceItem.MaintenanceTitle, maintenanceItem.StatusInPercent,
                         maintenanceItem.MaintenanceNessary
-                        ? StatisticsStatusBarColorType.YellowWarning
-                        : StatisticsStatusBarColorType.RedCritical,
+                        ? StatisticsStatusBarColorType.RedCritical
+                        : StatisticsStatusBarColorType.Green,
                         maintenanceItem.MaintenanceDescription, maintenanceItem.MaintenanceNessary));
                 }
             }

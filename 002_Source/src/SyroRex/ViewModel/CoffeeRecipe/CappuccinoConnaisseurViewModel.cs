@@ -30,9 +30,9 @@ namespace SyroRex.ViewModel.CoffeeRecipe
 
         public void Update(RecipeItemLookUp recipeItem)
         {
-            MilkBeforeCoffee = recipeItem.SelectedValue.SequenceEqual(recipeItem.SelectableValues.Keys.ToArray()[0]);
-
             RecipeItem = recipeItem;
+
+            MilkBeforeCoffee = recipeItem.SelectedValue.SequenceEqual(recipeItem.SelectableValues.Keys.ToArray()[0]);
         }
 
         public void ToggleMilkBefore()

@@ -96,7 +96,7 @@ namespace SyroRex.Services.RecipeService.RecipeUpdaters
             var numberOfMixItems = GetNumberOfNonTotalFluidRecipeItems();
             var currentVolume = GetCurrentTotalVolume();
             var volumeDiff = currentVolume - selectedTotalVolume;
-            double doseDiffPerMixItem = volumeDiff / numberOfMixItems;
+            double doseDiffPerMixItem = (double)volumeDiff / numberOfMixItems;
             doseDiffPerMixItem = (int)(Math.Round(doseDiffPerMixItem / 5.0) * 5);
 
             CurrentRecipe.RecipeItems

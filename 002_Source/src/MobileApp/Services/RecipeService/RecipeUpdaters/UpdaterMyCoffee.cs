@@ -19,6 +19,7 @@ namespace SyroRex.Services.RecipeService.RecipeUpdaters
 
         public int GetCurrentTotalVolume(ICoffeeRecipe coffeeRecipe)
         {
+            myCoffee = coffeeRecipe as MyCoffee;
             return GetCurrentTotalVolume();
         }
 

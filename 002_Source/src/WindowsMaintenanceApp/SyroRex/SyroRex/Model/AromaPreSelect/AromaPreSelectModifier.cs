@@ -228,12 +228,13 @@ namespace SyroRex.Model.AromaPreSelect
                 {
                     if (item.SelectableValues.Any())
                     {
-                        if (value > item.SelectableValues.Count)
+                        var level = value;
+                        if (level > item.SelectableValues.Count)
                         {
-                            value = item.SelectableValues.Count;
+                            level = item.SelectableValues.Count;
                         }
 
-                        item.SelectedValue = item.SelectableValues.Keys.ToList()[value - 1];
+                        item.SelectedValue = item.SelectableValues.Keys.ToList()[level - 1];
                     }
                 }
             }
