@@ -150,5 +150,24 @@ namespace SyroRex.Tests.App
             Assert.NotNull(AppHost.Scan(AppHost.Connector, "040100003"));
             Assert.DoesNotContain(AppHost.Connector.CoffeeMachines, m => m.Name?.Contains("040100004") == true || m.SerialNumber == "040100004");
         }
+
+        [Fact]
+        public void PermissionsAreCheckedAgainOnceTheUserHasAnswered()
+        {
+            AppHost.Start();
+            Xamarin.Essentials.Permissions.AllGranted = false;
+            try
+            {
+                Task<bool> granted = PermissionChecker.CheckAndroidPermissionsAsync(ActivityStack.Top);
+                AppHost.RunUi();
+                Assert.False(granted.IsCompleted);
+                AppHost.TopDialog().PressButton(DialogButtons.Neutral);
+                Assert.True(AppHost.Pump(granted));
+            }
+            finally
+            {
+                Xamarin.Essentials.Permissions.AllGranted = true;
+            }
+        }
     }
 }

@@ -105,10 +105,13 @@ namespace SyroRex.Droid
             var button = viewHolder.Button;
             var title = viewHolder.Title;
 
-            //set text
+            //set text and icon
             title.Text = item.Name;
+            button.SetImageResource(item.Icon);
 
             //set click event
+            button.Tag = position;
+            frame.Tag = position;
             button.Click -= GridItemClicked;
             frame.Click -= GridItemClicked;
             switch (GridItemType)

@@ -27,14 +27,21 @@ namespace SyroRex.Droid
 
         internal async override Task<List<GridItem>> GetGridItemsAsync()
         {
-			var myCoffeeRecipes = await Ioc.Default.GetRequiredService<IRecipeService>().GetFullyLoadedMyCoffeeRecipes();
+			IEnumerable<ICoffeeRecipe> myCoffeeRecipes;
+			try
+			{
+				myCoffeeRecipes = await Ioc.Default.GetRequiredService<IRecipeService>().GetFullyLoadedMyCoffeeRecipes();
+			}
+			finally
+			{
+				AndroidHUD.AndHUD.Shared.Dismiss(this);
+			}
 			var command = new RelayCommand<object>(obj =>
 			{
 				Ioc.Default.GetRequiredService<INavigationService>().NavigateTo(NavigationViews.CustomizeCoffee, new object[] {(ICoffeeRecipe)obj, "bluetooth_kaffeebezug"});
 			});
 
 			var items = myCoffeeRecipes.Select(r => new GridItem(CoffeeIconTransformer.TransformToResource(r.RecipeIcon), r.RecipeName, command, r)).ToList();
-			AndroidHUD.AndHUD.Shared.Dismiss(this);
 			return items;
         }
 

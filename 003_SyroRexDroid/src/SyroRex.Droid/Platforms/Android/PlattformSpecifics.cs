@@ -36,8 +36,8 @@ namespace SyroRex.Droid
                 return true;
             }
 
-            //Request for
-            GetLocationPermission(context);
+            //Request for, and wait for the user's answer
+            await GetLocationPermission(context);
             //get new permision state
             permissionStatus = await Permissions.CheckStatusAsync<BlePermissions>();
 
@@ -45,17 +45,19 @@ namespace SyroRex.Droid
         }
 
 
-        private static void GetLocationPermission(Context context)
+        private static Task GetLocationPermission(Context context)
         {
             ILocalizationService localizationService = Ioc.Default.GetRequiredService<ILocalizationService>();
+            var answered = new TaskCompletionSource<bool>();
 
             new AlertDialog.Builder(context)
                 ?.SetTitle(localizationService.GetString("App_CoffeemachineMessage_Permission"))
                 ?.SetMessage(localizationService.GetString("App_CoffeemachineMessage_Permission_FineLocation"))
                 ?.SetNeutralButton(localizationService.GetString("App_Ok"),
-                    async (sender, args) => { await Permissions.RequestAsync<BlePermissions>(); })
+                    async (sender, args) => { await Permissions.RequestAsync<BlePermissions>(); answered.TrySetResult(true); })
                 ?.SetNegativeButton(localizationService.GetString("App_Cancel"),
-                    delegate(object _, DialogClickEventArgs args) { ((AlertDialog) _).Dispose();})?.Show();
+                    delegate(object _, DialogClickEventArgs args) { ((AlertDialog) _).Dispose(); answered.TrySetResult(false); })?.Show();
+            return answered.Task;
         }
     }
 

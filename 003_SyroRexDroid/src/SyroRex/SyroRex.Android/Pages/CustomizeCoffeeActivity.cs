@@ -182,7 +182,7 @@ namespace SyroRex.Droid
                         })?
                         .Show();
 
-                    AlertDialog.Builder? moveToFrotherDialog = new AlertDialog.Builder(this)?
+                    AlertDialog? moveToFrotherDialog = new AlertDialog.Builder(this)?
                         .SetTitle(Localization.GetString("App_MakeCoffee_MoveTitle"))?
                         .SetMessage(Localization.GetString("App_MakeCoffee_MoveToFrotherMessage"))?
                         .SetNeutralButton(Localization.GetString("App_MakeCoffee_PreparationCancel"), (sender, eventArgs) =>
@@ -190,9 +190,9 @@ namespace SyroRex.Droid
                             isCanceled = true;
                             machine.CancelProcess();
                             Navigation.NavigateAndDelete(NavigationViews.Home, null);
-                        });
+                        })?.Create();
 
-                    AlertDialog.Builder? moveToCoffeeDialog = new AlertDialog.Builder(this)?
+                    AlertDialog? moveToCoffeeDialog = new AlertDialog.Builder(this)?
                         .SetTitle(Localization.GetString("App_MakeCoffee_MoveTitle"))?
                         .SetMessage(Localization.GetString("App_MakeCoffee_MoveToCoffeMessage"))?
                         .SetNeutralButton(Localization.GetString("App_MakeCoffee_PreparationCancel"), (sender, eventArgs) =>
@@ -200,7 +200,7 @@ namespace SyroRex.Droid
                             isCanceled = true;
                             machine.CancelProcess();
                             Navigation.NavigateAndDelete(NavigationViews.Home, null);
-                        });
+                        })?.Create();
 
                     var timer = new Timer(250);
                     timer.Start();
@@ -210,7 +210,8 @@ namespace SyroRex.Droid
                         {
                             timer.Stop();
                             dialog?.Dismiss();
-                            moveToFrotherDialog?.Dispose();
+                            moveToFrotherDialog?.Dismiss();
+                            moveToCoffeeDialog?.Dismiss();
                             return;
                         }
 
@@ -227,6 +228,8 @@ namespace SyroRex.Droid
                                 timer.Stop();
                                 Navigation.NavigateAndDelete(NavigationViews.Home, null);
                                 dialog?.Dismiss();
+                                moveToFrotherDialog?.Dismiss();
+                                moveToCoffeeDialog?.Dismiss();
                             }
 
                             return;
@@ -265,10 +268,7 @@ namespace SyroRex.Droid
                     {
                         await machine.ConfirmUserInputByHost();
                     })?
-                    .SetNegativeButton(Localization.GetString("App_Cancel"), (sender, eventArgs) =>
-                    {
-                        Dispose();
-                    })?
+                    .SetNegativeButton(Localization.GetString("App_Cancel"), static (sender, eventArgs) => { })?
                     .Show();
             }
             else

@@ -60,7 +60,7 @@ namespace SyroRex.Droid.CoffeeMachineConnector
 
         public override int GetHashCode()
         {
-            return HashCode.Combine(SerialNumber, HardwareRevision, FirmwareRevision);
+            return StringComparer.OrdinalIgnoreCase.GetHashCode(Name ?? string.Empty);
         }
     }
 }

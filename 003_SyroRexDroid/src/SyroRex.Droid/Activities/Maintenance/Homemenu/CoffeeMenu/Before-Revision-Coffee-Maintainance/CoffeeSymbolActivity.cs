@@ -19,6 +19,7 @@ using CommunityToolkit.Mvvm.DependencyInjection;
 using CommunityToolkit.Mvvm.Input;
 using AndroidX.AppCompat.App;
 using SyroRex.Services.RecipeService;
+using SyroRex.Services.NavigationService;
 
 namespace SyroRex.Droid
 {
@@ -33,7 +34,7 @@ namespace SyroRex.Droid
 
             var command = new RelayCommand<object>(obj =>
             {
-                Navigation.GoBack();
+                Navigation.GoBackWithResult(ResultCode.Ok, obj);
             });
 
             return recipes.Select(r => new GridItem(CoffeeIconTransformer.TransformToResource(r.RecipeIcon), r.RecipeName, command, r)).ToList();

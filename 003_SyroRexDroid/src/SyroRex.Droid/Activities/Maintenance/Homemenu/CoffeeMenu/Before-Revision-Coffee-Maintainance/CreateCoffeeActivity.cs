@@ -66,14 +66,11 @@ namespace SyroRex.Droid
             _changeNameCommand = new RelayCommand(ChangeName, () => _recipe != null);
             AddCommand(CommandRegister.Create(_changeNameCommand, LayoutChangeName));
 
-            if(_recipe is not null)
-            {
-                _changeSymbolCommand = new RelayCommand(
-                    () => Navigation.NavigateTo(NavigationViews.AllCoffeeIcons, _recipe), 
-                    () => _recipe != null);
-                AddCommand(
-                    CommandRegister.Create(_changeSymbolCommand, LayoutChangeSymbol));
-            }
+            _changeSymbolCommand = new RelayCommand(
+                () => Navigation.NavigateTo(NavigationViews.AllCoffeeIcons, _recipe), 
+                () => _recipe != null);
+            AddCommand(
+                CommandRegister.Create(_changeSymbolCommand, LayoutChangeSymbol));
 
             _deleteCommand = new RelayCommand(Delete, () => _recipe != null);
             AddCommand(CommandRegister.Create(_deleteCommand, ButtonReset));
@@ -154,9 +151,21 @@ namespace SyroRex.Droid
         private async void Save()
         {
             AndHUD.Shared.Show(this);
-            // the amounts as the machine keeps them, so that only name and icon change
-            await Ioc.Default.GetRequiredService<IRecipeService>().LoadRecipeWithRecipeItems(_recipe!, false);
-            await Ioc.Default.GetRequiredService<IRecipeService>().SendRecipeToCoffeeMachine(_recipe!);
+            try
+            {
+                // the amounts as the machine keeps them, so that only name and icon change
+                await Ioc.Default.GetRequiredService<IRecipeService>().LoadRecipeWithRecipeItems(_recipe!, false);
+                await Ioc.Default.GetRequiredService<IRecipeService>().SendRecipeToCoffeeMachine(_recipe!);
+            }
+            catch (Exception)
+            {
+                AndHUD.Shared.Dismiss(this);
+                new AlertDialog.Builder(this)?.SetTitle(Localization.GetString("App_Error"))?
+                    .SetMessage(Localization.GetString("App_CoffeemachineMessage_0"))?
+                    .SetNeutralButton(Localization.GetString("App_Ok"), (sender, e) => { })?
+                    .Show();
+                return;
+            }
             AndHUD.Shared.Dismiss(this);
             Navigation.GoBackWithResult(ResultCode.Ok, _recipe);
         }
