@@ -141,6 +141,8 @@ namespace Talraro.LanteTia
 
         private void SaveCoffeeMachine()
         {
+            if (StorageProvider == null) return;
+
             lock (this)
             {
                 try

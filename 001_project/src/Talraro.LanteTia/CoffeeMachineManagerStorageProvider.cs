@@ -38,6 +38,7 @@ namespace Talraro.LanteTia
 			catch (Exception ex)
 			{
 				_logger.Error("Error writing configuration", ex);
+				throw;
 			}
 		}
 

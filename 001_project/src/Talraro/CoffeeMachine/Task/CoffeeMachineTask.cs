@@ -24,7 +24,7 @@ namespace Talraro.LanteTia
 
         public static async Task<Frame> RequestResponse(ICoffeeMachine coffeeMachine, Frame request, IEnumerable<FrameDefinition> expectedResponseFrames, int timeout)
         {
-            AutoResetEvent autoResetEvent = new AutoResetEvent(false);
+            using AutoResetEvent autoResetEvent = new AutoResetEvent(false);
             Frame frameReceived = null;
             EventHandler<FrameReceivedEventArgs> eventHandler = (sender, args) =>
             {
@@ -50,13 +50,20 @@ namespace Talraro.LanteTia
                 autoResetEvent.Set();
             };
             coffeeMachine.FrameReceived += eventHandler;
-            coffeeMachine.TransmitFrame(request);
-            if(Log.IsDebugEnabled)
+            bool responseReceived;
+            try
             {
-                Log.DebugFormat("Frame \"{0}\" sent, wait for response {1} ...", request.Command, timeout);
+                coffeeMachine.TransmitFrame(request);
+                if(Log.IsDebugEnabled)
+                {
+                    Log.DebugFormat("Frame \"{0}\" sent, wait for response {1} ...", request.Command, timeout);
+                }
+                responseReceived = await Task.Run(() => autoResetEvent.WaitOne(timeout));
             }
-            bool responseReceived = await Task.Run(() => autoResetEvent.WaitOne(timeout));
-            coffeeMachine.FrameReceived -= eventHandler;
+            finally
+            {
+                coffeeMachine.FrameReceived -= eventHandler;
+            }
             if (!responseReceived)
             {
                 throw new ResponseTimeoutException(request);

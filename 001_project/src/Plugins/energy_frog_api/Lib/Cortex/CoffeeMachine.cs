@@ -161,7 +161,7 @@ namespace Talraro.LanteTia {
             m_connectedEvent = new AutoResetEvent(false);
             m_runAsyncEvent = new AutoResetEvent(false);
             m_cancelTask = new AutoResetEvent(false);
-            m_asyncTask = Task.Factory.StartNew(DoAsyncTask, TaskCreationOptions.LongRunning);
+            m_asyncTask = Task.Factory.StartNew(DoAsyncTask, TaskCreationOptions.LongRunning).Unwrap();
         }
 
         /// <summary>
@@ -411,7 +411,7 @@ namespace Talraro.LanteTia {
         /// <summary>
         /// Handles the asynchronous tasks.
         /// </summary>
-        private async void DoAsyncTask() {
+        private async Task DoAsyncTask() {
             try {
                 var active = true;
 
@@ -532,6 +532,7 @@ namespace Talraro.LanteTia {
             m_cancelTask.Set();
             m_asyncTask.Wait(2000);
             StateChanged -= m_coffeeMachineService_StateChanged;
+            m_pollTimer?.Dispose();
             base.Dispose();
         }
 

@@ -16,7 +16,7 @@ namespace App.Embedded
 
         public PayloadExchangeTask() : base(20)
         {
-            RandomNumberGenerator random = RandomNumberGenerator.Create();
+            using RandomNumberGenerator random = RandomNumberGenerator.Create();
 
             _challenge = new byte[6];
 
