@@ -8,11 +8,11 @@ namespace App.Embedded
 {
     internal class FrameReceiver
     {
-        private const int eeTmpBuffer = 128;
-        private const int eeTimeout = 1000; //1s
+        private const int BufferSize = 128;
+        private const int FrameTimeout = 1000; //1s
 
         private static readonly ILog Log = LogManager.GetLogger(StringResources.GetString(19811));
-        private readonly byte[] buffer = new byte[eeTmpBuffer];
+        private readonly byte[] buffer = new byte[BufferSize];
 
         private int count = 0;
         private Timer timer;
@@ -32,7 +32,7 @@ namespace App.Embedded
 
         #endregion
 
-        #region Event OnFrameReceived
+        #region Event FrameReceived
 
         public event EventHandler<FrameReceivedEventArgs> FrameReceived;
 
@@ -89,7 +89,7 @@ namespace App.Embedded
                 return;
             }
 
-            if (count >= eeTmpBuffer)
+            if (count >= BufferSize)
             {
                 Reset();
                 return;

@@ -47,11 +47,11 @@ namespace App.Embedded
             }
 
             byte[] challenge = new byte[6];
-            byte[] key = new byte[2];
+            byte[] address = new byte[2];
             byte[] responseDefinition = new byte[2];
 
             Array.Copy(Response.Payload, 0, challenge, 0, 6);
-            Array.Copy(Response.Payload, 6, key, 0, 2);
+            Array.Copy(Response.Payload, 6, address, 0, 2);
             Array.Copy(Response.Payload, 14, responseDefinition, 0, 2);
 
             if (!Enumerable.SequenceEqual(challenge, _challenge))
@@ -64,7 +64,7 @@ namespace App.Embedded
                 throw new Exception(Strings.CoffeeMachine_Connection_Description_InvalidResponse_ResponseDefinitionMismatch);
             }
 
-            ResponseBytes = key;
+            ResponseBytes = address;
         }
 
         public override string ToString()

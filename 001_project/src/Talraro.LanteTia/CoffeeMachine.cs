@@ -31,7 +31,7 @@ namespace Talraro.LanteTia {
         private ICharacteristic m_notifyCharacteristic;
         private ICharacteristic m_frameCharacteristic;
         private ICharacteristic m_firmwareVersionCharacteristic;
-        private ICharacteristic m_commandVersionCharacteristic;
+        private ICharacteristic m_softwareRevisionCharacteristic;
         private ICharacteristic m_deviceNameCharacteristic;
         private FrameReceiver m_frameReceiver;
         private Queue<ICoffeeMachineTask> m_doAsync;
@@ -179,7 +179,7 @@ namespace Talraro.LanteTia {
             }
         }
 
-        private void m_coffeeMachineService_StateChanged(object sender, PeripheralStateChangedEventArgs e) {
+        private void CoffeeMachine_StateChanged(object sender, PeripheralStateChangedEventArgs e) {
             if (e.NewState == PeripheralState.Activated && App.Embedded.Buffer.a().HasKey) {
                 m_connectedEvent.Set();
                 m_pollTimer = new Timer(OnSendPollTimer, null, 100, 100);
@@ -194,13 +194,13 @@ namespace Talraro.LanteTia {
                 m_runAsyncEvent.Reset();
 
                 if (m_notifyCharacteristic != null) {
-                    m_notifyCharacteristic.NotificationReceived -= m_txCharacteristic_NotificationReceived;
+                    m_notifyCharacteristic.NotificationReceived -= m_notifyCharacteristic_NotificationReceived;
                 }
                 m_controlPointCharacteristic = null;
                 m_notifyCharacteristic = null;
                 m_frameCharacteristic = null;
                 m_firmwareVersionCharacteristic = null;
-                m_commandVersionCharacteristic = null;
+                m_softwareRevisionCharacteristic = null;
                 m_deviceNameCharacteristic = null;
             }
         }
@@ -226,12 +226,12 @@ namespace Talraro.LanteTia {
             m_notifyCharacteristic = FindCharacteristic(CoffeeMachineConstants.NotifyCharacteristic);
             m_frameCharacteristic = FindCharacteristic(CoffeeMachineConstants.FrameCharacteristic);
             m_firmwareVersionCharacteristic = FindCharacteristic(CoffeeMachineConstants.FirmwareRevisionCharacteristic);
-            m_commandVersionCharacteristic = FindCharacteristic(CoffeeMachineConstants.SoftwareRevisionCharacteristic);
+            m_softwareRevisionCharacteristic = FindCharacteristic(CoffeeMachineConstants.SoftwareRevisionCharacteristic);
             m_deviceNameCharacteristic = FindCharacteristic(CoffeeMachineConstants.DeviceNameCharacteristic);
             if (m_notifyCharacteristic == null || m_frameCharacteristic == null) {
                 throw new NotSupportedException("The coffee machine service is not available.");
             }
-            m_notifyCharacteristic.NotificationReceived += m_txCharacteristic_NotificationReceived;
+            m_notifyCharacteristic.NotificationReceived += m_notifyCharacteristic_NotificationReceived;
             await m_notifyCharacteristic.EnableNotificationAsync(5000);
 
             DeviceInformationServiceAvailable = Peripheral.Services.Any(s => s.Uuid == CoffeeMachineConstants.DeviceInformationService);
@@ -239,7 +239,7 @@ namespace Talraro.LanteTia {
             SerialNumber = await ReadDataUtf8(FindCharacteristic(CoffeeMachineConstants.SerialNumberCharacteristic), nameof(SerialNumber));
             FirmwareRevision = await ReadDataUtf8(m_firmwareVersionCharacteristic, nameof(FirmwareRevision));
             HardwareRevision = await ReadDataUtf8(FindCharacteristic(CoffeeMachineConstants.HardwareRevisionCharacteristic), nameof(HardwareRevision));
-            SoftwareRevision = await ReadDataUtf8(m_commandVersionCharacteristic, nameof(SoftwareRevision));
+            SoftwareRevision = await ReadDataUtf8(m_softwareRevisionCharacteristic, nameof(SoftwareRevision));
             ManufacturerName = await ReadDataUtf8(FindCharacteristic(CoffeeMachineConstants.ManufacturerNameCharacteristic), nameof(ManufacturerName));
         }
 
@@ -281,7 +281,7 @@ namespace Talraro.LanteTia {
         /// </summary>
         /// <param name="sender">The sender.</param>
         /// <param name="e">The EventArgs.</param>
-        private void m_txCharacteristic_NotificationReceived(object sender, NotificationReceivedEventArgs e) {
+        private void m_notifyCharacteristic_NotificationReceived(object sender, NotificationReceivedEventArgs e) {
             s_log.InfoFormat("(NotifyChar)   : {0}", BinaryString.ToString(e.Data));
             m_dataReceived(this, new DataReceivedEventArgs(e.Data));
             m_frameReceiver.Append(e.Data, 0, e.Data.Length);
@@ -315,9 +315,9 @@ namespace Talraro.LanteTia {
 
             int offset = 0;
             while (offset < data.Length) {
-                int chunckSize = Math.Min(data.Length - offset, CoffeeMachineConstants.MaximumPayload);
-                byte[] buffer = new byte[chunckSize];
-                Array.Copy(data, offset, buffer, 0, chunckSize);
+                int chunkSize = Math.Min(data.Length - offset, CoffeeMachineConstants.MaximumPayload);
+                byte[] buffer = new byte[chunkSize];
+                Array.Copy(data, offset, buffer, 0, chunkSize);
 
                 await m_frameCharacteristic.WriteDataAsync(buffer, 5000);
                 s_log.InfoFormat("Transmit data: {0}", BinaryString.ToString(buffer));
@@ -333,9 +333,8 @@ namespace Talraro.LanteTia {
             if (frame.IsReply && !App.Embedded.Buffer.a().HasKey) {
                 throw new Exception("Command is not a valid value.");
             }
-            string command = frame.Command;
-            byte[] payload = frame.RequiresAck ? ExchangeResponse : null;
-            byte[] data = FrameBuilder.Build(command, payload, frame.Payload, frame.IsReply);
+            byte[] address = frame.RequiresAck ? ExchangeResponse : null;
+            byte[] data = FrameBuilder.Build(frame.Command, address, frame.Payload, frame.IsReply);
             await TransmitData(data);
         }
 
@@ -365,8 +364,7 @@ namespace Talraro.LanteTia {
             }
             s_log.InfoFormat("Reading device name.");
             byte[] value = await m_deviceNameCharacteristic.ReadDataAsync(5000, CharacterisicOptions.None);
-            string name = System.Text.Encoding.UTF8.GetString(value, 0, value.Length);
-            return name;
+            return System.Text.Encoding.UTF8.GetString(value, 0, value.Length);
         }
 
         /// <summary>
@@ -508,8 +506,7 @@ namespace Talraro.LanteTia {
         /// </summary>
         /// <param name="task">The task.</param>
         public void Run(ICoffeeMachineTask task) {
-            object syncObject = m_doAsync;
-            lock (syncObject) {
+            lock (m_doAsync) {
                 task.Done.Reset();
                 m_doAsync.Enqueue(task);
             }
@@ -522,7 +519,7 @@ namespace Talraro.LanteTia {
         protected override void Activate() {
             m_frameReceiver = new FrameReceiver();
             m_frameReceiver.FrameReceived += m_frameReceiver_FrameReceived;
-            StateChanged += m_coffeeMachineService_StateChanged;
+            StateChanged += CoffeeMachine_StateChanged;
         }
 
         /// <summary>
@@ -531,7 +528,7 @@ namespace Talraro.LanteTia {
         public override void Dispose() {
             m_cancelTask.Set();
             m_asyncTask.Wait(2000);
-            StateChanged -= m_coffeeMachineService_StateChanged;
+            StateChanged -= CoffeeMachine_StateChanged;
             m_pollTimer?.Dispose();
             base.Dispose();
         }

@@ -23,7 +23,7 @@ namespace Talraro.LanteTia
         private static readonly ILog _logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         private T _coffeeMachine;
-        private readonly Func<Uuid, T> _getCoffeMachine;
+        private readonly Func<Uuid, T> _getCoffeeMachine;
 
         public T Selected
         {
@@ -72,7 +72,7 @@ namespace Talraro.LanteTia
 
         public CoffeeMachineManager(Func<Uuid, T> getCoffeeMachine, ushort customerId, ICoffeeMachineManagerStorageProvider storageProvider) : base(getCoffeeMachine)
         {
-            _getCoffeMachine = getCoffeeMachine;
+            _getCoffeeMachine = getCoffeeMachine;
             CustomerId = customerId;
             StorageProvider = storageProvider;
             Central.PeripheralDiscovered += Central_PeripheralDiscovered;
@@ -113,15 +113,15 @@ namespace Talraro.LanteTia
 
             try
             {
-                var cf = StorageProvider.LoadConfiguration();
-                if (!String.IsNullOrEmpty(cf))
+                var configuration = StorageProvider.LoadConfiguration();
+                if (!String.IsNullOrEmpty(configuration))
                 {
-                    var obj = JsonConvert.DeserializeObject<StoredConfig>(cf);
-                    if (obj != null)
+                    var storedConfig = JsonConvert.DeserializeObject<StoredConfig>(configuration);
+                    if (storedConfig != null)
                     {
-                        if (obj.Uuid != null)
+                        if (storedConfig.Uuid != null)
                         {
-                            Selected = _getCoffeMachine(new Uuid(obj.Uuid));
+                            Selected = _getCoffeeMachine(new Uuid(storedConfig.Uuid));
                         }
                     }
                 }
@@ -158,8 +158,7 @@ namespace Talraro.LanteTia
                         customer.Uuid = cm.Uuid.ToString();
                     }
 
-                    string cf = JsonConvert.SerializeObject(customer);
-                    StorageProvider.SaveConfiguration(cf);
+                    StorageProvider.SaveConfiguration(JsonConvert.SerializeObject(customer));
                 }
                 catch (Exception ex)
                 {
@@ -172,15 +171,14 @@ namespace Talraro.LanteTia
 
         protected override bool CheckRemove(T peripheral)
         {
-            var mode = peripheral.Mode;
-            if (mode == PeripheralMode.Enabled || ReferenceEquals(peripheral, _coffeeMachine))
+            if (peripheral.Mode == PeripheralMode.Enabled || ReferenceEquals(peripheral, _coffeeMachine))
             {
                 return false;
             }
 
             return true;
         }
-        private void Central_PeripheralDiscovered(object epe, PeripheralDiscoveredEventArgs e)
+        private void Central_PeripheralDiscovered(object sender, PeripheralDiscoveredEventArgs e)
         {
             lock (this)
             {

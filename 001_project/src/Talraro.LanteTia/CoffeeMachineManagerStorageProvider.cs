@@ -13,9 +13,9 @@ namespace Talraro.LanteTia
         private static readonly ILog _logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 		public CoffeeMachineManagerStorageProvider()
 		{
-		    string designatedFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-  _filename=Path.Combine(designatedFolder,"ef_coffeemachine_customer");
- 		}
+			string designatedFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+			_filename = Path.Combine(designatedFolder, "ef_coffeemachine_customer");
+		}
 
 		public CoffeeMachineManagerStorageProvider(string filename)
 		{

@@ -49,7 +49,7 @@ namespace Talraro.LanteTia
                 CreateIfNecessary();
 
                 _definitions.Clear();
-                _definitions.Add(new FrameDefinition(Talraro.LanteTia.ResponseFrame.Command.Adverstising, 0, false, false));
+                _definitions.Add(new FrameDefinition(Talraro.LanteTia.ResponseFrame.Command.Advertising, 0, false, false));
                 _definitions.Add(new FrameDefinition(Talraro.LanteTia.ResponseFrame.Command.Description, 0, false, false));
                 _definitions.Add(new FrameDefinition(Talraro.LanteTia.ResponseFrame.Command.Challenge, 16));
                 _definitions.Add(new FrameDefinition(Talraro.LanteTia.ResponseFrame.Command.SoftwareVersion, 11));

@@ -9,7 +9,7 @@ namespace Talraro.LanteTia
         /// </summary>
         public static class Command
         {
-            public const String Adverstising = "AD";
+            public const String Advertising = "AD";
             public const String Description = "DE";
             public const String Challenge = "CH";
             public const String SoftwareVersion = "SV";
