@@ -36,7 +36,7 @@ namespace SyroRex.Droid
 
             if (recipeService.MyCoffeeRecipeAvailable())
             {
-                gridItems.Add(new GridItem(2131165543, Localization.GetString("App_Nav_CreateRecipe"), gotoCreateCoffee, null));
+                gridItems.Add(new GridItem(Resource.Drawable.icon_add, Localization.GetString("App_Nav_CreateRecipe"), gotoCreateCoffee, null));
             }
 
             AndHUD.Shared.Dismiss(this);

@@ -189,21 +189,21 @@ namespace SyroRex.Droid
             switch (itemColour)
             {
                 case ItemColour.Black:
-                    return 2131034212;
+                    return Resource.Color.coffee_black;
                 case ItemColour.Blue:
-                    return 2131034164;
+                    return Resource.Color.coffee_blue;
                 case ItemColour.Red:
-                    return 2131034165;
+                    return Resource.Color.coffee_red;
                 case ItemColour.Green:
-                    return 2131034217;
+                    return Resource.Color.coffee_green;
                 case ItemColour.Yellow:
-                    return 2131034166;
+                    return Resource.Color.coffee_yellow;
                 case ItemColour.Orange:
-                    return 2131034218;
+                    return Resource.Color.coffee_orange;
                 case ItemColour.Purple:
-                    return 2131034357;
+                    return Resource.Color.coffee_purple;
                 default:
-                    return 2131034357;
+                    return Resource.Color.coffee_purple;
             }
 
         }

@@ -23,7 +23,7 @@ namespace SyroRex.Droid.CoffeeMachineConnector
 			{
 				var taskWriteData = new BleCoffeeMachineTaskWriteData( frame, timeoutInMs);
 				await this.RunAsync(taskWriteData);
-				return taskWriteData.Response != null && taskWriteData.Response.Command == "A";
+				return taskWriteData.Response != null && taskWriteData.Response.Command == BleCoffeeMachineTaskWriteData.Acknowledge;
 			}
 			catch (Exception)
 			{
