@@ -32,9 +32,7 @@ namespace SyroRex.Droid
 
             RelayCommand<object> gotoMyCoffees = new RelayCommand<object>((obj) => Navigation.NavigateTo(NavigationViews.MyCoffees));
 
-            var customCoffee = new GridItem(Resource.Drawable.icon_mycoffee, Localization.GetString("App_MyCoffee"), gotoMyCoffees, null);
-
-            gridItems.Add(customCoffee);
+            gridItems.Add(new GridItem(Resource.Drawable.icon_mycoffee, Localization.GetString("App_MyCoffee"), gotoMyCoffees, null));
 
             return gridItems;
         }

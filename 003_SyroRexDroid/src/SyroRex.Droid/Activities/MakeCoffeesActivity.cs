@@ -35,9 +35,7 @@ namespace SyroRex.Droid
 
             RelayCommand<object> gotoCreateCoffee = new RelayCommand<object>((obj) => Ioc.Default.GetRequiredService<INavigationService>().NavigateTo(NavigationViews.MakeMyCoffees));
 
-            var customCoffee = new GridItem(Resource.Drawable.icon_mycoffee, Ioc.Default.GetRequiredService<ILocalizationService>().GetString("App_MyCoffee"), gotoCreateCoffee, null);
-
-            gridItems.Add(customCoffee);
+            gridItems.Add(new GridItem(Resource.Drawable.icon_mycoffee, Ioc.Default.GetRequiredService<ILocalizationService>().GetString("App_MyCoffee"), gotoCreateCoffee, null));
 
             return Task.FromResult(gridItems);
         }

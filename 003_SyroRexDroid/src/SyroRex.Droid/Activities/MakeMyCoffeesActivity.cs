@@ -41,8 +41,7 @@ namespace SyroRex.Droid
 				Ioc.Default.GetRequiredService<INavigationService>().NavigateTo(NavigationViews.CustomizeCoffee, new object[] {(ICoffeeRecipe)obj, "bluetooth_kaffeebezug"});
 			});
 
-			var items = myCoffeeRecipes.Select(r => new GridItem(CoffeeIconTransformer.TransformToResource(r.RecipeIcon), r.RecipeName, command, r)).ToList();
-			return items;
+			return myCoffeeRecipes.Select(r => new GridItem(CoffeeIconTransformer.TransformToResource(r.RecipeIcon), r.RecipeName, command, r)).ToList();
         }
 
     }

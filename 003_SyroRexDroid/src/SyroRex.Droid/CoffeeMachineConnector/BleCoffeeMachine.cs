@@ -47,7 +47,7 @@ namespace SyroRex.Droid.CoffeeMachineConnector
 
         protected bool Equals(CoffeeMachine other)
         {
-			return ((ManagedPeripheral)other)?.Name?.Equals(Name, StringComparison.OrdinalIgnoreCase) ?? false;
+			return other?.Name?.Equals(Name, StringComparison.OrdinalIgnoreCase) ?? false;
         }
 
         public override bool Equals(object obj)
