@@ -42,10 +42,10 @@ namespace SyroRex.Droid
             List<CoffeeMachineSetting> settings =
             await Ioc.Default.GetRequiredService<ICoffeeMachineSettingsService>().ReadSettings();
 
-            CoffeeMachineSettingsAdapter settingList = new(settings);
+            CoffeeMachineSettingsAdapter settingsAdapter = new(settings);
 
             RecyclerView.SetLayoutManager(new LinearLayoutManager(this));
-            RecyclerView.SetAdapter(settingList);
+            RecyclerView.SetAdapter(settingsAdapter);
 
             AndHUD.Shared.Dismiss(this);
         }

@@ -18,9 +18,9 @@ namespace SyroRex.Droid
     [Activity(Theme = "@style/MyTheme", NoHistory = true, ScreenOrientation = ScreenOrientation.Portrait)]
     public class CoffeeMachineStatisticsActivity : ActivityBase
     {
-        private RecyclerView RecipeItemStatiscitsRecyclerView => FindViewById<RecyclerView>(Resource.Id.recyclerview_recipeitem_statistics) ?? throw new Resources.NotFoundException(nameof(Resource.Id.recyclerview_recipeitem_statistics));
+        private RecyclerView RecipeItemStatisticsRecyclerView => FindViewById<RecyclerView>(Resource.Id.recyclerview_recipeitem_statistics) ?? throw new Resources.NotFoundException(nameof(Resource.Id.recyclerview_recipeitem_statistics));
 
-        private RecyclerView MaintenanceRecylcerView => FindViewById<RecyclerView>(Resource.Id.recyclerview_maintenance) ?? throw new Resources.NotFoundException(nameof(Resource.Id.recyclerview_maintenance));
+        private RecyclerView MaintenanceRecyclerView => FindViewById<RecyclerView>(Resource.Id.recyclerview_maintenance) ?? throw new Resources.NotFoundException(nameof(Resource.Id.recyclerview_maintenance));
 
         private TextView SerialNumberTextView => FindViewById<TextView>(Resource.Id.textview_serialnumber) ?? throw new Resources.NotFoundException(nameof(Resource.Id.textview_serialnumber));
 
@@ -50,10 +50,10 @@ namespace SyroRex.Droid
             CoffeeMachineStatistics coffeeMachineStatistics = 
                 await Ioc.Default.GetRequiredService<ICoffeeMachineStatisticsService>().GetCoffeeMachineStatistics();
 
-            RecipeStatisticsAdapter itemList = new(coffeeMachineStatistics.RecipeStatistic);
+            RecipeStatisticsAdapter recipeStatisticsAdapter = new(coffeeMachineStatistics.RecipeStatistic);
 
-            RecipeItemStatiscitsRecyclerView.SetLayoutManager(new LinearLayoutManager(this));
-            RecipeItemStatiscitsRecyclerView.SetAdapter(itemList);
+            RecipeItemStatisticsRecyclerView.SetLayoutManager(new LinearLayoutManager(this));
+            RecipeItemStatisticsRecyclerView.SetAdapter(recipeStatisticsAdapter);
 
             List<Model.CoffeeMachine.MaintenanceItem> visibleMaintenanceItems = new();
 
@@ -65,10 +65,10 @@ namespace SyroRex.Droid
                 }
             }
 
-            MaintenanceItemStatisticsAdapter maintenanceItemList = new(visibleMaintenanceItems);
+            MaintenanceItemStatisticsAdapter maintenanceItemAdapter = new(visibleMaintenanceItems);
 
-            MaintenanceRecylcerView.SetLayoutManager(new LinearLayoutManager(this));
-            MaintenanceRecylcerView.SetAdapter(maintenanceItemList);
+            MaintenanceRecyclerView.SetLayoutManager(new LinearLayoutManager(this));
+            MaintenanceRecyclerView.SetAdapter(maintenanceItemAdapter);
 
             NumberOfBeveragesTextView.Text = Localization.GetString("App_Statistic_TitleBezuege");
             SerialNumberTitleTextView.Text = Localization.GetString("App_Statistic_TitelSeriennummer"); 

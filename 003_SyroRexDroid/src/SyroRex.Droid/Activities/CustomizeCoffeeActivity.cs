@@ -53,9 +53,9 @@ namespace SyroRex.Droid
             InitializeView();
 
             await Ioc.Default.GetRequiredService<IRecipeService>().LoadRecipeWithRecipeItems(_recipe, false);
-            if (_recipe.RecipeItems.SingleOrDefault(x => x.ItemType == ItemType.TwoCup) is RecipeItemLookUp retVal1)
+            if (_recipe.RecipeItems.SingleOrDefault(x => x.ItemType == ItemType.TwoCup) is RecipeItemLookUp twoCupItem)
             {
-                var value = retVal1.SelectedValue?.ElementAt(1);
+                var value = twoCupItem.SelectedValue?.ElementAt(1);
                 HasTwoCups = value == 1;
                 UpdateCups(HasTwoCups);
             }
@@ -146,21 +146,21 @@ namespace SyroRex.Droid
         {
             ICoffeeMachineService machine = Ioc.Default.GetRequiredService<ICoffeeMachineService>();
             ICoffeeMachineConnector? connector = Ioc.Default.GetRequiredService<ICoffeeMachineConnector>();
-            int okResultCode = connector.SelectedCoffeeMachineModel.ToModelFamily() == TalraroModelFamily.BarcoBasic ? 3 : 8;
-            int prepareResultCode = connector.SelectedCoffeeMachineModel.ToModelFamily() == TalraroModelFamily.BarcoBasic ? 4 : 11;
+            int readyProcessState = connector.SelectedCoffeeMachineModel.ToModelFamily() == TalraroModelFamily.BarcoBasic ? 3 : 8;
+            int preparingProcessState = connector.SelectedCoffeeMachineModel.ToModelFamily() == TalraroModelFamily.BarcoBasic ? 4 : 11;
             short currentMessageState = 0;
 
             AndHUD.Shared.Show(this, maskType: MaskType.Clear);
 
             ProcessStatus ps = await machine.ReadProcessStatus();
-            if (ps.Process == okResultCode)
+            if (ps.Process == readyProcessState)
             {
                 await machine.MakeCoffee(_recipe!, GetNoOfCups());
 
                 await Task.Delay(CommandDelay);
 
                 ps = await machine.ReadProcessStatus();
-                if (ps.Process != prepareResultCode)
+                if (ps.Process != preparingProcessState)
                 {
                     string msgKey = Localization.IsCoffeemachineErrorMessageAvailable(ps.Message) ? "App_CoffeemachineMessage_" + ps.Message.ToString() : "App_CoffeemachineMessage_0";
                     new AlertDialog.Builder(this)?.SetTitle(Localization.GetString("App_Error"))?
@@ -221,7 +221,7 @@ namespace SyroRex.Droid
                             timer.Stop();
                             return;
                         }
-                        if (ps.Process != prepareResultCode && connector.Ready)
+                        if (ps.Process != preparingProcessState && connector.Ready)
                         {
                             if (ps.Message == 0)
                             {
@@ -253,7 +253,7 @@ namespace SyroRex.Droid
                     };
                 }
             }
-            else if (ps.Process == prepareResultCode)
+            else if (ps.Process == preparingProcessState)
             {
                 new AlertDialog.Builder(this)?.SetTitle(Localization.GetString("App_Error"))?
                     .SetMessage(Localization.GetString("App_CoffeemachineMessage_CoffeePreparation"))?

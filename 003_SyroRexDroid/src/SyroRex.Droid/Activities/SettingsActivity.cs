@@ -60,7 +60,7 @@ namespace SyroRex.Droid
 
             VersionValueTextView.Text = versionService.GetVersion();
             LanguageValueTextView.Text = appSettings.AppLanguage.ToString();
-            CommandRegister.Create(new RelayCommand(Execute), LanguageLayout, null);
+            CommandRegister.Create(new RelayCommand(SelectLanguage), LanguageLayout, null);
             LanguageTextView.Text = Localization.GetString("App_Settings_Language");
 
             CoffeeWarningTitleTextView.Text = Localization.GetString("App_Settings_Warning");
@@ -73,7 +73,7 @@ namespace SyroRex.Droid
             };
         }
 
-        void Execute()
+        void SelectLanguage()
         {
             var appSettings = Ioc.Default.GetRequiredService<IAppSettingsService>();
             var currentLanguage = appSettings.AppLanguage.ToString();

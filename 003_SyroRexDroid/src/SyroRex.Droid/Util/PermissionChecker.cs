@@ -56,7 +56,7 @@ namespace SyroRex.Droid
                 ?.SetNeutralButton(localizationService.GetString("App_Ok"),
                     async (sender, args) => { await Permissions.RequestAsync<BlePermissions>(); answered.TrySetResult(true); })
                 ?.SetNegativeButton(localizationService.GetString("App_Cancel"),
-                    delegate(object _, DialogClickEventArgs args) { ((AlertDialog) _).Dispose(); answered.TrySetResult(false); })?.Show();
+                    delegate(object dialog, DialogClickEventArgs args) { ((AlertDialog) dialog).Dispose(); answered.TrySetResult(false); })?.Show();
             return answered.Task;
         }
     }
