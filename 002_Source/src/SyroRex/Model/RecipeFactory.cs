@@ -698,19 +698,19 @@ namespace SyroRex.Model
                     if ((recipe is Espresso) || (recipe is Coffee) || (recipe is Cappuccino) || (recipe is HotWater) || (recipe is CaffeAmericano) ||
                         (recipe is CaffeLatte) || (recipe is LatteMacchiato))
                     {
-                        int csoffeeTempAddressOffset;
+                        int coffeeTempAddressOffset;
 
                         if (requestedRecipe is MyCoffee)
                         {
-                            csoffeeTempAddressOffset = (commandOffsets as RecipeAddressOffset900MyCoffeeClass).CoffeeTemp;
+                            coffeeTempAddressOffset = (commandOffsets as RecipeAddressOffset900MyCoffeeClass).CoffeeTemp;
                         }
                         else
                         {
-                            csoffeeTempAddressOffset = (commandOffsets as RecipeAddressOffset900Class).CoffeeTemp;
+                            coffeeTempAddressOffset = (commandOffsets as RecipeAddressOffset900Class).CoffeeTemp;
                         }
 
                         // coffee temperature setting
-                        var coffeeTemperatureLookup = new RecipeItemLookUp(localizationService.GetString("App_Recipe_TempKaffee"), new TalraroReadWriteCommand((short)(baseAddress + csoffeeTempAddressOffset), "HR", "HW"), ItemType.Temperature);
+                        var coffeeTemperatureLookup = new RecipeItemLookUp(localizationService.GetString("App_Recipe_TempKaffee"), new TalraroReadWriteCommand((short)(baseAddress + coffeeTempAddressOffset), "HR", "HW"), ItemType.Temperature);
                         coffeeTemperatureLookup.SelectableValues.Add(new byte[] { 0, 0 }, localizationService.GetString("App_Recipe_Normal"));
                         coffeeTemperatureLookup.SelectableValues.Add(new byte[] { 0, 1 }, localizationService.GetString("App_Recipe_Hoch"));
                         coffeeTemperatureLookup.SelectableValues.Add(new byte[] { 0, 2 }, localizationService.GetString("App_Recipe_Max"));
