@@ -380,7 +380,7 @@ namespace SyroRex.Services.RecipeService
                 item.ReadWriteCommand.CommandId += temporaryRecipeTypeCommandId;
             }
 
-            var temporaryRecipeTypeCommand = new TalraroReadWriteCommand((short)coffeeMachine.CommandIdTemporaryRecipeType, "HR", "HW");
+            var temporaryRecipeTypeCommand = new TalraroReadWriteCommand(coffeeMachine.CommandIdTemporaryRecipeType, "HR", "HW");
             var temporaryRecipeType = new RecipeItemLookUp(String.Empty, temporaryRecipeTypeCommand, ItemType.Unknown)
             {
                 SelectedValue = new byte[] { 0, (byte)coffeeRecipe.JobProductParameter }
@@ -452,7 +452,7 @@ namespace SyroRex.Services.RecipeService
                             if (modelFamily == TalraroModelFamily.Talraro900 ||
                                 modelFamily == TalraroModelFamily.Talraro900Light)
                             {
-                                fluid.CurrentValue = (short)(value / 10);
+                                fluid.CurrentValue = value / 10;
                             }
                             else
                             {
