@@ -34,8 +34,7 @@ namespace SyroRex.ViewModel.CoffeeMachineStatistics
 
         public async Task Init()
         {
-            SyroRex.Model.CoffeeMachine.CoffeeMachineStatistics statistics = null;
-            statistics = await _coffeeMachineStatisticsService.GetCoffeeMachineStatistics();
+            SyroRex.Model.CoffeeMachine.CoffeeMachineStatistics statistics = await _coffeeMachineStatisticsService.GetCoffeeMachineStatistics();
 
             StatisticsMainTitle = _localizationService.GetString("App_Statistic_TitleBezuege");
             CoffeesMadeTotalTitle = _localizationService.GetString("App_Statistic_BezuegeGesamt");
